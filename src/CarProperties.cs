@@ -1,0 +1,1 @@
+using UnityEngine; using System.Collections; public class CarProperties : MonoBehaviour { public string Name; public Vector4 mColor; public Texture carShopLogo; public int price; public float handling = 0.5f; private void Start() { } }

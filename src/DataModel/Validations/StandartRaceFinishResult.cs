@@ -1,0 +1,45 @@
+using System;
+using System.IO;
+using DataModel.DataSpace;
+using MongoDB.Bson.Serialization.Attributes;
+using ServerInit;
+
+namespace DataModel.Validations
+{
+    public class StandartRaceFinishResult : BaseInit<StandartRaceFinishResult>
+    {
+        public MapId MapId;
+
+        public CarId CarId;
+
+        public RaceResult RaceResult;
+
+        [BsonDateTimeOptions(Kind = DateTimeKind.Unspecified)]
+        public DateTime DateTime;
+
+        public StandartRaceFinishResult(MapId mapId, CarId carId, RaceResult raceResult, DateTime dateTime)
+        {
+            MapId = mapId;
+            CarId = carId;
+            RaceResult = raceResult;
+            DateTime = dateTime;
+
+            DataOwnerSample.DataModel.RaceManager.LastResults = raceResult;
+
+            UsersScores.Set(StartRaceTrackOnClick.raceToStartLBType, mapId, raceResult.TotalRaitingPoints, false);
+        }
+
+        public override void SaveBinary(BinaryWriter writer)
+        {
+            writer.Write((byte)MapId);
+            writer.Write((byte)CarId);
+            RaceResult.SaveBinary(writer);
+            writer.Write(DateTime.Ticks);
+        }
+
+        public static StandartRaceFinishResult Load(BinaryReader reader)
+        {
+            return new StandartRaceFinishResult((MapId)reader.ReadByte(), (CarId)reader.ReadByte(), RaceResult.Load(reader), new DateTime(reader.ReadInt64()));
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace GPGSUtils
+{
+    public class MyClass
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ShowFriends : MonoBehaviour
+{
+	/// <summary>
+	/// Empty handler; clicking does nothing.
+	/// </summary>
+	void OnClick()
+	{
+	}
+}

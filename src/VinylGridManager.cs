@@ -1,0 +1,141 @@
+using System.Collections.Generic;
+using System;
+using DataModel.DataSpace;
+using UnityEngine;
+
+
+public class VinylGridManager : MonoBehaviour
+{
+    public WUIDraggablePanel dragPanel;
+    public Grid grid;
+    public GameObject cell_prefab;
+    public PopupBuyWindow popup;
+    public PopupBuyWindow installPopup;
+
+    /// <summary>
+    /// Built once per Init; reused on later enables while inited stays true.
+    /// </summary>
+    List<VinylCell> Cells;
+
+    bool inited;
+
+    void OnEnable()
+    {
+        DataOwnerSample.DataModel.Garage.CurrentCar.CarChangedEvent += OnCarChanged;
+        DataOwnerSample.DataModel.Garage.CurrentCarChangedEvent += OnCarChanged;
+        Init();
+    }
+
+    void OnDisable()
+    {
+        // During shutdown the data model may already be gone, so unsubscribing is skipped.
+        if (DataOwnerSample.Instance == null || DataOwnerSample.DataModel == null || DataOwnerSample.DataModel.Garage == null) return;
+           DataOwnerSample.DataModel.Garage.CurrentCar.CarChangedEvent -= OnCarChanged;
+           DataOwnerSample.DataModel.Garage.CurrentCarChangedEvent -= OnCarChanged;
+    }
+
+    public void Init()
+    {
+		// Later enables only reset scroll and refresh purchase state; in the garage, the fitted
+		// vinyl's cell is tapped to select it.
+		if(inited)
+		{
+			dragPanel.SetValue(Vector2.zero, false);
+			if(CarLoader.instance.TypeOfRoom == CarLoader.ShowroomType.GARAGE)
+			{
+				foreach(VinylCell cell in Cells)
+				{
+					cell.UpdatePurchaseState();
+					if(cell.vinylId == DataOwnerSample.DataModel.Garage.CurrentCar.VinylId)
+							cell.OnTap(null);
+				}
+			}
+			return;
+		}
+		inited = true;
+
+
+
+        if (Cells != null)
+        {
+            grid.ClearGrid();
+            Cells.Clear();
+            Cells = null;
+        }
+        Cells = new List<VinylCell>();
+
+
+        // A disabled component leaves an empty list but inited stays true, so later enables will
+        // not build the cells.
+        if (!enabled)
+            return;
+
+        Transform currentOne = null;
+	
+        // One cell per VinylId value, in enum order.
+        foreach (VinylId id in System.Enum.GetValues(typeof(VinylId)))
+        {
+            Texture texture = Resources.Load(CarClientOptions.GetVinylIconResourcePath(id)) as Texture;
+            GameObject go = Instantiate(cell_prefab, Vector3.zero, Quaternion.identity) as GameObject;
+            go.transform.parent = transform;
+            go.transform.localScale = Vector3.one;
+            go.transform.localPosition = Vector3.zero;
+
+            VinylCell cell = go.GetComponent<VinylCell>();
+
+
+            cell.vinylId = id;
+            // Each cell gets its own material copy so setting a texture does not change the shared
+            // one.
+            cell.icon.material = new Material(cell.icon.material);
+            cell.icon.mainTexture = texture;
+            if (cell.isCurrentItem()) currentOne = cell.transform;
+
+            cell.dragContent.wdraggablePanel = dragPanel;
+
+            Price price = cell.getPrice();
+            // Names drive grid order as zero-padded strings: the default vinyl "0" first, then
+            // cash prices, e.g. 500 as "0000000500", then gold ones prefixed "99", e.g.
+            // "990000000020".
+            if (cell.vinylId == default(VinylId))
+                go.name = "0";
+            else if (price.Cash != null)
+                go.name = int.Parse(price.Cash.ToString()).ToString("0000000000");
+            else
+                go.name = "99" + int.Parse(price.Gold.ToString()).ToString("0000000000");
+
+            cell.backround.gameObject.SetActive(false);
+            if (DataOwnerSample.DataModel.Garage.CurrentCar.VinylId == id)
+                cell.brandName.color = new Color(0.5f, 0.84375f, 1, 1);
+
+            cell.popup = popup;
+            cell.installPopup = installPopup;
+
+            UILocalize localize = cell.brandName.GetComponent<UILocalize>();
+            if (localize != null)
+                localize.key = id.ToString() + "_BrandName";
+
+            cell.Init(dragPanel);
+            Cells.Add(cell);
+            grid.AddGridItem(cell.transform);
+        } 
+        grid.UpdateGrid();
+        // Scrolls to the fitted vinyl; currentOne stays null if none matched.
+        dragPanel.ScrollTo(currentOne, false);
+    }
+
+    public void OnCarChanged(ICar car)
+    {
+        if (CarLoader.instance.TypeOfRoom != CarLoader.ShowroomType.GARAGE) return;
+
+        // Forces a full rebuild on the next Init so purchase and price state match the new car.
+        inited = false;
+		VinylId id = car.VinylId;
+	    foreach (VinylCell cell in Cells)
+	    {
+            cell.brandName.color = new Color(1, 1, 1, 1);
+            if (id == cell.vinylId)
+                cell.brandName.color = new Color(0.5f, 0.84375f, 1, 1);
+	    }
+    }
+}

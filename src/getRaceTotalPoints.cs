@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class getRaceTotalPoints : MonoBehaviour {
+	void OnEnable () {
+        // Shows the value as it is at enable time; it does not update later.
+        GetComponent<UILabel>().text = CarController.LastRacePointsEarned.ToString();
+	}
+}

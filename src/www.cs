@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class www : MonoBehaviour {
+
+    void OnClick()
+    {
+        Application.OpenURL("http://www.play.cn/");
+    }
+}
