@@ -114,8 +114,19 @@ public class AssetInfo
     public readonly string folder;
     public readonly string assetName;
     public readonly int version;
+    public readonly KeepType keepType;
 
     public UnityEngine.Object loadedAsset;
+
+    public enum KeepType
+    {
+        untracked
+    }
+
+    public AssetInfo(string folder, string assetName, KeepType keepType) : this(folder, assetName)
+    {
+        this.keepType = keepType;
+    }
 
     public AssetInfo(string folder, string assetName, int version = 1)
     {
@@ -128,6 +139,8 @@ public class AssetInfo
         string platformName = "android_";
 #elif UNITY_IOS
         string platformName = "ios_";
+#else
+        string platformName = string.Empty;
 #endif
         url = "ftp://assets-fileserver.example/vynils/" + platformName + folder + ".unity3d";
     }

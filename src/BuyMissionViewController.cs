@@ -1,5 +1,6 @@
 using System;
 using DataModel;
+using DataSpace = DataModel.DataSpace;
 using UnityEngine;
 
 public class BuyMissionViewController : MonoBehaviour

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using DataModel;
 using DataModel.DataSpace;
 using Holoville.HOTween; 
 
@@ -50,7 +51,8 @@ public class CarLoader : MonoBehaviour
 	public enum ShowroomType
 	{
 		SHOP,
-		GARAGE
+		GARAGE,
+		SHOWROOM = SHOP
 	}
 	void Awake(){
 		instance = this;

@@ -3,6 +3,7 @@ using UnityEngine;
 using DataModel;
 using DataModel.DataSpace;
 using Common.GoogleAnalytics;
+using System.Linq;
 
 /// <summary>
 /// Builds the paint colour grid once and refreshes it afterwards. Selection and the highlight
@@ -83,7 +84,7 @@ public class ColorGridManager : MonoBehaviour
 		BaseCell cellToSelect = null;
 
 		// One cell per ColorId enum value, in declaration order, before the grid sorts them.
-		foreach(ColorId id in System.Enum.GetValues(typeof(ColorId)))
+		foreach(ColorId id in System.Enum.GetValues(typeof(ColorId)).Cast<ColorId>().Distinct())
 		{
 			GameObject obj = Instantiate(cell_prefab, Vector3.zero, Quaternion.identity) as GameObject;
 			obj.transform.parent = transform;

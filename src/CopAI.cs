@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using DataModel.DataSpace;
 using ME;
+using MEMath = ME.MEMath;
 using UnityEngine;
 
 public class CopAI : MonoBehaviourExt

@@ -35,7 +35,7 @@ public class DataModelSample : MonoBehaviour
 
 		// The int argument is ignored, and the cost is read again from FuelCan. Caching it here
 		// keeps GetUpgradeCost out of the per-event GUI code.
-		Action<int> setTankageUpgradePrice = fuel => _tankageUpgradePrice = _dataModel.FuelCan.GetUpgradeCost();
+		Action<CodeStage.AntiCheat.ObscuredTypes.ObscuredInt> setTankageUpgradePrice = fuel => _tankageUpgradePrice = _dataModel.FuelCan.GetUpgradeCost();
 		_dataModel.FuelCan.TankageChangedEvent += setTankageUpgradePrice;
 		// The event fires only on a change, so this call fills the cache for the starting tankage.
 		setTankageUpgradePrice(_dataModel.FuelCan.Tankage);

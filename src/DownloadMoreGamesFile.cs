@@ -1,6 +1,5 @@
 using System.Collections;
 using System.IO;
-using DataOwnerSample.DataModel;
 using UnityEngine;
 
 public class DownloadMoreGamesFile : MonoBehaviour

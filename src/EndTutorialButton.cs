@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataOwnerSample.DataModel;
 
 /// <summary>
 /// Ends the tutorial from either a finger-down event or a UI click, then stops the race and loads
@@ -32,7 +31,7 @@ public class EndTutorialButton : MonoBehaviour
 
 		PlayerPrefs.SetInt("TutorialStarted",0);
 
-		RaceManager.CurrentRace.Stop();
+		DataOwnerSample.DataModel.RaceManager.CurrentRace.Stop();
 		// Set before loading "Loading" so that scene knows where to go next.
 		LoaderVFX.SceneToLoad = "RaceMapMenu";
 		LoaderVFX.delay = 0.2f;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using com.flurry.android;
-using DataOwnerSample.DataModel;
 using UnityEngine;
 
 public class FlurryManager : MonoBehaviour
@@ -8,7 +7,7 @@ public class FlurryManager : MonoBehaviour
 	public static void FlurryLogEvent(string e)
 	{
         // Every event is tagged with the player's level, read when the event is logged.
-        var dictionary = new Dictionary<string, string> { { "level", Account.Level.ToString() } };
+        var dictionary = new Dictionary<string, string> { { "level", DataOwnerSample.DataModel.Account.Level.ToString() } };
         Flurry.LogEvent(e, dictionary, false);    
 	}
 
@@ -17,7 +16,7 @@ public class FlurryManager : MonoBehaviour
         // Changes the caller's dictionary. A level the caller already supplied is kept.
         if(!data.ContainsKey("level"))
         {
-            data.Add("level", Account.Level.ToString());
+            data.Add("level", DataOwnerSample.DataModel.Account.Level.ToString());
         }
 
         Flurry.LogEvent(e, data, false);    

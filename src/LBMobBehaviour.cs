@@ -243,10 +243,10 @@ public class LBMobBehaviour : MonoBehaviourExt
 			side = myPoint.allowedTurn;
 			if (side == SpawnPoint.TurnType.BOTH)
 			{
-				side = Random.Range(0, 10) < 5 ? SpawnPoint.TurnType.LEFT : SpawnPoint.TurnType.RIGHT;
+				side = Random.Range(0, 10) < 5 ? SpawnPoint.TurnType.LEFT_TURN : SpawnPoint.TurnType.RIGHT_TURN;
 			}
 			
-			SpawnPoint turningPoint = side == SpawnPoint.TurnType.LEFT ? myPoint.leftPoint : myPoint.rightPoint;
+			SpawnPoint turningPoint = side == SpawnPoint.TurnType.LEFT_TURN ? myPoint.leftPoint : myPoint.rightPoint;
 			
 			if (turningPoint == null || !turningPoint.isActive)
 			{
@@ -268,8 +268,8 @@ public class LBMobBehaviour : MonoBehaviourExt
 			Vector3 toPosition  = transform.position 
 									+ new Vector3(0f, 0f, turningPoint.transform.position.z - myPoint.transform.position.z);
 			
-			TurnLight turnLight = (side == SpawnPoint.TurnType.LEFT) ? turnLightLeft : turnLightRight;
-			Vector3 angle = (side == SpawnPoint.TurnType.LEFT) ? new Vector3(0f,10f,0) : new Vector3(0f,-10f,0);
+			TurnLight turnLight = (side == SpawnPoint.TurnType.LEFT_TURN) ? turnLightLeft : turnLightRight;
+			Vector3 angle = (side == SpawnPoint.TurnType.LEFT_TURN) ? new Vector3(0f,10f,0) : new Vector3(0f,-10f,0);
 			
 			
 			float toSpeed = turningPoint.lineSpeed;
@@ -370,7 +370,7 @@ public class LBMobBehaviour : MonoBehaviourExt
 		checkBounds.additionalPosition = new Vector3(nextPoint.transform.position.z - myPoint.transform.position.z, 0f, 0f);
 		checkBounds.additionalScale = new Vector3(bounds.size.x, bounds.size.y, bounds.size.z * 2f);
 		
-		nextPoint.turnLock = side == SpawnPoint.TurnType.LEFT ? SpawnPoint.TurnType.RIGHT : SpawnPoint.TurnType.LEFT;
+		nextPoint.turnLock = side == SpawnPoint.TurnType.LEFT_TURN ? SpawnPoint.TurnType.RIGHT_TURN : SpawnPoint.TurnType.LEFT_TURN;
 		
 		return true;
 	}
@@ -407,6 +407,11 @@ public class LBMobBehaviour : MonoBehaviourExt
 	public float GetDistance()
 	{
 		return distance;
+	}
+	
+	protected Transform CheckFrontObstacle()
+	{
+		throw new System.NotImplementedException();
 	}
 	private float touchDelay = 0f;
 	private void OnDrawGizmos()

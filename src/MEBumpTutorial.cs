@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DataOwnerSample.DataModel;
 using Facebook;
 using Facebook.MiniJSON;
 using UnityEngine;

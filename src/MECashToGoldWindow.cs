@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Linq;
 using DataModel.DataSpace;
-using DataOwnerSample;
 using System;
 using Logic;
 

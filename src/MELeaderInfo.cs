@@ -6,7 +6,6 @@ using DataModel.DataSpace;
 using CodeStage.AntiCheat.Storage;
 using ServerActions;
 using CustomDataTypes;
-using DataOwnerSample.DataModel;
 
 
 [Serializable] 
@@ -73,13 +72,13 @@ public partial class MELeaderInfo: DataSerializer<MELeaderInfo> {
                 facebookId = FacebookController.Instance.personalisationInfo.FacebookId;
                 facebookName = FacebookController.Instance.personalisationInfo.NickName;
             }
-            nickName = Account.userName;
-            level = (int)Account.Level;
-            cars = Garage.Cars.Count;
-            races = RaceManager.RaceCounter;
-            currentCarId = Garage.CurrentCar.CarId;
-            currentCarVinylId = Garage.CurrentCar.VinylId;
-            currentCarColorId = Garage.CurrentCar.ColorId;
+            nickName = DataOwnerSample.DataModel.Account.userName;
+            level = (int)DataOwnerSample.DataModel.Account.Level;
+            cars = DataOwnerSample.DataModel.Garage.Cars.Count;
+            races = DataOwnerSample.DataModel.RaceManager.RaceCounter;
+            currentCarId = DataOwnerSample.DataModel.Garage.CurrentCar.CarId;
+            currentCarVinylId = DataOwnerSample.DataModel.Garage.CurrentCar.VinylId;
+            currentCarColorId = DataOwnerSample.DataModel.Garage.CurrentCar.ColorId;
         }
     }
 
@@ -136,6 +135,11 @@ public partial class MELeaderInfo: DataSerializer<MELeaderInfo> {
             my = new MELeaderInfo(true);
         }
         return my;
+    }
+
+
+    static public MELeaderInfo GetMy(MELeaderboardController.Type type) {
+        return GetMy(type, MapId.NoMap);
     }
 
 

@@ -3,7 +3,6 @@ using System;
 
 using DataModel.DataSpace;
 using CodeStage.AntiCheat.ObscuredTypes;
-using DataOwnerSample.DataModel;
 
 public class MEMapInfo : ScriptableObject
 {
@@ -294,8 +293,8 @@ public class MEMapInfo : ScriptableObject
                 // difficulty. The flag is written after cash and experience are added.
                 if(IsCompleted(mapId, id, level)) return;
 
-                Account.AddCash((ObscuredInt)award.cash);
-                Account.AddExperience((ObscuredInt)award.experience);
+                DataOwnerSample.DataModel.Account.AddCash((ObscuredInt)award.cash);
+                DataOwnerSample.DataModel.Account.AddExperience((ObscuredInt)award.experience);
 
                 // For mission 3 on Hard the key ends in ".3.hard.Completed", so each map, mission
                 // and difficulty keeps its own flag.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DataModel.DataSpace;
-using DataOwnerSample.DataModel;
 using UnityEngine;
 
 public class MEMissions : MonoBehaviourExt
@@ -102,7 +101,7 @@ public class MEMissions : MonoBehaviourExt
 		{
 			return;		
 		}
-        if (RaceManager.CurrentRace == null)
+        if (DataOwnerSample.DataModel.RaceManager.CurrentRace == null)
 		{
 			return;
 		}		
@@ -127,12 +126,12 @@ public class MEMissions : MonoBehaviourExt
 		{
 			// Stopping the race before the window opens keeps Update from reaching this branch
 			// again, since CurrentRace is then expected to be null.
-			RaceManager.CurrentRace.Stop();
-			RaceManager.StopRace();
+			DataOwnerSample.DataModel.RaceManager.CurrentRace.Stop();
+			DataOwnerSample.DataModel.RaceManager.StopRace();
             
 			// Failures in this car are never counted, so the car hint is never offered while
 			// driving it.
-			if (Garage.CurrentCar.CarId != CarId.Pagani_Huayra)
+			if (DataOwnerSample.DataModel.Garage.CurrentCar.CarId != CarId.Pagani_Huayra)
 			{
 				// The counter is kept per map and complexity level, for example
 				// "MEMissions.<map>.<level>.failedCount".
@@ -154,8 +153,8 @@ public class MEMissions : MonoBehaviourExt
 		}
 		else if (currentComplexity.IsCompleted())
 		{
-			RaceManager.CurrentRace.Stop();
-			RaceManager.StopRace();
+			DataOwnerSample.DataModel.RaceManager.CurrentRace.Stop();
+			DataOwnerSample.DataModel.RaceManager.StopRace();
 			// Completion is recorded under the map chosen to start the race, not under
 			// mapInfo.mapId.
 			currentMission.SetCompleted(StartRaceTrackOnClick.raceToStartMapId, currentComplexityLevel);
@@ -177,7 +176,7 @@ public class MEMissions : MonoBehaviourExt
 		missionCompletedWindow.Show();
 	}
 	
-	public static bool StartRegister( MEMapInfo.Mission.Complexity.Task.Id id, int count )
+	public static bool StartRegister( MEMapInfo.Mission.Complexity.Task.Id id, int count = 1 )
 	{
 		if (currentComplexity == null)
 		{
@@ -258,6 +257,7 @@ public class MEMissions : MonoBehaviourExt
 	public enum Type
 	{
 		FreeRide,
-		Campaign
+		Campaign,
+		Train
 	}
 }

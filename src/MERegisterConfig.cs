@@ -1,6 +1,5 @@
 using MEUtils;
 using DataModel.DataSpace;
-using DataOwnerSample.Scripts.DataModel.DataSpace;
 using HutongGames.PlayMaker;
 using UnityEngine;
 
@@ -178,7 +177,7 @@ public static class MERegisterConfig
 	public static int GetValue(MEMapInfo.Mission.Complexity.Task.Id id, float inputValue = 1, bool incrementByTime = true)
 	{
         // The car class factor is an int and multiplies the final score.
-        CarClass carClass = Garage.CurrentCar.Class;
+        CarClass carClass = DataOwnerSample.DataModel.Garage.CurrentCar.Class;
         int carClassFactor = carClass.PointsFactorText;
 		float value = 1;
 		

@@ -1,6 +1,5 @@
 using UnityEngine;
 using DataModel.DataSpace;
-using DataOwnerSample;
 
 public class MESpeedometer : MonoBehaviourExt
 {

@@ -3,10 +3,7 @@ using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 using DataModel;
 using DataModel.DataSpace;
-using DataOwnerSample;
 using System.Linq;
-using DataOwnerSample.DataModel;
-using DataOwnerSample.DataModel.Helper;
 
 
 public class MEUnlockNowCar : MonoBehaviourExt
@@ -65,12 +62,12 @@ public class MEUnlockNowCar : MonoBehaviourExt
 
   private bool Buy_INTERNAL()
   {
-    if ((int)Account.Gold >= cost)
+    if ((int)DataOwnerSample.DataModel.Account.Gold >= cost)
     {
       // Statistic
       MEStatistic.Shop.UnlockNowCar(Application.loadedLevelName, cost, carId);
 
-      Account.AddGold(-cost);
+      DataOwnerSample.DataModel.Account.AddGold(-cost);
 
       if (onOk != null)
       {
@@ -116,22 +113,22 @@ public class MEUnlockNowCar : MonoBehaviourExt
         a.SetActive(false);
       }
 
-      CarClass dd = CarShop.GetCarClass(CarId.Bmw_Z4);
+      CarClass dd = DataOwnerSample.DataModel.CarShop.GetCarClass(CarId.Bmw_Z4);
       string matName = "Deep_blue";
       ColorId ff = Enum.GetValues(typeof(ColorId)).Cast<ColorId>().FirstOrDefault(itemId => itemId.ToString().ToLower() == matName);
       ICar ccc;
-      CarShop.AwardCarRenbemex(dd.CarId, ff, out ccc);
+      DataOwnerSample.DataModel.CarShop.AwardCarRenbemex(dd.CarId, ff, out ccc);
     }
 
     if (result == "005")
     {
       PlayerPrefs.SetInt("BW", 2);
-      CarClass dd = CarShop.GetCarClass(CarId.Bmw_6);
+      CarClass dd = DataOwnerSample.DataModel.CarShop.GetCarClass(CarId.Bmw_6);
       string matName = "Deep_blue";
       ColorId ff = Enum.GetValues(typeof(ColorId)).Cast<ColorId>().FirstOrDefault(itemId => itemId.ToString().ToLower() == matName);
       ICar ccc;
-      CarShop.AwardCarRenbemex(dd.CarId, ff, out ccc);
-      Account.AddGold(GoldPacks.Items.Single(pack => pack.Id == "com.roadsmash.usdS").Value);
+      DataOwnerSample.DataModel.CarShop.AwardCarRenbemex(dd.CarId, ff, out ccc);
+      DataOwnerSample.DataModel.Account.AddGold(DataOwnerSample.DataModel.GoldPacks.Items.Single(pack => pack.Id == "com.roadsmash.usdS").Value);
 
       PlayerPrefs.SetInt("BWM", 1);
       BWM6.SetActive(false);
@@ -140,11 +137,11 @@ public class MEUnlockNowCar : MonoBehaviourExt
     if (result == "006")
     {
       PlayerPrefs.SetInt("fengshen", 2);
-      CarClass dd = CarShop.GetCarClass(CarId.Pagani_Huayra);
+      CarClass dd = DataOwnerSample.DataModel.CarShop.GetCarClass(CarId.Pagani_Huayra);
       string matName = "Deep_blue";
       ColorId ff = Enum.GetValues(typeof(ColorId)).Cast<ColorId>().FirstOrDefault(itemId => itemId.ToString().ToLower() == matName);
       ICar ccc;
-      CarShop.AwardCarRenbemex(dd.CarId, ff, out ccc);
+      DataOwnerSample.DataModel.CarShop.AwardCarRenbemex(dd.CarId, ff, out ccc);
 
       PlayerPrefs.SetInt("BWM", 2);
 
@@ -154,15 +151,15 @@ public class MEUnlockNowCar : MonoBehaviourExt
     if (result == "007")
     {
       GI.gameObject.SetActive(false);
-      CarClass dd = CarShop.GetCarClass(CarId.Kenigsegg);
+      CarClass dd = DataOwnerSample.DataModel.CarShop.GetCarClass(CarId.Kenigsegg);
       string matName = "Deep_blue";
       ColorId ff = Enum.GetValues(typeof(ColorId)).Cast<ColorId>().FirstOrDefault(itemId => itemId.ToString().ToLower() == matName);
       ICar ccc;
-      CarShop.AwardCarRenbemex(dd.CarId, ff, out ccc);
+      DataOwnerSample.DataModel.CarShop.AwardCarRenbemex(dd.CarId, ff, out ccc);
 
-      Account.AddCash(150000);
+      DataOwnerSample.DataModel.Account.AddCash(150000);
 
-      Account.AddGold(GoldPacks.Items.Single(pack => pack.Id == "com.roadsmash.usd").Value);
+      DataOwnerSample.DataModel.Account.AddGold(DataOwnerSample.DataModel.GoldPacks.Items.Single(pack => pack.Id == "com.roadsmash.usd").Value);
 
       PlayerPrefs.SetInt("gift", 1);
     }
@@ -170,19 +167,19 @@ public class MEUnlockNowCar : MonoBehaviourExt
     if (result == "008")
     {
       PlayerPrefs.SetInt("BW", 2);
-      CarClass dd = CarShop.GetCarClass(CarId.Bmw_6);
+      CarClass dd = DataOwnerSample.DataModel.CarShop.GetCarClass(CarId.Bmw_6);
       string matName = "Deep_blue";
       ColorId ff = Enum.GetValues(typeof(ColorId)).Cast<ColorId>().FirstOrDefault(itemId => itemId.ToString().ToLower() == matName);
       ICar ccc;
-      CarShop.AwardCarRenbemex(dd.CarId, ff, out ccc);
+      DataOwnerSample.DataModel.CarShop.AwardCarRenbemex(dd.CarId, ff, out ccc);
 
       PlayerPrefs.SetInt("BWM", 1);
     }
 
 
-    MoneyManager.Instance.currentPurchase = GoldPacks.Items.Single(pack => pack.Id == inappItemID).Id;
+    MoneyManager.Instance.currentPurchase = DataOwnerSample.DataModel.GoldPacks.Items.Single(pack => pack.Id == inappItemID).Id;
     Unibiller.initiatePurchase(inappItemID);
-    Account.AddGold(GoldPacks.Items.Single(pack => pack.Id == inappItemID).Value);
+    DataOwnerSample.DataModel.Account.AddGold(DataOwnerSample.DataModel.GoldPacks.Items.Single(pack => pack.Id == inappItemID).Value);
   }
 
 

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Linq;
 using DataModel;
 using DataModel.DataSpace;
-using DataOwnerSample;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
 using Application = UnityEngine.Application;

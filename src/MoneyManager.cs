@@ -1,7 +1,5 @@
 using System.Linq;
-using Analytics;
 using DataModel.DataSpace;
-using DataOwnerSample;
 using LitJson;
 using UnityEngine;
 using Object = UnityEngine.Object;

@@ -28,7 +28,7 @@ public class NoOffRoadCollider : MonoBehaviour
         {
             ME.MEMath.Bounds.HitInfo hit = new ME.MEMath.Bounds.HitInfo();
 
-            if (currentCollider.Intersects(carCollider, out hit))
+            if (currentCollider.Intersects(carCollider, ref hit))
             {
                 wasFired = true;
                 OnStartOffRoad();

@@ -11,7 +11,6 @@ using DataModel;
 using DataModel.DataSpace;
 
 using ME.Triggers;
-using ME.Tweener;
 
 using Cool;
 

@@ -8,5 +8,6 @@ public enum Reason
     /// </summary>
     Ok = 0,       //обычное закрытие
     Update = 1,   //на закрытие окна первой полоской нажимает Update()
-    Hacker = 2    //на закрытие окна первой полоской нажимает CheatService 
+    Hacker = 2,   //на закрытие окна первой полоской нажимает CheatService 
+    None = Ok     //the same value as Ok
 };

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using DataModel;
+using DataModel.DataSpace;
 using System.Collections.Generic;
 
 public class RefillWindow : PopupShowable

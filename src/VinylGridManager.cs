@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System;
+using DataModel;
 using DataModel.DataSpace;
 using UnityEngine;
+using System.Linq;
 
 
 public class VinylGridManager : MonoBehaviour
@@ -73,7 +75,7 @@ public class VinylGridManager : MonoBehaviour
         Transform currentOne = null;
 	
         // One cell per VinylId value, in enum order.
-        foreach (VinylId id in System.Enum.GetValues(typeof(VinylId)))
+        foreach (VinylId id in System.Enum.GetValues(typeof(VinylId)).Cast<VinylId>().Distinct())
         {
             Texture texture = Resources.Load(CarClientOptions.GetVinylIconResourcePath(id)) as Texture;
             GameObject go = Instantiate(cell_prefab, Vector3.zero, Quaternion.identity) as GameObject;

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System;
+using DataModel;
 using DataModel.DataSpace;
 using UnityEngine;
+using System.Linq;
 
 
 public class WheelGridManager : MonoBehaviour
@@ -70,7 +72,7 @@ public class WheelGridManager : MonoBehaviour
         Transform currentOne = null;
 	
         // One cell per DisksId value, in enum order.
-        foreach (DisksId id in System.Enum.GetValues(typeof(DisksId)))
+        foreach (DisksId id in System.Enum.GetValues(typeof(DisksId)).Cast<DisksId>().Distinct())
         {
             Texture texture = Resources.Load(CarClientOptions.GetDiskIconResourcePath(id)) as Texture;
             GameObject go = Instantiate(cell_prefab, Vector3.zero, Quaternion.identity) as GameObject;

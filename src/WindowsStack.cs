@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System;
 using DataModel;
-using DataOwnerSample;
 
 public class WindowsStack : MonoBehaviour
 {

@@ -188,7 +188,7 @@ public class mobsCollisionDetection : MonoBehaviour {
             if (DataOwnerSample.DataModel != null) {
                 DataOwnerSample.DataModel.MissionManager.RegisterEvent (DataModel.DataSpace.MissionCategory.KnockCopov, 1);
             }
-            cop.OnMobCrash(mobBeh, true);
+            cop.OnMobCrash(mobBeh, true, Vector3.zero);
         }
     }
 

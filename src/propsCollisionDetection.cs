@@ -63,7 +63,7 @@ public class propsCollisionDetection : MonoBehaviour
 		
 		ME.MEMath.Bounds.HitInfo nextHitInfo = new ME.MEMath.Bounds.HitInfo();
 		
-		if (meCollider.Intersects(carCollider, out nextHitInfo))
+		if (meCollider.Intersects(carCollider, ref nextHitInfo))
 		{
 			if (propsBehaviour == Behavior.TUTORIAL_STAYABLE || propsBehaviour == Behavior.TUTORIAL_DESTROYABLE)
 			{
@@ -98,7 +98,7 @@ public class propsCollisionDetection : MonoBehaviour
 		if (actualBot == null)
 			return;
 
-		if (meCollider.Intersects(actualBot.meCollider, out nextHitInfo))
+		if (meCollider.Intersects(actualBot.meCollider, ref nextHitInfo))
 		{
 			if (!hasCollided)
 			{

@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using ME;
 using PathologicalGames;
-using DataOwnerSample;
 
 /// <summary>
 /// this components controls the camera aberration according input tilt and smooth; can shake camera

@@ -1,7 +1,6 @@
 using UnityEngine;
 using ME;
 using PathologicalGames;
-using DataOwnerSample;
 
 /// <summary>
 /// The components has to be attached to colliders in the side of player car model 

@@ -29,5 +29,7 @@ namespace DataModel.DataSpace
         Blue_mat,
         Absmet_chrome,
         Absmet_gold,
+
+        Default = Silver,
     }
 }

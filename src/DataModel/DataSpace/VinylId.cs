@@ -21,5 +21,8 @@ namespace DataModel.DataSpace
         Tiger,
         Tribal,
         Vodoo,
+
+        Default = None,
+        Vinyl0 = None,
     }
 }

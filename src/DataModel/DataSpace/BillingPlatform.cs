@@ -1,0 +1,7 @@
+namespace DataModel.DataSpace
+{
+    public enum BillingPlatform : byte
+    {
+        GooglePlay,
+    }
+}

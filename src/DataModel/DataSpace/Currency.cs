@@ -1,0 +1,8 @@
+namespace DataModel.DataSpace
+{
+    public enum Currency : byte
+    {
+        Gold,
+        Cash,
+    }
+}

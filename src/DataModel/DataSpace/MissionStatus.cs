@@ -1,0 +1,9 @@
+namespace DataModel.DataSpace
+{
+    public enum MissionStatus : byte
+    {
+        Active,
+        Completed,
+        Purchased,
+    }
+}

@@ -1,0 +1,11 @@
+namespace DataModel.DataSpace
+{
+    public enum Opponent : byte
+    {
+        Default,
+        Police,
+        Taxi,
+        Truck,
+        Friend,
+    }
+}

@@ -1,0 +1,7 @@
+namespace DataModel.DataSpace
+{
+    public enum SubClassId : byte
+    {
+        Default,
+    }
+}

@@ -1,0 +1,8 @@
+namespace DataModel
+{
+    public enum OfferStatus : byte
+    {
+        Active,
+        Completed,
+    }
+}

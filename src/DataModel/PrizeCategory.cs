@@ -1,0 +1,11 @@
+namespace DataModel
+{
+    public enum PrizeCategory : byte
+    {
+        Gold,
+        Cash,
+        Fuel,
+        Car,
+        Vinyl,
+    }
+}

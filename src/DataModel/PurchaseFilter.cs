@@ -1,0 +1,9 @@
+namespace DataModel
+{
+    public enum PurchaseFilter
+    {
+        All,
+        Purchased,
+        NonPurchased,
+    }
+}

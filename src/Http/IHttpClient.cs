@@ -1,0 +1,9 @@
+namespace Http
+{
+    /// <summary>
+    /// The binary game-server client contract that HttpClient implements.
+    /// </summary>
+    public interface IHttpClient
+    {
+    }
+}

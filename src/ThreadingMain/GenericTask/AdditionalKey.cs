@@ -1,0 +1,10 @@
+namespace ThreadingMain.GenericTask
+{
+    /// <summary>
+    /// Sent with each serialized object as its int "idObj".
+    /// </summary>
+    public enum AdditionalKey
+    {
+        Default
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// The garage car's rims.
+/// </summary>
+public class WheelChanger : BaseWheelChanger {
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// A temporary behaviour that a traffic car may carry; LBMobBehaviour.Init removes it.
+/// </summary>
+public class counterTurnJump : MonoBehaviour
+{
+}
