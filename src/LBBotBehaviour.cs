@@ -61,7 +61,7 @@ public partial class LBBotBehaviour : LBMobBehaviour
             return;
         }
 
-		List<ME.MECollider> colliders = null;
+		List<ME.MECollider> colliders = frontObstacles;
 
 		Transform obstacleTransform = CheckFrontObstacle();
 		if (obstacleTransform != null) {

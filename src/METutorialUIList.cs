@@ -2,7 +2,6 @@ using CnControls;
 using ME;
 using UnityEngine;
 using DataOwnerInternal;
-using MiniJSON;
 using DataModel.DataSpace;
 
 public class METutorialUIList : MonoBehaviour {

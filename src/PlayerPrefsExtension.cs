@@ -14,7 +14,7 @@ public static class BinaryExtension
     /// Checksum over only the bytes written. GetBuffer can be longer than the data, so size limits
     /// the sum.
     /// </summary>
-    public static Int32 GetCrc(Action<BinaryWriter> functor)
+    public static Int32 GetCrc(this Action<BinaryWriter> functor)
     {
         using (MemoryStream stream = new MemoryStream())
         using (BinaryWriter writer = new BinaryWriter(stream, Encoding.UTF8))
@@ -231,7 +231,7 @@ public static class PlayerPrefsExtension
         return name + identifier;
     }
 
-    public static void Set(String key, Action<BinaryWriter> action)
+    public static void Set(this String key, Action<BinaryWriter> action)
     {
         using (MemoryStream stream = new MemoryStream())
         using (BinaryWriter writer = new BinaryWriter(stream, Encoding.UTF8))
@@ -305,7 +305,7 @@ public static class PlayerPrefsExtension
         }
     }
 
-    public static T Get<T>(String key, Func<BinaryReader, T> func)
+    public static T Get<T>(this String key, Func<BinaryReader, T> func)
     {
         Byte[] buffer = Load(key);
         using (MemoryStream stream = new MemoryStream(buffer))

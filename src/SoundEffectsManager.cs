@@ -48,6 +48,7 @@ public class SoundEffectsManager : MonoBehaviour
 		AudioSource source = instance.GetFreeSource();
 		source.transform.position = position;
 		source.clip = clip;
+		source.volume = SoundManager.GetInstance().volumeSFX;
 		source.loop = false;
 		source.Play();
 	}

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -17,6 +16,8 @@ public class SoundManager : MonoBehaviour
 	public bool enableSFX = true;
 	public bool enableMusic = true;
 	public SettingsData Settings = new SettingsData();
+	public float volumeSFX = 1f;
+	public float volumeMusic = 1f;
 
 	public static SoundManager GetInstance()
 	{
@@ -29,28 +30,57 @@ public class SoundManager : MonoBehaviour
 		return instance;
 	}
 
+	/// <summary>
+	/// The switch in the options: saved under FX_ON, which SoundManagerStartParams reads at start.
+	/// </summary>
 	public void TurnFX(bool on)
 	{
-		throw new NotImplementedException();
+		enableSFX = on;
+		Settings.SFXOn = on;
+		CheatToolkit.SetString("FX_ON", on.ToString());
 	}
 
+	/// <summary>
+	/// Not saved: the rewind and record screens turn the music off for a while. MusicSwitcher saves
+	/// the player's choice.
+	/// </summary>
 	public void TurnMusic(bool on)
 	{
-		throw new NotImplementedException();
+		enableMusic = on;
+		ApplyMusic();
 	}
 
 	public static void SetVolumeSFX(float volume)
 	{
-		throw new NotImplementedException();
+		SoundManager manager = GetInstance();
+		manager.volumeSFX = volume;
+		manager.enableSFX = volume > 0f;
+		manager.Settings.SFXOn = manager.enableSFX;
 	}
 
 	public static void SetVolumeMusic(float volume)
 	{
-		throw new NotImplementedException();
+		SoundManager manager = GetInstance();
+		manager.volumeMusic = volume;
+		manager.ApplyMusic();
 	}
 
 	public static void MuteMusic(bool mute)
 	{
-		throw new NotImplementedException();
+		SoundManager manager = GetInstance();
+		manager.enableMusic = !mute;
+		manager.ApplyMusic();
+	}
+
+	/// <summary>
+	/// The soundtrack plays from an audio source on the manager's object, when the scene gives it one.
+	/// </summary>
+	private void ApplyMusic()
+	{
+		AudioSource music = GetComponent<AudioSource>();
+		if (music == null)
+			return;
+		music.mute = !enableMusic;
+		music.volume = volumeMusic;
 	}
 }

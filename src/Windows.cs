@@ -289,15 +289,12 @@ public class Windows : MonoBehaviourExt {
 
     public static Window ShowPrompt(Type type, UnityEngine.Object fromObject, System.Action<Window> onYes, System.Action<Window> onNo) {
 
-        Window window = Instantiate_INTERNAL(type);
+        Window window = CreateInstance(type);
         DontDestroyOnLoad(window);
         Windows.OnWindowCreate(window, fromObject);
         window.Init(type, fromObject);
         window.RegisterEvent(EventHandlerType.PromptYes, onYes);
         window.RegisterEvent(EventHandlerType.PromptNo, onNo);
-
-        window.OnDestroyEvent += OnWindowDestroy;
-        Windows.windows.Add(window);
 
         // Routes PromptYes and PromptNo events to the callbacks registered above. OnPromptEvent
         // ignores other event types.

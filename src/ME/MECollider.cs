@@ -15,19 +15,43 @@ namespace ME
 
 		public event Action<MECollider> eventOnObjectCollision;
 
+		private MEMath.Bounds bounds;
+
+		/// <summary>
+		/// The box as it is now: the transform is read again on every call.
+		/// </summary>
 		public MEMath.Bounds GetBounds()
 		{
-			throw new NotImplementedException();
+			if (bounds == null)
+			{
+				bounds = new MEMath.Bounds();
+				bounds.transform = transform;
+			}
+			bounds.localSize = size;
+			bounds.UpdateFastCheckParts();
+			bounds.UpdateSlowCheckParts();
+			return bounds;
 		}
 
 		public bool Intersects(MECollider other)
 		{
-			throw new NotImplementedException();
+			MEMath.Bounds.HitInfo info = new MEMath.Bounds.HitInfo();
+			return Intersects(other, ref info);
 		}
 
 		public bool Intersects(MECollider other, ref MEMath.Bounds.HitInfo info)
 		{
-			throw new NotImplementedException();
+			return GetBounds().Intersects(other.GetBounds(), ref info);
+		}
+
+		void FixedUpdate()
+		{
+			if (waitForObjectCollision == null)
+				return;
+			if (Intersects(waitForObjectCollision) && eventOnObjectCollision != null)
+			{
+				eventOnObjectCollision(waitForObjectCollision);
+			}
 		}
 	}
 }

@@ -6,7 +6,7 @@ namespace ServerActions
 {
 	/// <summary>
 	/// Server settings, request parameter names and request builders. The server address is a
-	/// setting: the environment variable GAME_SERVER_URL, by default this machine.
+	/// setting: the environment variable GAME_SERVER_URL (ending in "/"), by default this machine.
 	/// </summary>
 	public static class Config
 	{

@@ -1,7 +1,7 @@
 using CustomDataTypes;
 using DataModel;
-using ErrorCodes;
-using Login;
+using static ErrorCodes;
+using static Login;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -1087,7 +1087,7 @@ namespace ServerActions
 			return obj;
 		}
 
-		public static void AddSerializationTask<T>(T data, ValidationCategory vc, GenericTask.AdditionalKey ak, bool forced = false) where T : ServerInit.IBaseInit
+		public static void AddSerializationTask<T>(T data, ValidationCategory vc, GenericTask.AdditionalKey ak = GenericTask.AdditionalKey.Default, bool forced = false) where T : ServerInit.IBaseInit
 		{
 			ServerActions.fuelRespawnTime = ServerActions.fuelRespawnTime;
 			if (!ServerActions.online)

@@ -7,7 +7,7 @@ namespace Utils
 {
     public static class TextAssetExtension
     {
-        public static string GetText(String path)
+        public static string GetText(this String path)
         {
             // Throws if no TextAsset is found at path. The asset is unloaded after the text is
             // copied.

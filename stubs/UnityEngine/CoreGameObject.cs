@@ -58,8 +58,6 @@ namespace UnityEngine
 
 		public bool activeSelf { get { return m_activeSelf; } }
 
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-
 		public bool activeInHierarchy
 		{
 			get
@@ -70,8 +68,6 @@ namespace UnityEngine
 				return !m_destroyed;
 			}
 		}
-
-		public bool isStatic { get; set; }
 
 		public void SetActive(bool value)
 		{
@@ -86,12 +82,6 @@ namespace UnityEngine
 				Lifecycle.ActivateTree(this);
 			else
 				Lifecycle.DeactivateTree(this);
-		}
-
-		public void SetActiveRecursively(bool state)
-		{
-			foreach (Transform t in m_transform.GetComponentsInChildren<Transform>(true))
-				t.gameObject.SetActive(state);
 		}
 
 		public Component AddComponent(Type componentType)
@@ -110,12 +100,6 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component
 		{
 			return (T)AddComponent(typeof(T));
-		}
-
-		public Component AddComponent(string className)
-		{
-			Type t = Lifecycle.FindType(className);
-			return t == null ? null : AddComponent(t);
 		}
 
 		public Component GetComponent(Type type)
@@ -165,12 +149,12 @@ namespace UnityEngine
 
 		public Component GetComponentInChildren(Type type)
 		{
-			return Lifecycle.InChildren(this, type, false, true) is Component c ? c : null;
+			return Lifecycle.InChildren(this, type, false) is Component c ? c : null;
 		}
 
 		public Component GetComponentInChildren(Type type, bool includeInactive)
 		{
-			return Lifecycle.InChildren(this, type, includeInactive, true) is Component c ? c : null;
+			return Lifecycle.InChildren(this, type, includeInactive) is Component c ? c : null;
 		}
 
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }

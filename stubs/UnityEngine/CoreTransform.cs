@@ -109,8 +109,6 @@ namespace UnityEngine
 			return t;
 		}
 
-		public Transform FindChild(string name) { return Find(name); }
-
 		public bool IsChildOf(Transform parent)
 		{
 			for (Transform t = this; (object)t != null; t = t.m_parent)

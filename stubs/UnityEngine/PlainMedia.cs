@@ -244,6 +244,31 @@ namespace UnityEngine
 		public bool animatePhysics;
 		public AnimationCullingType cullingType;
 		private List<AnimationState> m_States = new List<AnimationState>();
+		private int m_StatesOwnerId;
+
+		// A copy made by Instantiate shares its original's list: it takes copies of the states first.
+		private List<AnimationState> States
+		{
+			get
+			{
+				if (this.m_StatesOwnerId != this.GetInstanceID())
+				{
+					List<AnimationState> own = new List<AnimationState>();
+					foreach (AnimationState s in this.m_States)
+					{
+						AnimationState c = new AnimationState(s.clip, s.name);
+						c.speed = s.speed;
+						c.layer = s.layer;
+						c.wrapMode = s.wrapMode;
+						c.blendMode = s.blendMode;
+						own.Add(c);
+					}
+					this.m_States = own;
+					this.m_StatesOwnerId = this.GetInstanceID();
+				}
+				return this.m_States;
+			}
+		}
 
 		// There are no imported clips: a state asked for by name is made empty.
 		public AnimationState this[string name]
@@ -255,7 +280,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				foreach (AnimationState s in this.m_States)
+				foreach (AnimationState s in this.States)
 				{
 					if (s.Running(this.wrapMode))
 					{
@@ -268,7 +293,7 @@ namespace UnityEngine
 
 		private AnimationState State(string name)
 		{
-			foreach (AnimationState s in this.m_States)
+			foreach (AnimationState s in this.States)
 			{
 				if (s.name == name)
 				{
@@ -277,7 +302,7 @@ namespace UnityEngine
 			}
 			AnimationClip c = this.clip != null && this.clip.name == name ? this.clip : null;
 			AnimationState state = new AnimationState(c, name);
-			this.m_States.Add(state);
+			this.States.Add(state);
 			return state;
 		}
 
@@ -287,12 +312,12 @@ namespace UnityEngine
 			{
 				return this.State(this.clip.name);
 			}
-			return this.m_States.Count > 0 ? this.m_States[0] : null;
+			return this.States.Count > 0 ? this.States[0] : null;
 		}
 
 		public bool IsPlaying(string name)
 		{
-			foreach (AnimationState s in this.m_States)
+			foreach (AnimationState s in this.States)
 			{
 				if (s.name == name)
 				{
@@ -325,7 +350,7 @@ namespace UnityEngine
 		public bool Play(string animation, PlayMode mode)
 		{
 			AnimationState s = this.State(animation);
-			foreach (AnimationState other in this.m_States)
+			foreach (AnimationState other in this.States)
 			{
 				if (other != s && (mode == PlayMode.StopAll || other.layer == s.layer))
 				{
@@ -383,7 +408,7 @@ namespace UnityEngine
 
 		public void Stop()
 		{
-			foreach (AnimationState s in this.m_States)
+			foreach (AnimationState s in this.States)
 			{
 				s.enabled = false;
 				s.m_Time = 0f;
@@ -399,7 +424,7 @@ namespace UnityEngine
 
 		public void Rewind()
 		{
-			foreach (AnimationState s in this.m_States)
+			foreach (AnimationState s in this.States)
 			{
 				s.time = 0f;
 			}
@@ -426,12 +451,12 @@ namespace UnityEngine
 
 		public void RemoveClip(string clipName)
 		{
-			this.m_States.RemoveAll(s => s.name == clipName);
+			this.States.RemoveAll(s => s.name == clipName);
 		}
 
 		public AnimationClip GetClip(string name)
 		{
-			foreach (AnimationState s in this.m_States)
+			foreach (AnimationState s in this.States)
 			{
 				if (s.name == name)
 				{
@@ -443,12 +468,12 @@ namespace UnityEngine
 
 		public int GetClipCount()
 		{
-			return this.m_States.Count;
+			return this.States.Count;
 		}
 
 		public IEnumerator GetEnumerator()
 		{
-			return new List<AnimationState>(this.m_States).GetEnumerator();
+			return new List<AnimationState>(this.States).GetEnumerator();
 		}
 	}
 

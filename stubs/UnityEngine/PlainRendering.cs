@@ -172,7 +172,7 @@ namespace UnityEngine
 		public int lightmapIndex = -1;
 		private Material[] m_Materials = new Material[0];
 		private bool[] m_Instanced = new bool[0];
-		private Renderer m_Owner;
+		private int m_OwnerId;
 
 		public bool isVisible { get { return this.enabled && this.gameObject != null && this.gameObject.activeInHierarchy; } }
 
@@ -204,7 +204,7 @@ namespace UnityEngine
 			{
 				this.m_Materials = value == null ? new Material[0] : (Material[])value.Clone();
 				this.m_Instanced = new bool[this.m_Materials.Length];
-				this.m_Owner = this;
+				this.m_OwnerId = this.GetInstanceID();
 			}
 		}
 
@@ -256,11 +256,11 @@ namespace UnityEngine
 		// and its materials count as shared ones, as in Unity.
 		private void Own()
 		{
-			if (!ReferenceEquals(this.m_Owner, this))
+			if (this.m_OwnerId != this.GetInstanceID())
 			{
 				this.m_Materials = (Material[])this.m_Materials.Clone();
 				this.m_Instanced = new bool[this.m_Materials.Length];
-				this.m_Owner = this;
+				this.m_OwnerId = this.GetInstanceID();
 			}
 		}
 
@@ -388,7 +388,7 @@ namespace UnityEngine
 		// its first change, when it takes its own.
 		private sealed class Sheet
 		{
-			public Material owner;
+			public int ownerId;
 			public Dictionary<string, float> floats = new Dictionary<string, float>();
 			public Dictionary<string, Vector4> vectors = new Dictionary<string, Vector4>();
 			public Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
@@ -399,7 +399,7 @@ namespace UnityEngine
 			public Sheet Copy(Material newOwner)
 			{
 				Sheet s = new Sheet();
-				s.owner = newOwner;
+				s.ownerId = newOwner.GetInstanceID();
 				s.floats = new Dictionary<string, float>(this.floats);
 				s.vectors = new Dictionary<string, Vector4>(this.vectors);
 				s.textures = new Dictionary<string, Texture>(this.textures);
@@ -418,7 +418,7 @@ namespace UnityEngine
 		{
 			this.m_Shader = shader;
 			this.m_Sheet = new Sheet();
-			this.m_Sheet.owner = this;
+			this.m_Sheet.ownerId = this.GetInstanceID();
 		}
 
 		public Material(Material source)
@@ -440,7 +440,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (!ReferenceEquals(this.m_Sheet.owner, this))
+				if (this.m_Sheet.ownerId != this.GetInstanceID())
 				{
 					this.m_Sheet = this.m_Sheet.Copy(this);
 				}

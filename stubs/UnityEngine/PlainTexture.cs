@@ -25,6 +25,7 @@ namespace UnityEngine
 		private bool m_Mipmap;
 		private Color[] m_Pixels;
 		private byte[] m_Image;
+		private int m_PixelsOwnerId;
 
 		public Texture2D(int width, int height)
 			: this(width, height, TextureFormat.ARGB32, true)
@@ -52,7 +53,21 @@ namespace UnityEngine
 			if (this.m_Pixels == null || this.m_Pixels.Length != this.m_Width * this.m_Height)
 			{
 				this.m_Pixels = new Color[Math.Max(0, this.m_Width * this.m_Height)];
+				this.m_PixelsOwnerId = this.GetInstanceID();
 			}
+			return this.m_Pixels;
+		}
+
+		// A copy made by Instantiate shares its original's pixels until its first change.
+		private Color[] WritablePixels()
+		{
+			Color[] p = this.Pixels();
+			if (this.m_PixelsOwnerId != this.GetInstanceID())
+			{
+				this.m_Pixels = (Color[])p.Clone();
+				this.m_PixelsOwnerId = this.GetInstanceID();
+			}
+			this.m_Image = null;
 			return this.m_Pixels;
 		}
 
@@ -109,8 +124,7 @@ namespace UnityEngine
 			{
 				return;
 			}
-			this.Pixels()[y * this.m_Width + x] = color;
-			this.m_Image = null;
+			this.WritablePixels()[y * this.m_Width + x] = color;
 		}
 
 		public Color[] GetPixels()
@@ -133,9 +147,8 @@ namespace UnityEngine
 
 		public void SetPixels(Color[] colors)
 		{
-			Color[] p = this.Pixels();
+			Color[] p = this.WritablePixels();
 			Array.Copy(colors, p, Math.Min(colors.Length, p.Length));
-			this.m_Image = null;
 		}
 
 		public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
@@ -162,12 +175,11 @@ namespace UnityEngine
 
 		public void SetPixels32(Color32[] colors)
 		{
-			Color[] p = this.Pixels();
+			Color[] p = this.WritablePixels();
 			for (int i = 0; i < p.Length && i < colors.Length; i++)
 			{
 				p[i] = colors[i];
 			}
-			this.m_Image = null;
 		}
 
 		public void Apply()

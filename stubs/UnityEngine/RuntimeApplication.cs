@@ -17,8 +17,6 @@ namespace UnityEngine
 
 		public static string loadedLevelName { get { return s_loadedLevelName; } }
 		public static int loadedLevel { get { return s_loadedLevel; } }
-		public static int levelCount { get { return EngineHost.SceneNames.Count; } }
-		public static bool isLoadingLevel { get { return false; } }
 
 		public static void LoadLevel(string name) { EngineHost.RequestLoad(name, EngineHost.SceneNames.IndexOf(name), null); }
 
@@ -45,12 +43,8 @@ namespace UnityEngine
 
 		public static void LoadLevelAdditive(int index) { }
 
-		public static AsyncOperation LoadLevelAdditiveAsync(string name) { return new AsyncOperation { m_isDone = true, m_progress = 1f }; }
-
 		public static bool isPlaying { get { return true; } }
 		public static bool isEditor { get { return false; } }
-		public static bool isWebPlayer { get { return false; } }
-		public static bool isMobilePlatform { get { return false; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
@@ -73,8 +67,6 @@ namespace UnityEngine
 		}
 
 		public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar); } }
-
-		public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
 
 		public static string temporaryCachePath
 		{
@@ -105,8 +97,6 @@ namespace UnityEngine
 		public static void CaptureScreenshot(string filename, int superSize) { }
 
 		public static void RegisterLogCallback(LogCallback handler) { s_logCallback = handler; }
-
-		public static void RegisterLogCallbackThreaded(LogCallback handler) { s_logCallback = handler; }
 	}
 
 	public sealed class PlayerPrefs
@@ -260,6 +250,14 @@ namespace UnityEngine
 
 		public static Object Load(string path, Type systemTypeInstance)
 		{
+			Object placed;
+			if (path != null && EngineHost.ResourceObjects.TryGetValue(path, out placed) && placed)
+			{
+				GameObject go = placed as GameObject;
+				if (go && typeof(Component).IsAssignableFrom(systemTypeInstance))
+					return go.GetComponent(systemTypeInstance);
+				return systemTypeInstance.IsInstanceOfType(placed) ? placed : null;
+			}
 			if (path == null || !systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
 				return null;
 			return LoadText(path);
@@ -308,6 +306,8 @@ namespace UnityEngine
 			{
 				TextWriter w = type == LogType.Log ? Console.Out : Console.Error;
 				w.WriteLine(type == LogType.Log ? message : type + ": " + message);
+				if (type == LogType.Exception)
+					w.WriteLine(stackTrace);
 			}
 			Application.LogCallback cb = Application.s_logCallback;
 			if (cb != null)

@@ -17,8 +17,6 @@ namespace UnityEngine
 		public GUIContent(string text, Texture image) { this.text = text; this.image = image; }
 		public GUIContent(Texture image) { this.image = image; text = ""; }
 		public GUIContent(GUIContent src) { text = src.text; image = src.image; tooltip = src.tooltip; }
-
-		public static GUIContent none { get { return new GUIContent(""); } }
 	}
 
 	public class GUIStyle
@@ -41,8 +39,6 @@ namespace UnityEngine
 			richText = other.richText;
 			font = other.font;
 		}
-
-		public static GUIStyle none { get { return new GUIStyle(); } }
 	}
 
 	public sealed class GUISkin : ScriptableObject
@@ -61,9 +57,9 @@ namespace UnityEngine
 	{
 		public delegate void WindowFunction(int id);
 
-		internal static string s_pendingClick;
+		internal static readonly List<string> s_pendingClicks = new List<string>();
 		internal static readonly Dictionary<string, string> s_pendingTypes = new Dictionary<string, string>();
-		static string s_click;
+		static List<string> s_clicks = new List<string>();
 		static Dictionary<string, string> s_types = new Dictionary<string, string>();
 		static int s_textFields;
 		static string s_lastLabel;
@@ -92,8 +88,8 @@ namespace UnityEngine
 		internal static void BeginPass()
 		{
 			EngineHost.GuiControls.Clear();
-			s_click = s_pendingClick;
-			s_pendingClick = null;
+			s_clicks = new List<string>(s_pendingClicks);
+			s_pendingClicks.Clear();
 			s_types = new Dictionary<string, string>(s_pendingTypes);
 			s_pendingTypes.Clear();
 			s_textFields = 0;
@@ -103,13 +99,13 @@ namespace UnityEngine
 
 		internal static void EndPass()
 		{
-			s_click = null;
+			s_clicks.Clear();
 			s_types.Clear();
 		}
 
 		internal static void Clear()
 		{
-			s_pendingClick = null;
+			s_pendingClicks.Clear();
 			s_pendingTypes.Clear();
 			EndPass();
 			color = backgroundColor = contentColor = Color.white;
@@ -127,9 +123,8 @@ namespace UnityEngine
 
 		static bool Clicked(string text)
 		{
-			if (s_click == null || s_click != text || !enabled)
+			if (!enabled || !s_clicks.Remove(text))
 				return false;
-			s_click = null;
 			changed = true;
 			return true;
 		}

@@ -15,12 +15,10 @@ namespace UnityEngine
 
 		public static float time { get { return (float)(s_inFixed ? s_fixedTime : s_time); } }
 		public static float deltaTime { get { return s_inFixed ? s_fixedDeltaTime : s_deltaTime; } }
-		public static float smoothDeltaTime { get { return s_deltaTime; } }
 		public static float unscaledTime { get { return (float)s_unscaledTime; } }
 		public static float unscaledDeltaTime { get { return s_unscaledDeltaTime; } }
 		public static float fixedTime { get { return (float)s_fixedTime; } }
 		public static float fixedDeltaTime { get { return s_fixedDeltaTime; } set { s_fixedDeltaTime = Math.Max(0.0001f, value); } }
-		public static float maximumDeltaTime { get; set; } = 0.3333333f;
 		public static float timeScale { get { return s_timeScale; } set { s_timeScale = Math.Max(0f, value); } }
 		public static float realtimeSinceStartup { get { return (float)s_realtime; } }
 		public static float timeSinceLevelLoad { get { return (float)(s_time - s_levelLoadTime); } }
@@ -35,7 +33,6 @@ namespace UnityEngine
 			s_inFixed = false;
 			s_timeScale = 1f;
 			s_fixedDeltaTime = 0.02f;
-			maximumDeltaTime = 0.3333333f;
 			frameCount = 0;
 			captureFramerate = 0;
 		}
@@ -47,6 +44,10 @@ namespace UnityEngine
 	{
 		/// <summary>Scene names by build index, for Application.LoadLevel (name to index and back).</summary>
 		public static List<string> SceneNames = new List<string>();
+
+		/// <summary>Objects the host places under a Resources path (prefabs): Resources.Load returns them, or
+		/// the component of the asked type on a GameObject, before looking for a text file.</summary>
+		public static readonly Dictionary<string, Object> ResourceObjects = new Dictionary<string, Object>();
 
 		/// <summary>Every url Application.OpenURL was given.</summary>
 		public static readonly List<string> OpenedUrls = new List<string>();
@@ -169,6 +170,7 @@ namespace UnityEngine
 			s_pendingLevel = null;
 			s_pendingOp = null;
 			GuiControls.Clear();
+			ResourceObjects.Clear();
 			GUI.Clear();
 			OpenedUrls.Clear();
 			KeysUp.Clear();
@@ -188,8 +190,9 @@ namespace UnityEngine
 		/// <summary>Sends OnApplicationPause(pause) to every running MonoBehaviour.</summary>
 		public static void SendPause(bool pause) { Messages.Broadcast("OnApplicationPause", pause, true); }
 
-		/// <summary>The first GUI.Button or GUI.Toggle with this text in the next OnGUI pass is clicked.</summary>
-		public static void Click(string text) { GUI.s_pendingClick = text; }
+		/// <summary>The first GUI.Button or GUI.Toggle with this text in the next OnGUI pass is clicked
+		/// (returns true; a Toggle flips). Several clicks may wait for the same pass.</summary>
+		public static void Click(string text) { GUI.s_pendingClicks.Add(text); }
 
 		/// <summary>In the next OnGUI pass, the TextField/TextArea picked by field returns value. field is the
 		/// control's index among the pass's text fields, its current text, or the text of the Label just before it.</summary>

@@ -13,7 +13,6 @@ namespace UnityEngine
 		// Every MonoBehaviour ever attached and not yet swept, in creation order.
 		internal static readonly List<MonoBehaviour> s_behaviours = new List<MonoBehaviour>();
 		static readonly List<KeyValuePair<Object, double>> s_pendingDestroy = new List<KeyValuePair<Object, double>>();
-		static readonly Dictionary<string, Type> s_typesByName = new Dictionary<string, Type>();
 
 		internal static void Register(MonoBehaviour mb)
 		{
@@ -109,7 +108,7 @@ namespace UnityEngine
 			return list;
 		}
 
-		internal static Component InChildren(GameObject go, Type type, bool includeInactive, bool first)
+		internal static Component InChildren(GameObject go, Type type, bool includeInactive)
 		{
 			List<Component> list = new List<Component>();
 			CollectChildren(go, type, includeInactive, list);
@@ -131,24 +130,6 @@ namespace UnityEngine
 			foreach (Transform child in go.m_transform.m_children)
 				if (includeInactive || child.m_gameObject.m_activeSelf)
 					Collect(child.m_gameObject, type, includeInactive, list);
-		}
-
-		internal static Type FindType(string name)
-		{
-			Type found;
-			if (s_typesByName.TryGetValue(name, out found))
-				return found;
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type[] types;
-				try { types = a.GetTypes(); }
-				catch (ReflectionTypeLoadException e) { types = e.Types; }
-				foreach (Type t in types)
-					if (t != null && t.Name == name && typeof(Component).IsAssignableFrom(t))
-						found = t;
-			}
-			s_typesByName[name] = found;
-			return found;
 		}
 
 		// ---- destroy ----

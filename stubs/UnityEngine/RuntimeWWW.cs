@@ -46,7 +46,7 @@ namespace UnityEngine
 			get
 			{
 				Dictionary<string, string> h = new Dictionary<string, string>();
-				h["Content-Type"] = m_multipart ? "multipart/form-data; boundary=\"" + m_boundary + "\"" : "application/x-www-form-urlencoded";
+				h["Content-Type"] = m_multipart ? "multipart/form-data; boundary=" + m_boundary : "application/x-www-form-urlencoded";
 				return h;
 			}
 		}
@@ -68,7 +68,7 @@ namespace UnityEngine
 				}
 				foreach (Part p in m_parts)
 				{
-					string head = "--" + m_boundary + "\r\nContent-Type: " + p.MimeType + "\r\nContent-disposition: form-data; name=\"" + p.Name + "\""
+					string head = "--" + m_boundary + "\r\nContent-Type: " + p.MimeType + "\r\nContent-Disposition: form-data; name=\"" + p.Name + "\""
 						+ (p.FileName != null ? "; filename=\"" + p.FileName + "\"" : "") + "\r\n\r\n";
 					byte[] hb = Encoding.UTF8.GetBytes(head);
 					s.Write(hb, 0, hb.Length);
@@ -176,8 +176,6 @@ namespace UnityEngine
 		public void Dispose() { m_cancel.Cancel(); }
 
 		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
-
-		public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) { return new WWW(url); }
 
 		public static string EscapeURL(string s) { return EscapeURL(s, Encoding.UTF8); }
 

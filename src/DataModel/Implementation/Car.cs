@@ -230,7 +230,7 @@ namespace DataModel.Implementation
         {
             ColorId[] colors = CarColors.GetColors(_specification.CarId);
 
-            ColorsInfo = (from colorId in colors
+            ColorsInfo = (from colorId in colors.Distinct()
                           select new ColorInfo
                                      {
                                          ColorId = colorId,
@@ -240,7 +240,7 @@ namespace DataModel.Implementation
 
         private void RefreshVinylsInfo()
         {
-            VinylsInfo = (from vinylId in Enum.GetValues(typeof(VinylId)).Cast<VinylId>()
+            VinylsInfo = (from vinylId in Enum.GetValues(typeof(VinylId)).Cast<VinylId>().Distinct()
                           select new VinylInfo
                           {
                               VinylId = vinylId,
@@ -250,7 +250,7 @@ namespace DataModel.Implementation
 
         private void RefreshDisksInfo()
         {
-            DisksInfo = (from disksId in Enum.GetValues(typeof(DisksId)).Cast<DisksId>()
+            DisksInfo = (from disksId in Enum.GetValues(typeof(DisksId)).Cast<DisksId>().Distinct()
                          select new DisksInfo
                          {
                              DisksId = disksId,

@@ -100,7 +100,7 @@ namespace DataModel.Purchases
             return result;
         }
 
-        internal static PurchaseResult Validate(ColorPurchase purchase, GameDatas datas, GameSettings settings)
+        internal static PurchaseResult Validate(this ColorPurchase purchase, GameDatas datas, GameSettings settings)
         {
             CarSpecification car = datas.GetCar(purchase.CarId);
 
@@ -130,7 +130,7 @@ namespace DataModel.Purchases
             return result;
         }
 
-        internal static PurchaseResult Validate(DisksPurchase purchase, GameDatas datas, GameSettings settings)
+        internal static PurchaseResult Validate(this DisksPurchase purchase, GameDatas datas, GameSettings settings)
         {
             CarSpecification car = datas.GetCar(purchase.CarId);
 
@@ -161,7 +161,7 @@ namespace DataModel.Purchases
             return result;
         }
 
-        internal static PurchaseResult Validate(NeonPurchase purchase, GameDatas datas, GameSettings settings)
+        internal static PurchaseResult Validate(this NeonPurchase purchase, GameDatas datas, GameSettings settings)
         {
             CarSpecification car = datas.GetCar(purchase.CarId);
 
@@ -192,7 +192,7 @@ namespace DataModel.Purchases
             return result;
         }
 
-        internal static PurchaseResult Validate(VinylPurchase purchase, GameDatas datas, GameSettings settings)
+        internal static PurchaseResult Validate(this VinylPurchase purchase, GameDatas datas, GameSettings settings)
         {
             CarSpecification car = datas.GetCar(purchase.CarId);
 

@@ -1,0 +1,14 @@
+using DataModel.DataSpace;
+
+namespace DataModel
+{
+    /// <summary>
+    /// The offer to go on with a race after a fatal accident.
+    /// </summary>
+    public interface IRaceContinuation
+    {
+        Price ContinuationPrice { get; }
+
+        PurchaseResult PurchaseContinuation(Currency currency);
+    }
+}
