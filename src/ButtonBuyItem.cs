@@ -15,6 +15,21 @@ public class ButtonBuyItem : MonoBehaviour {
     public event Action<Currency> ButtonClickedEvent;
 
     void OnClick() {
-        throw new NotImplementedException();
+        // As OfferCheck.Check: until the offer is purchased the click shows the offer instead.
+        if (offerId >= 0 && !Offers.IsPurchased(offerId)) {
+            Offers.Offer offer = Offers.Find(offerId);
+            if (offer == null) {
+                DataOwnerSample.ShowNoConnectionPopup();
+                return;
+            }
+            bool purchased = Offers.TryToPurchase(offer);
+            DataOwnerSample.Instance.ShowOfferInfo(offer);
+            if (!purchased) {
+                return;
+            }
+        }
+        if (ButtonClickedEvent != null) {
+            ButtonClickedEvent(currency);
+        }
     }
 }

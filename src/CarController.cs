@@ -180,7 +180,8 @@ public class CarController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The car goes back to where it crashed, on the road's centre line, and drives on.
+	/// The car goes back to where it crashed, on the road's centre line, with the off-road meter
+	/// empty, and drives on.
 	/// </summary>
 	private void Revive()
 	{
@@ -196,6 +197,8 @@ public class CarController : MonoBehaviour
 			target.z = 0f;
 			smoothFollow.target.position = target;
 		}
+		if (WheelBreaker.instance != null)
+			WheelBreaker.Reset();
 		if (UIRewindController.instance != null)
 			UIRewindController.instance.Show();
 		TweenerGlobal.instance.removeTweens(this);

@@ -182,7 +182,7 @@ public class DataModelSample : MonoBehaviour
 		readonly IAccount _account;
 		readonly ICarShop _carShop;
 		CarId? _selectedCar;
-		Price _totalPrice;
+		Price _totalPrice = new Price();
 		ColorId _colorId;
 
 

@@ -715,11 +715,11 @@ public class DataOwnerSample : MonoBehaviour {
             this._dataModel = DataModelFactory.Create( this, gameProfile, false );
             this.RaiseDataModelChangedEvent();
 			PlayerPrefs.SetString(GetDeviceId() + "1", _instance._dataModel.UniqueId);
+			PlayerPrefs.SetInt("NewVersion1.6", 1);
 			FacebookController.deprecateLogin = true;
 		}
         CheckOldVersion(uniqueGameDataId);
         CheckForAwardPopups();
-        ServerActions.ServerActions.fuelRespawnTime = ServerActions.ServerActions.fuelRespawnTime;
         // The first load only shows popups. Later calls save the datas and reload RaceMapMenu
         // through the Loading scene after 0.5 s.
         if (isFirstLoad) {

@@ -54,15 +54,6 @@ public class LBMobBehaviour : MonoBehaviourExt
 	
 	private bool initialCanTurn = false;
 	
-	private void Awake()
-	{
-		// These events are static, so each car's Awake replaces every handler added before it;
-		// subscribers must register after the cars have awoken.
-		OnMirrorHit = delegate(LBMobBehaviour a) { };
-		OnCrash 	= delegate(LBMobBehaviour a) { };
-		OnDespawn 	= delegate(LBMobBehaviour a) { };
-	}
-	
 	private void OnEnable()
 	{
 		isMirrorHit = false;

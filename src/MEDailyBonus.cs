@@ -35,9 +35,6 @@ public class MEDailyBonus : MonoBehaviourExt {
 			yield break;
 		}
 
-		// Read before UserWasToday, so on a new day this still holds the old streak index and the
-		// bonus shown lags the stored increment by one.
-		int currentIndex = CheatToolkit.GetInt("MEDailyBonus.currentIndex", 0);
 		if (UserWasToday()) {
 			
 			buttonContainer.SetActive(false);
@@ -45,6 +42,7 @@ public class MEDailyBonus : MonoBehaviourExt {
 			yield break;
 		}
 
+		int currentIndex = CheatToolkit.GetInt("MEDailyBonus.currentIndex", 0);
 		buttonContainer.SetActive(true);
 
 		int imax = items.Length;

@@ -1,4 +1,4 @@
-using System;
+using DataModel.DataSpace;
 using UnityEngine;
 
 /// <summary>
@@ -7,14 +7,74 @@ using UnityEngine;
 /// </summary>
 public class MEMapsUIItem : MonoBehaviourExt {
 
+    public UITexture mapPicture;
+    public UILabel mapTitle;
+    public GameObject lockedContainer;
+    public UILabel neededLevel;
+    public MEMissionsUIList missionsList;
+    public MELeaguesUIList leaguesList;
+
+    private MEMapsUITypeChoose.Category category;
+    private MEMapInfo mapInfo;
+    private bool locked;
+
+    /// <summary>
+    /// A map locked by the player's level shows the needed level and neither list.
+    /// </summary>
     public void Init(MEMapsUITypeChoose.Category category, MEMapInfo mapInfo, bool selected) {
-        throw new NotImplementedException();
+
+        this.category = category;
+        this.mapInfo = mapInfo;
+
+        this.mapTitle.text = mapInfo.GetTitle();
+        this.mapPicture.mainTexture = mapInfo.GetPicture();
+
+        this.locked = mapInfo.IsLockedByLevel(category, DataOwnerSample.DataModel.Account.Level);
+        this.lockedContainer.SetActive(this.locked);
+        this.neededLevel.text = mapInfo.GetNeededLevel(category).ToString();
+
+        this.missionsList.gameObject.SetActive(this.IsCampaign() && !this.locked);
+        this.leaguesList.gameObject.SetActive(!this.IsCampaign() && !this.locked);
+        if (this.locked) return;
+
+        if (this.IsCampaign()) {
+            this.missionsList.Init(mapInfo);
+        } else {
+            this.leaguesList.Init(mapInfo);
+        }
     }
 
     /// <summary>
-    /// Init must come first.
+    /// Init must come first. Sets the shared start-race state so the next race launched loads this
+    /// map and scene with its bots; a locked map gets no scene, so nothing starts.
     /// </summary>
     public void Activate() {
-        throw new NotImplementedException();
+
+        MEMissions.type = this.IsCampaign() ? MEMissions.Type.Campaign : MEMissions.Type.FreeRide;
+        MEMissions.mapInfo = this.mapInfo;
+
+        StartRaceTrackOnClick.raceToStartLBType = this.mapInfo.type;
+        StartRaceTrackOnClick.raceToStartMapId = this.mapInfo.mapId;
+        StartRaceTrackOnClick.raceToStartOfferId = this.mapInfo.offerId;
+        StartRaceTrackOnClick.raceToStartSceneName = this.locked ? null : this.mapInfo.sceneName;
+        StartRaceTrackOnClick.currentBots = this.mapInfo.bots.GetList();
+
+        StartRaceTrackOnClick.raceToStartClassOfCar = ClassId.Class1;
+        StartRaceTrackOnClick.raceToStartRaceMode = RaceMode.Standart;
+
+        if (!this.IsCampaign()) {
+            MEStatistic.FreeRide.Start(this.mapInfo.mapId, this.mapInfo.bots.GetLeagueIndex());
+        }
+    }
+
+    /// <summary>
+    /// Tapping a card picks its map.
+    /// </summary>
+    void OnClick() {
+        this.Activate();
+    }
+
+    private bool IsCampaign() {
+        return (this.category & MEMapsUITypeChoose.Category.Campaign) != 0;
     }
 }

@@ -1,4 +1,4 @@
-using System;
+using DataModel.DataSpace;
 using UnityEngine;
 
 /// <summary>
@@ -6,11 +6,49 @@ using UnityEngine;
 /// </summary>
 public class MEMapsUIStartRace : MonoBehaviour {
 
+    public GameObject classNeededPopup;
+
+    private MEMapInfo mapInfo;
+    private MEMapInfo.Mission mission;
+    private MEMapInfo.Mission.Complexity complexity;
+    private MEMapInfo.ComplexityLevel complexityLevel;
+
     public void Init(MEMapInfo mapInfo, MEMapInfo.Mission mission, MEMapInfo.Mission.Complexity complexity, MEMapInfo.ComplexityLevel complexityLevel) {
-        throw new NotImplementedException();
+        this.mapInfo = mapInfo;
+        this.mission = mission;
+        this.complexity = complexity;
+        this.complexityLevel = complexityLevel;
     }
 
+    /// <summary>
+    /// The mission and the race selection go into the shared statics, then the race starts as
+    /// StartRaceButton starts it.
+    /// </summary>
     void OnClick() {
-        throw new NotImplementedException();
+        if (!enabled)
+            return;
+
+        MEMissions.mapInfo = this.mapInfo;
+        MEMissions.currentMission = this.mission;
+        MEMissions.currentComplexityLevel = this.complexityLevel;
+        MEMissions.currentComplexity = this.complexity;
+        MEMissions.type = MEMissions.Type.Campaign;
+
+        StartRaceTrackOnClick.raceToStartLBType = this.mapInfo.type;
+        StartRaceTrackOnClick.raceToStartMapId = this.mapInfo.mapId;
+        StartRaceTrackOnClick.raceToStartOfferId = this.mapInfo.offerId;
+        StartRaceTrackOnClick.raceToStartSceneName = this.mapInfo.sceneName;
+        StartRaceTrackOnClick.currentBots = this.mapInfo.bots.GetList();
+        StartRaceTrackOnClick.raceToStartClassOfCar = ClassId.Class1;
+        StartRaceTrackOnClick.raceToStartRaceMode = RaceMode.Standart;
+
+        MEStatistic.Missions.Start(this.mapInfo.mapId, this.mission.id, this.complexityLevel);
+
+        if (!StartRaceTrackOnClick.IsClassOk(StartRaceTrackOnClick.raceToStartClassOfCar)) {
+            classNeededPopup.SetActive(true);
+            return;
+        }
+
+        MissionObserver.ShowMissionBuyOrStartRace();
     }
 }

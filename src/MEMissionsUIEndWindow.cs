@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -6,7 +5,13 @@ using UnityEngine;
 /// </summary>
 public class MEMissionsUIEndWindow : MonoBehaviourExt {
 
+    /// <summary>
+    /// Holds MEMissionCompletedWindow (or the failed text) and the next-mission buttons.
+    /// </summary>
+    public MEMissionsWindow window;
+
     public void Show() {
-        throw new NotImplementedException();
+        this.gameObject.SetActive(true);
+        this.window.ShowWindow();
     }
 }

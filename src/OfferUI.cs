@@ -6,4 +6,20 @@ using UnityEngine;
 public class OfferUI : MonoBehaviour {
 
     public Offers.Offer currentOffer;
+    public OffersUIItem item;
+
+    private Offers.Offer shownOffer;
+
+    void Update() {
+        if (currentOffer == shownOffer) {
+            return;
+        }
+        if (shownOffer != null) {
+            shownOffer.OnUIHide(item);
+        }
+        shownOffer = currentOffer;
+        if (shownOffer != null) {
+            item.SetInfo(shownOffer, Offers.Start);
+        }
+    }
 }

@@ -25,6 +25,8 @@ public class RaceResultView : MonoBehaviourExt
     public RaceResultItem totalCashLabel;
     public ApplifierImpactCash applifierCash;
 
+    private static RaceResult paidResults;
+
 	public void OnEnable()
 	{
 		dragPanel.SetValue(Vector2.zero, false);
@@ -40,13 +42,18 @@ public class RaceResultView : MonoBehaviourExt
 		else
 		{
 		    result = new MERaceResult(DataOwnerSample.DataModel.RaceManager.LastResults);
-		    MERaceResult total = MERaceResult.LoadFromPrefs(StartRaceTrackOnClick.raceToStartMapId);
-		    if (total == null)
-		        total = new MERaceResult();
-		    // The last race is folded into the per-track total before saving, so every enable in
-		    // this mode adds it again.
-		    total.Add(result);
-		    MERaceResult.SaveToPrefs(StartRaceTrackOnClick.raceToStartMapId, total);
+		    // The last race is folded into the per-track total and paid once; showing it again
+		    // only shows it.
+		    if (paidResults != DataOwnerSample.DataModel.RaceManager.LastResults)
+		    {
+		        paidResults = DataOwnerSample.DataModel.RaceManager.LastResults;
+		        MERaceResult total = MERaceResult.LoadFromPrefs(StartRaceTrackOnClick.raceToStartMapId);
+		        if (total == null)
+		            total = new MERaceResult();
+		        total.Add(result);
+		        MERaceResult.SaveToPrefs(StartRaceTrackOnClick.raceToStartMapId, total);
+		        DataOwnerSample.DataModel.Account.AddCash(result.totalCash);
+		    }
 		}
 	    
 		if (result == null)
@@ -72,8 +79,5 @@ public class RaceResultView : MonoBehaviourExt
 		totalCashLabel.SetValue(result.totalCash);
         if (applifierCash != null)
             applifierCash.cashValue = result.totalCash;
-        // Cash is credited each time the view is enabled, so re-enabling credits the same amount
-        // again.
-        DataOwnerSample.DataModel.Account.AddCash(result.totalCash);
 	}
 }

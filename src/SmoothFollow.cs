@@ -97,7 +97,6 @@ public class SmoothFollow : MonoBehaviour {
     {
         clampedRight = false;
         clampedLeft = false;
-        LogTime();
         ResetTime();
         WheelBreaker.isActive = true;
         MEMissions.EndRegister(MEMapInfo.Mission.Complexity.Task.Id.RailSide);

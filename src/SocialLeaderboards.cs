@@ -1,3 +1,5 @@
+// Stand-in for the platform's games service (sign-in, leaderboards and achievements), as the game
+// wraps it: there is no such service here, so the player stays signed out and the calls do nothing.
 using System;
 using UnityEngine;
 
@@ -11,25 +13,21 @@ public static class SocialLeaderboards {
     public static bool IsLogined;
 
     public static void ForceLogin() {
-        throw new NotImplementedException();
     }
 
     public static void ShowAchievements() {
-        throw new NotImplementedException();
     }
 
     public static void ShowLeaderboards() {
-        throw new NotImplementedException();
     }
 
     /// <summary>
     /// The board or achievement id: the Android resource name or the iOS key.
     /// </summary>
     public static string GetID(string androidResName, string iosKey) {
-        throw new NotImplementedException();
+        return androidResName;
     }
 
     public static void ReportScore(string id, long score) {
-        throw new NotImplementedException();
     }
 }

@@ -32,7 +32,7 @@ public class SocialLoginButtons : MonoBehaviour
         };
         
         UIEventListener.Get(leaderboardsButton).onClick += go => {
-            SocialLeaderboards.ShowAchievements();
+            SocialLeaderboards.ShowLeaderboards();
         };
     }
 }

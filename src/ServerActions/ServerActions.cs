@@ -72,16 +72,16 @@ namespace ServerActions
 		{
 			get
 			{
-				return ServerActions._fuelRespawnTime;
-			}
-			set
-			{
 				int num = 0;
 				if (DataOwnerSample.DataModel != null)
 				{
 					num = DataOwnerSample.DataModel.Garage.GetCarsFuelBonus();
 				}
-				ServerActions._fuelRespawnTime = value - (long)num;
+				return ServerActions._fuelRespawnTime - (long)num;
+			}
+			set
+			{
+				ServerActions._fuelRespawnTime = value;
 			}
 		}
 
@@ -225,6 +225,7 @@ namespace ServerActions
 				{
 					MELeaderInfo me = (cachedLeaderboards[text].me.points < my.points) ? my : cachedLeaderboards[text].me;
 					me.number = cachedLeaderboards[text].me.number;
+					cachedLeaderboards[text].me = me;
 					CachedLeaderboardArgument cachedArgument = new CachedLeaderboardArgument(cachedLeaderboards[text]);
 					callback(cachedArgument);
 					return;
@@ -1089,7 +1090,6 @@ namespace ServerActions
 
 		public static void AddSerializationTask<T>(T data, ValidationCategory vc, GenericTask.AdditionalKey ak = GenericTask.AdditionalKey.Default, bool forced = false) where T : ServerInit.IBaseInit
 		{
-			ServerActions.fuelRespawnTime = ServerActions.fuelRespawnTime;
 			if (!ServerActions.online)
 			{
 				return;

@@ -81,7 +81,7 @@ public static class UnityPlayer
 		if (text == shown)
 			return;
 		shown = text;
-		output.WriteLine(text);
+		output.WriteLine(text.Length > 0 ? text : "(nothing drawn)");
 		output.WriteLine();
 	}
 

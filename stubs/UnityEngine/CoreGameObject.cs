@@ -91,6 +91,7 @@ namespace UnityEngine
 					if (t != null && (object)GetComponent(t) == null)
 						AddComponent(t);
 			Component c = (Component)Activator.CreateInstance(componentType, true);
+			Copier.InitSerialized(c);
 			Attach(c);
 			if (activeInHierarchy && c is MonoBehaviour)
 				Lifecycle.Activate((MonoBehaviour)c);

@@ -145,6 +145,7 @@ namespace UnityEngine
 		public static ScriptableObject CreateInstance(Type type)
 		{
 			ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
+			Copier.InitSerialized(so);
 			Messages.Send(so, "Awake");
 			Messages.Send(so, "OnEnable");
 			return so;

@@ -392,6 +392,21 @@ namespace UnityEngine
 			return plan;
 		}
 
+		// A script added at run time gets its serialized arrays and lists empty, not null, as in Unity.
+		internal static void InitSerialized(object o)
+		{
+			foreach (Plan p in PlanFor(o.GetType()))
+			{
+				Type t = p.Field.FieldType;
+				if (p.All || p.Field.GetValue(o) != null)
+					continue;
+				if (t.IsArray)
+					p.Field.SetValue(o, Array.CreateInstance(t.GetElementType(), 0));
+				else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+					p.Field.SetValue(o, Activator.CreateInstance(t));
+			}
+		}
+
 		static bool IsSerialized(FieldInfo f)
 		{
 			if (f.IsInitOnly || f.IsNotSerialized)

@@ -116,6 +116,12 @@ namespace UnityEngine
 					m_bytes = File.ReadAllBytes(uri.LocalPath);
 					return;
 				}
+				// This machine's network is loopback only: other hosts answer with an error, uncontacted.
+				if (!uri.IsLoopback)
+				{
+					m_error = "Could not resolve host: " + uri.Host;
+					return;
+				}
 				HttpRequestMessage request = new HttpRequestMessage(postData != null ? HttpMethod.Post : HttpMethod.Get, uri);
 				if (postData != null)
 					request.Content = new ByteArrayContent(postData);

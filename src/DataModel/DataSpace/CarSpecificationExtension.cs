@@ -1,5 +1,3 @@
-using System;
-
 namespace DataModel.DataSpace
 {
     /// <summary>
@@ -9,42 +7,42 @@ namespace DataModel.DataSpace
     {
         public static bool IsPurchased(this CarSpecification specification, ColorId colorId)
         {
-            throw new NotImplementedException();
+            return specification.PurchasedColors.Contains(colorId);
         }
 
         public static bool IsPurchased(this CarSpecification specification, VinylId vinylId)
         {
-            throw new NotImplementedException();
+            return specification.PurchasedVinyls.Contains(vinylId);
         }
 
         public static bool IsPurchased(this CarSpecification specification, DisksId disksId)
         {
-            throw new NotImplementedException();
+            return specification.PurchasedDisks.Contains(disksId);
         }
 
         public static bool IsPurchased(this CarSpecification specification, NeonId neonId)
         {
-            throw new NotImplementedException();
+            return specification.PurchasedNeons.Contains(neonId);
         }
 
         public static void Add(this CarSpecification specification, ColorId colorId)
         {
-            throw new NotImplementedException();
+            specification.PurchasedColors.Add(colorId);
         }
 
         public static void Add(this CarSpecification specification, VinylId vinylId)
         {
-            throw new NotImplementedException();
+            specification.PurchasedVinyls.Add(vinylId);
         }
 
         public static void Add(this CarSpecification specification, DisksId disksId)
         {
-            throw new NotImplementedException();
+            specification.PurchasedDisks.Add(disksId);
         }
 
         public static void Add(this CarSpecification specification, NeonId neonId)
         {
-            throw new NotImplementedException();
+            specification.PurchasedNeons.Add(neonId);
         }
     }
 }

@@ -140,7 +140,8 @@ namespace DataModel.DataSpace
 
 				RegistrationDateTime = this.RegistrationDateTime,
 				_userName = this._userName,
-				_isTutorialCompleted = this._isTutorialCompleted
+				_isTutorialCompleted = this._isTutorialCompleted,
+				_isFacebookAwardCompleted = this._isFacebookAwardCompleted
 			};
 		}
 
@@ -333,17 +334,18 @@ namespace DataModel.DataSpace
 		[System.Xml.Serialization.XmlIgnore]
 		public ObscuredInt Tankage
 		{
-			// Reads include the garage's car fuel bonus when DataModel exists, but the setter
-			// compares and stores only the base value, and SaveBinary writes only the base. For
-			// example, base 5 plus bonus 2 reads as 7.
+			// Reads include the garage's car max-fuel bonus when DataModel exists; the setter takes
+			// a value with that bonus and stores the base, which SaveBinary writes. For example,
+			// base 5 plus bonus 2 reads as 7, and setting 12 stores 10.
 			get { return (ObscuredInt)(_tankage + (DataOwnerSample.DataModel != null ? DataOwnerSample.DataModel.Garage.GetCarsMaxFuelBonus() : 0)); } 
 			set
 			{
+				value = value - (Tankage - _tankage);
 				if (_tankage != value)
 				{
 					_tankage = value;
 					GameDatasFactory.Prefs.SaveGameDatas(this);
-					if (TankageChangedEvent != null) TankageChangedEvent(value);
+					if (TankageChangedEvent != null) TankageChangedEvent(Tankage);
 				}
 			}
 		}

@@ -66,7 +66,7 @@ namespace DataModel.DataSpace
         {
             // Integer division: with base 100, step 20 and tankage 140 the level is 1 + 40/20 = 3.
             // A step of 0 throws.
-            int priceLevel = 1 + ((int) gameDatas.Tankage - settings.FuelSettings.TankageBase) /
+            int priceLevel = 1 + (gameDatas.XmlTankage - settings.FuelSettings.TankageBase) /
                              settings.FuelSettings.TankageUpgrade;
             // A factor of 50 at level 3 gives 50 * sqrt(3) ≈ 86.6, cut to 86.
             double price = settings.FuelSettings.TankageUpgradePriceFactor * Math.Sqrt(priceLevel);

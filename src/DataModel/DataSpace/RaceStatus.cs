@@ -1,7 +1,9 @@
 namespace DataModel.DataSpace
 {
     /// <summary>
-    /// Wait is the same state as InProgress: a race that runs.
+    /// A race runs (InProgress, also named Wait) from StartRace until it stops: Finished when
+    /// Stop took its result, Disposed when RaceManager.StopRace dropped it unfinished. No race is
+    /// ever Started: StartRace hands out a race already running.
     /// </summary>
     public enum RaceStatus : byte
     {

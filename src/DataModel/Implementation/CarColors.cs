@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using DataModel.DataSpace;
 
 namespace DataModel.Implementation
@@ -8,9 +9,12 @@ namespace DataModel.Implementation
     /// </summary>
     internal static class CarColors
     {
+        /// <summary>
+        /// Every car is offered every colour.
+        /// </summary>
         internal static ColorId[] GetColors(CarId carId)
         {
-            throw new NotImplementedException();
+            return Enum.GetValues(typeof(ColorId)).Cast<ColorId>().Distinct().ToArray();
         }
     }
 }

@@ -92,7 +92,7 @@ namespace DataModel.Implementation
             {
                 MENewItemUnlockedWindow.ShowNewCar(carId);
 
-                var specification = new CarSpecification(carId, colorId, vinylId, disksId);
+                var specification = _datas.CarParams.Cars.Single(item => item.CarId == carId);
 
                 var newOne = new Car(this, specification, _settings.GetCarClass(specification.CarId));
                 _items = _items.Concat(new[] { newOne }).ToArray();
@@ -152,6 +152,7 @@ namespace DataModel.Implementation
 
             if (result == PurchaseResult.Success)
             {
+                _datas.GetCar(tune.CarId).ColorId = tune.ColorId;
                 GameDatasFactory.Prefs.SaveGameDatas(_datas, false);
                 ServerActions.ServerActions.AddSerializationTask(_datas, ValidationCategory.AdvertisingFuel, GenericTask.AdditionalKey.Default, false);
                 return true;
@@ -162,6 +163,7 @@ namespace DataModel.Implementation
 
         public bool Set(VinylTune tune)
         {
+            _datas.GetCar(tune.CarId).VinylId = tune.VinylId;
             ServerActions.ServerActions.AddSerializationTask(_datas, ValidationCategory.AdvertisingFuel, GenericTask.AdditionalKey.Default, false);
             GameDatasFactory.Prefs.SaveGameDatas(_datas, false);
             return true;
@@ -169,6 +171,7 @@ namespace DataModel.Implementation
 
         public bool Set(DisksTune tune)
         {
+            _datas.GetCar(tune.CarId).DisksId = tune.DisksId;
             ServerActions.ServerActions.AddSerializationTask(_datas, ValidationCategory.AdvertisingFuel, GenericTask.AdditionalKey.Default, false);
             GameDatasFactory.Prefs.SaveGameDatas(_datas, false);
             return true;
@@ -176,6 +179,7 @@ namespace DataModel.Implementation
 
         public bool Set(NeonTune tune)
         {
+            _datas.GetCar(tune.CarId).NeonId = tune.NeonId;
             ServerActions.ServerActions.AddSerializationTask(_datas, ValidationCategory.AdvertisingFuel, GenericTask.AdditionalKey.Default, false);
             GameDatasFactory.Prefs.SaveGameDatas(_datas, false);
             return true;

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using DataModel.DataSpace;
 
@@ -9,9 +8,16 @@ namespace DataModel.Implementation
     /// </summary>
     internal sealed class GoldPacks : IGoldPacks
     {
+        private readonly GameSettings _settings;
+
+        internal GoldPacks(GameSettings settings)
+        {
+            _settings = settings;
+        }
+
         public IEnumerable<GoldPack> Items
         {
-            get { throw new NotImplementedException(); }
+            get { return _settings.GoldPacks; }
         }
     }
 }

@@ -1,5 +1,5 @@
-using System;
 using DataModel.DataSpace;
+using DataModel.Validations;
 
 namespace DataModel.Implementation
 {
@@ -8,14 +8,35 @@ namespace DataModel.Implementation
     /// </summary>
     internal sealed class RaceContinuation : IRaceContinuation
     {
-        public Price ContinuationPrice
+        private readonly Race _race;
+
+        private readonly bool _special;
+
+        private readonly Price _price;
+
+        internal RaceContinuation(Race race, bool special, Price price)
         {
-            get { throw new NotImplementedException(); }
+            _race = race;
+            _special = special;
+            _price = price;
         }
 
+        public Price ContinuationPrice
+        {
+            get { return _price; }
+        }
+
+        /// <summary>
+        /// Pays the price in the currency (RaceAccidentPurchase); on success the race goes on.
+        /// </summary>
         public PurchaseResult PurchaseContinuation(Currency currency)
         {
-            throw new NotImplementedException();
+            var result = _race.Validate(new RaceAccidentPurchase(_special, _price, currency));
+            if (result == PurchaseResult.Success)
+            {
+                _race.Continue();
+            }
+            return result;
         }
     }
 }

@@ -1,5 +1,5 @@
-using System;
 using System.Collections.Generic;
+using System.Linq;
 using DataModel.DataSpace;
 
 namespace DataModel.Implementation
@@ -9,14 +9,33 @@ namespace DataModel.Implementation
     /// </summary>
     internal sealed class SkinsPriceList : ISkinsPriceList
     {
-        internal static SkinsPriceList Create(GameDatas datas, GameSettings settings)
+        private readonly GameDatas _datas;
+        private readonly SkinPrice[] _prices;
+
+        private SkinsPriceList(GameDatas datas, SkinPrice[] prices)
         {
-            throw new NotImplementedException();
+            _datas = datas;
+            _prices = prices;
         }
 
+        internal static SkinsPriceList Create(GameDatas datas, GameSettings settings)
+        {
+            return new SkinsPriceList(datas, settings.SkinsPrices);
+        }
+
+        /// <summary>
+        /// Ownership is read from GameDatas on every call, so a skin bought since shows at once.
+        /// </summary>
         public Dictionary<SkinId, Price> GetPrices(PurchaseFilter filter)
         {
-            throw new NotImplementedException();
+            var result = new Dictionary<SkinId, Price>();
+            foreach (var skinPrice in _prices)
+            {
+                bool purchased = _datas.IsPurchased(skinPrice.SkinId);
+                if (filter == PurchaseFilter.All || (filter == PurchaseFilter.Purchased) == purchased)
+                    result.Add(skinPrice.SkinId, skinPrice.Price);
+            }
+            return result;
         }
     }
 }

@@ -279,7 +279,7 @@ namespace DataModel.Purchases
 
             var needtimeSpan = new TimeSpan(respawnTimeSpan.Ticks * purchase.Fuel);
 
-            if (needtimeSpan < purchase.DateTime - datas.FuelRespawn)
+            if (purchase.DateTime - datas.FuelRespawn < needtimeSpan)
             {
                 return PurchaseResult.NotValid;
             }

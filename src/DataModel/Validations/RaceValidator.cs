@@ -11,7 +11,7 @@ namespace DataModel.Validations
     {
         internal static PurchaseResult Validate(StandartRaceStartValidation validation, GameDatas datas, GameSettings settings)
         {
-            var isTraining = MEMissions.mapInfo.mapId == MapId.Tutorial;
+            var isTraining = StartRaceTrackOnClick.raceToStartMapId == MapId.Tutorial;
             if (datas.Fuel <= 0 && !isTraining)
             {
                 return PurchaseResult.FailNotEnoughFuel;

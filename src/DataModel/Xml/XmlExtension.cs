@@ -1,4 +1,5 @@
-using System;
+using System.IO;
+using System.Xml.Serialization;
 
 namespace DataModel.Xml
 {
@@ -9,7 +10,11 @@ namespace DataModel.Xml
     {
         public static T DeserializeFromText<T>(this string xml)
         {
-            throw new NotImplementedException();
+            var serializer = new XmlSerializer(typeof(T));
+            using (var reader = new StringReader(xml))
+            {
+                return (T)serializer.Deserialize(reader);
+            }
         }
     }
 }

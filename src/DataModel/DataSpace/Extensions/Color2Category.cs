@@ -12,7 +12,10 @@ namespace DataModel.DataSpace.Extensions
 
         static Color2Category()
         {
-            throw new NotImplementedException();
+            // Every colour is in the one category there is.
+            _dictionary = new Dictionary<ColorId, ColorCategory>();
+            foreach (ColorId colorId in Enum.GetValues(typeof(ColorId)))
+                _dictionary[colorId] = ColorCategory.Default;
         }
     }
 }

@@ -1,0 +1,176 @@
+using System;
+using DataModel;
+using DataModel.DataSpace;
+using UnityEngine;
+using Xunit;
+
+// The template profile (src/Resources/Datas): 10 gold, 1000 cash, the Golf, fuel 10 of 10.
+// These tests keep to the local model: the login goes where nothing answers, as when no server runs
+// (ServerTests cover the server), and no server save is left from an earlier start.
+public class DataModelTests : IDisposable
+{
+	readonly string url = ServerActions.Config.url;
+
+	public DataModelTests()
+	{
+		ServerActions.Config.url = "http://127.0.0.1:1/";
+		ServerActions.ServerActions.dataAvailableReset();
+	}
+
+	public void Dispose()
+	{
+		ServerActions.Config.url = url;
+	}
+
+	static IDataModel StartGame()
+	{
+		new GameObject("DataOwner").AddComponent<DataOwnerSample>();
+		return DataOwnerSample.DataModel;
+	}
+
+	// The game is closed and started again: a second owner reads the saved prefs file.
+	static IDataModel Restart()
+	{
+		EngineHost.Quit();
+		EngineHost.Reset();
+		EngineHost.ReloadPrefs();
+		return StartGame();
+	}
+
+	// The fuel timer checks once a second of game time.
+	static void Seconds(float seconds)
+	{
+		for (float t = 0f; t < seconds; t += 0.25f)
+			EngineHost.Frame(0.25f);
+	}
+
+	static TimeSpan Period
+	{
+		get { return TimeSpan.FromSeconds(ServerActions.ServerActions.fuelRespawnTime); }
+	}
+
+	[Fact]
+	public void NewProfileFromTheTemplateIsLoadedBackByASecondOwner()
+	{
+		EngineHost.Reset();
+		PlayerPrefs.DeleteAll();
+		IDataModel first = StartGame();
+		Assert.Equal(first.UniqueId, PlayerPrefs.GetString(SystemInfo.deviceUniqueIdentifier + "1"));
+		Assert.Equal(CarId.Golf, first.Garage.CurrentCar.CarId);
+		first.Account.AddCash(250);
+
+		IDataModel second = Restart();
+
+		Assert.NotSame(first, second);
+		Assert.Equal(first.UniqueId, second.UniqueId);
+		Assert.Equal(first.gamedatas.RegistrationDateTime, second.gamedatas.RegistrationDateTime);
+		Assert.Equal(1250, (int)second.Account.Cash);
+	}
+
+	[Fact]
+	public void CarBoughtThroughTheShopIsInTheGarageAfterARestart()
+	{
+		EngineHost.Reset();
+		PlayerPrefs.DeleteAll();
+		IDataModel model = StartGame();
+		ICar car;
+
+		Assert.Equal(PurchaseResult.Success, model.CarShop.Purchase(CarId.Z350, ColorId.Black, Currency.Gold, out car));
+		Assert.Equal(PurchaseResult.AlreadyPurchased, model.CarShop.Purchase(CarId.Z350, ColorId.Black, Currency.Gold, out car));
+		model = Restart();
+
+		Assert.NotNull(model.Garage.GetCar(CarId.Z350));
+		Assert.Equal(0, (int)model.Account.Gold);
+	}
+
+	// The colour set after the purchase is the one saved (it was saved before it changed).
+	[Fact]
+	public void ColourBoughtThroughTheShopAndSetIsKeptAfterARestart()
+	{
+		EngineHost.Reset();
+		PlayerPrefs.DeleteAll();
+		IDataModel model = StartGame();
+		ICar golf = model.Garage.CurrentCar;
+		ColorId colour = golf.GetColors(false)[0];
+
+		Assert.Equal(PurchaseResult.FailNotEnoughCash, model.CarShop.Purchase(golf, colour, Currency.Cash));
+		Assert.Equal(PurchaseResult.Success, model.CarShop.Purchase(golf, colour, Currency.Gold));
+		Assert.True(golf.SetColor(colour));
+		model = Restart();
+
+		golf = model.Garage.GetCar(CarId.Golf);
+		Assert.True(golf.IsPurchased(colour));
+		Assert.Equal(colour, golf.ColorId);
+		Assert.Equal(8, (int)model.Account.Gold);
+	}
+
+	[Fact]
+	public void FuelIsSpentRefilledRespawnedAndUpgraded()
+	{
+		EngineHost.Reset();
+		PlayerPrefs.DeleteAll();
+		IDataModel model = StartGame();
+		IFuelCan can = model.FuelCan;
+		IRace race;
+
+		// The map chosen on the map screen; a tutorial race is free.
+		StartRaceTrackOnClick.raceToStartMapId = MapId.Map1;
+		Assert.Equal(PurchaseResult.Success, model.RaceManager.StartRace(MapId.Map1, RaceMode.Standart, model.Garage.CurrentCar, out race));
+		StartRaceTrackOnClick.raceToStartMapId = MapId.Tutorial;
+		model.RaceManager.StopRace();
+		Assert.Equal(9, (int)can.Fuel);
+		Assert.Equal(PurchaseResult.Success, can.Refill());
+		Assert.Equal(10, (int)can.Fuel);
+		Assert.Equal(0, (int)model.Account.Gold);
+		Assert.Equal(PurchaseResult.FailNotEnoughGold, can.Refill());
+
+		// A unit spent a period and a second ago comes back at the timer's next check.
+		model.gamedatas.FuelSet(9, DateTime.UtcNow - Period - TimeSpan.FromSeconds(1));
+		Seconds(1.5f);
+		Assert.Equal(10, (int)can.Fuel);
+
+		model.Account.AddGold(10);
+		Assert.Equal(10, can.GetUpgradeCost());
+		Assert.Equal(PurchaseResult.Success, can.Upgrade());
+		Assert.Equal(15, (int)can.Tankage);
+		Assert.Equal(15, (int)can.Fuel);
+		Assert.Equal(0, (int)model.Account.Gold);
+	}
+
+	// Whole periods passed while the game was closed come back at the start; the part of a period
+	// already run is kept.
+	[Fact]
+	public void FuelComesBackForTheTimeTheGameWasClosed()
+	{
+		EngineHost.Reset();
+		PlayerPrefs.DeleteAll();
+		StartGame().gamedatas.FuelSet(6, DateTime.UtcNow - Period - Period - TimeSpan.FromTicks(Period.Ticks / 2));
+
+		IFuelCan can = Restart().FuelCan;
+		Seconds(1.5f);
+
+		TimeSpan half = TimeSpan.FromTicks(Period.Ticks / 2);
+		Assert.Equal(8, (int)can.Fuel);
+		Assert.InRange(can.Respawn, half - TimeSpan.FromSeconds(5), half);
+		Assert.InRange(can.RespawnAll, half + Period - TimeSpan.FromSeconds(5), half + Period);
+	}
+
+	// A car's max-fuel bonus is added to the tankage read, and an upgrade keeps it out of the base.
+	[Fact]
+	public void TankageUpgradeWithACarBonusKeepsTheBonusOutOfTheSave()
+	{
+		EngineHost.Reset();
+		PlayerPrefs.DeleteAll();
+		IDataModel model = StartGame();
+		ICar pagani;
+		model.CarShop.AwardCar(CarId.Pagani, ColorId.Black, out pagani);
+		model.Account.AddGold(10);
+		Assert.Equal(11, (int)model.FuelCan.Tankage);
+
+		Assert.Equal(10, model.FuelCan.GetUpgradeCost());
+		Assert.Equal(PurchaseResult.Success, model.FuelCan.Upgrade());
+		Assert.Equal(16, (int)model.FuelCan.Tankage);
+
+		Assert.Equal(16, (int)Restart().FuelCan.Tankage);
+	}
+}

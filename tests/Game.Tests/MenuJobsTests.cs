@@ -1,0 +1,526 @@
+using System;
+using System.Linq;
+using System.Diagnostics;
+using System.Reflection;
+using System.Threading;
+using DataModel;
+using DataModel.DataSpace;
+using UnityEngine;
+using Xunit;
+
+// The menu jobs: legacy-profile migration, server awards, the update popup, the garage choice, the
+// unlock-now and daily car sale windows, cash for gold, gold packs, daily bonus, skills, level-up.
+// The template profile (src/Resources/Datas): 10 gold, 1000 cash, level 1, the Golf (black), fuel 10.
+public class MenuJobsTests : IDisposable
+{
+	public MenuJobsTests()
+	{
+		Environment.SetEnvironmentVariable("UNITY_DEVICE_ID", Guid.NewGuid().ToString("N"));
+		EngineHost.Reset();
+		PlayerPrefs.DeleteAll();
+		CarCell.lastClickedCell = null;
+		// A server save loaded by another start in this process is not this device's.
+		ServerActions.ServerActions.dataAvailableReset();
+		ServerActions.ServerActions.date = string.Empty;
+		ServerActions.ServerActions.userWasYesterday = false;
+		ServerActions.ServerActions.awards.Clear();
+	}
+
+	public void Dispose()
+	{
+		EngineHost.Reset();
+		ServerActions.ServerActions.dataAvailableReset();
+		ServerActions.ServerActions.date = string.Empty;
+		ServerActions.ServerActions.userWasYesterday = false;
+		Environment.SetEnvironmentVariable("UNITY_DEVICE_ID", null);
+	}
+
+	// The owner starts and its login is answered (by the server stand-in, or failed without one).
+	static IDataModel StartGame()
+	{
+		new GameObject("DataOwner").AddComponent<DataOwnerSample>().showAfterInit = new GameObject[0];
+		FieldInfo notLoggedIn = typeof(DataOwnerSample).GetField("notLoggedIn", BindingFlags.NonPublic | BindingFlags.Instance);
+		Stopwatch watch = Stopwatch.StartNew();
+		while (!ServerActions.ServerActions.isOnline() && !(bool)notLoggedIn.GetValue(DataOwnerSample.Instance) && watch.Elapsed.TotalSeconds < 10)
+		{
+			EngineHost.Frame(0.02f);
+			Thread.Sleep(5);
+		}
+		return DataOwnerSample.DataModel;
+	}
+
+	// The game is closed and started again on the same device (with no server save loaded yet).
+	static IDataModel Restart()
+	{
+		EngineHost.Quit();
+		EngineHost.Reset();
+		EngineHost.ReloadPrefs();
+		ServerActions.ServerActions.dataAvailableReset();
+		return StartGame();
+	}
+
+	static T Add<T>(string name, Component parent = null) where T : Component
+	{
+		var go = new GameObject(name);
+		if (parent != null) go.transform.parent = parent.transform;
+		return go.AddComponent<T>();
+	}
+
+	static void Seconds(float seconds)
+	{
+		for (float t = 0f; t < seconds; t += 0.1f)
+			EngineHost.Frame(0.1f);
+	}
+
+	// A reply line of the game server, handed to ServerActions as the query stack does.
+	static void ServerReply(string line)
+	{
+		typeof(ServerActions.ServerActions).GetMethod("TaskCompleted", BindingFlags.NonPublic | BindingFlags.Static)
+			.Invoke(null, new object[] { 0, line, ServerActions.Config.url });
+	}
+
+	static DataOwnerSample.Popup Popup(string name)
+	{
+		var popup = new DataOwnerSample.Popup { go = new GameObject(name), text = Add<UILabel>("text"), value = Add<UILabel>("value"),
+			ok = Add<TBTap>("ok"), cancel = Add<TBTap>("cancel"), cancelContainer = new GameObject("cancelContainer") };
+		popup.go.SetActive(false);
+		return popup;
+	}
+
+	static MEMissionsWindow Window(string name)
+	{
+		var window = Add<MEMissionsWindow>(name);
+		window.tweener = window.gameObject.AddComponent<ME.Tweener>();
+		return window;
+	}
+
+	// One car model for the cars shown (with its body paint and shop logo), and the podium.
+	static CarLoader Showroom(CarLoader.ShowroomType room)
+	{
+		var prefabs = new GameObject("prefabs");
+		prefabs.SetActive(false);
+		var manager = Add<MaterialManager>("car", prefabs.transform);
+		manager.bodyObject = manager.gameObject;
+		manager.bodyObject.AddComponent<MeshRenderer>().sharedMaterials = new[] { new Material(new Shader()) { name = "body" } };
+		manager.goundAO_plane = Add<MeshRenderer>("ground", manager);
+		manager.goundAO_plane.sharedMaterial = new Material(new Shader());
+		manager.defaultShopMaterial = new Material(new Shader()) { name = "red" };
+		manager.gameObject.AddComponent<WheelChanger>();
+		manager.gameObject.AddComponent<CarProperties>();
+		foreach (CarId id in new[] { CarId.Golf, CarId.Z350, CarId.Audi })
+			EngineHost.ResourceObjects[CarClientOptions.GetResourcePath(id)] = manager.gameObject;
+		foreach (ColorId id in Enum.GetValues(typeof(ColorId)))
+			EngineHost.ResourceObjects["CarpaintMaterials/" + id.ToString().ToLower()] = new Material(new Shader());
+		var go = new GameObject("podium");
+		go.SetActive(false);
+		var loader = go.AddComponent<CarLoader>();
+		loader.TypeOfRoom = room;
+		loader.podiumCircle = new GameObject("circle").transform;
+		loader.hologramm = new Material(new Shader());
+		go.SetActive(true);
+		return loader;
+	}
+
+	static ButtonBuyItem Button(string name, Currency currency, Component parent)
+	{
+		var button = Add<ButtonBuyItem>(name, parent);
+		button.currency = currency;
+		button.pricelabel = Add<UILabel>("price", button);
+		return button;
+	}
+
+	static PopupBuyWindow BuyPopup(string name)
+	{
+		var popup = Add<PopupBuyWindow>(name);
+		popup.content = new GameObject("content");
+		popup.locked = new GameObject("locked");
+		popup.bought = new GameObject("bought");
+		popup.brandLabel = Add<UILabel>("brand", popup);
+		popup.boughtLabel = Add<UILabel>("boughtLabel", popup);
+		popup.buyLabel = Add<UILabel>("buyLabel", popup);
+		popup.buyLabel.gameObject.AddComponent<UILocalize>();
+		popup.backPlane = Add<UISprite>("backPlane", popup);
+		popup.cashButton = Button("cash", Currency.Cash, popup);
+		popup.freeButton = Button("free", Currency.Cash, popup);
+		popup.goldButton = Button("gold", Currency.Gold, popup);
+		popup.unlockNowButton = Button("unlockNow", Currency.Gold, popup);
+		return popup;
+	}
+
+	static CarCell Cell(CarId carId, PopupBuyWindow popup, PopupBuyWindow installPopup = null)
+	{
+		var cell = Add<CarCell>(carId.ToString());
+		cell.carId = carId;
+		cell.popup = popup;
+		cell.installPopup = installPopup;
+		cell.backround = Add<UISprite>("background", cell);
+		cell.purchasedContainer = new GameObject("purchased");
+		return cell;
+	}
+
+	static MECashToGoldWindow CashToGoldWindow()
+	{
+		var window = Add<MECashToGoldWindow>("cashToGold");
+		window.text = Add<UILabel>("text", window);
+		window.gameObject.SetActive(false);
+		return window;
+	}
+
+	// Job 4: a profile written by a version before 1.6 (no "NewVersion1.6" flag) is reset once on its
+	// next start: the tutorial again and (level - 1) * 10 gold.
+	[Fact]
+	public void LegacyProfileIsMigratedOnceOnItsNextStart()
+	{
+		var model = StartGame();
+		model.gamedatas.Level = 4;
+		model.isTutorialCompleted = true;
+		PlayerPrefs.DeleteKey("NewVersion1.6");
+
+		model = Restart();
+		Assert.False(model.isTutorialCompleted);
+		Assert.Equal(40, (int)model.Account.Gold);
+		Assert.Equal(1, PlayerPrefs.GetInt("NewVersion1.6"));
+
+		model.isTutorialCompleted = true;
+		model = Restart();
+		Assert.True(model.isTutorialCompleted);
+		Assert.Equal(40, (int)model.Account.Gold);
+	}
+
+	// Job 5: awards the server sends are granted and shown one at a time; an owned car shows nothing.
+	[Fact]
+	public void ServerAwardsAreGrantedAndShownOneAtATime()
+	{
+		var model = StartGame();
+		var owner = DataOwnerSample.Instance;
+		owner.popupAwardCash = Popup("awardCash");
+		owner.popupAwardGold = Popup("awardGold");
+		owner.popupAwardCar = Popup("awardCar");
+		owner.popupWeeklyTournament = Popup("weekly");
+
+		ServerReply("{\"result\":\"AWARDS\",\"awards\":[" +
+			"{\"awardType\":1,\"value\":500,\"windowType\":2}," +
+			"{\"awardType\":3,\"value\":" + (int)CarId.Golf + ",\"windowType\":2}," +
+			"{\"awardType\":3,\"value\":" + (int)CarId.Audi + ",\"windowType\":2}," +
+			"{\"awardType\":2,\"value\":7,\"windowType\":2}," +
+			"{\"awardType\":0,\"value\":300,\"windowType\":1}]}");
+
+		Assert.Equal(1500, (int)model.Account.Cash);
+		Assert.True(owner.popupAwardCash.go.activeSelf);
+		Assert.Equal("500", owner.popupAwardCash.value.text);
+		Assert.Null(model.Garage.GetCar(CarId.Audi));
+		owner.popupAwardCash.ok.SendMessage("OnClick");
+		EngineHost.Frame(0.1f);
+
+		Assert.False(owner.popupAwardCash.go.activeSelf);
+		Assert.True(owner.popupAwardCar.go.activeSelf);
+		Assert.Equal(ColorId.Black, model.Garage.GetCar(CarId.Audi).ColorId);
+		owner.popupAwardCar.ok.SendMessage("OnClick");
+		EngineHost.Frame(0.1f);
+
+		Assert.Equal(17, (int)model.Account.Gold);
+		owner.popupAwardGold.ok.SendMessage("OnClick");
+		EngineHost.Frame(0.1f);
+
+		Assert.Equal(1800, (int)model.Account.Cash);
+		Assert.True(owner.popupWeeklyTournament.go.activeSelf);
+		owner.popupWeeklyTournament.ok.SendMessage("OnClick");
+		EngineHost.Frame(0.1f);
+		Assert.Empty(ServerActions.ServerActions.awards);
+		Assert.Equal(2, model.Garage.Cars.Count());
+	}
+
+	static void VersionsFile(string json)
+	{
+		typeof(ServerActions.ServerActions).GetMethod("VersionCheck", BindingFlags.NonPublic | BindingFlags.Static)
+			.Invoke(null, new object[] { json });
+	}
+
+	// Job 6: a newer version in Versions.json asks for the update; a critical one cannot be cancelled.
+	[Fact]
+	public void NewerServerVersionShowsTheUpdatePopup()
+	{
+		StartGame();
+		var owner = DataOwnerSample.Instance;
+		owner.popupNeedUpdate = Popup("needUpdate");
+
+		VersionsFile("{\"android\":{\"default\":{\"version\":" + CurrentBundle.versionStrong + ",\"url\":\"http://127.0.0.1/update\"}}}");
+		Assert.False(owner.popupNeedUpdate.go.activeSelf);
+
+		VersionsFile("{\"android\":{\"default\":{\"version\":" + (CurrentBundle.versionStrong + 1) + ",\"critical\":true,\"url\":\"http://127.0.0.1/update\"}}}");
+		Assert.True(owner.popupNeedUpdate.go.activeSelf);
+		Assert.False(owner.popupNeedUpdate.cancelContainer.activeSelf);
+		owner.popupNeedUpdate.ok.SendMessage("OnClick");
+		Assert.Contains("http://127.0.0.1/update", EngineHost.OpenedUrls);
+	}
+
+	// Job 8: in the garage, a tapped owned car turns onto the podium and its install button makes it
+	// the current car, kept in the save.
+	[Fact]
+	public void GarageInstallMakesTheTappedCarCurrent()
+	{
+		var model = StartGame();
+		ICar z350;
+		model.CarShop.AwardCar(CarId.Z350, ColorId.Black, out z350);
+		Showroom(CarLoader.ShowroomType.GARAGE);
+		var installPopup = BuyPopup("installWindow");
+		var cell = Cell(CarId.Z350, BuyPopup("buyWindow"), installPopup);
+		EngineHost.Frame(0.1f);
+
+		cell.OnTap();
+		Seconds(2.5f);
+		Assert.Equal(CarId.Z350, model.Garage.CurrentVisibleCarId);
+		Assert.True(installPopup.cashButton.gameObject.activeSelf);
+		installPopup.cashButton.SendMessage("OnClick");
+
+		Assert.Same(z350, model.Garage.CurrentCar);
+		Assert.False(installPopup.cashButton.gameObject.activeSelf);
+		Assert.Equal(CarId.Z350, Restart().Garage.CurrentCar.CarId);
+	}
+
+	// Job 9: a car above the player's level is unlocked for (needLevel - level) * 100 gold; short of
+	// gold the carrier billing is asked, which never answers here: nothing is granted.
+	[Fact]
+	public void LevelLockedCarIsUnlockedForGoldOnlyWhenPaid()
+	{
+		var model = StartGame();
+		Showroom(CarLoader.ShowroomType.SHOP);
+		var unlock = Add<MEUnlockNowCar>("unlockNow");
+		unlock.text = Add<UILabel>("text", unlock);
+		unlock.gameObject.SetActive(false);
+		var popup = BuyPopup("buyWindow");
+		var audi = Cell(CarId.Audi, popup);
+		EngineHost.Frame(0.1f);
+
+		audi.OnTap();
+		popup.unlockNowButton.SendMessage("OnClick");
+		Assert.True(unlock.gameObject.activeSelf);
+		unlock.Buy();
+		Assert.Null(model.Garage.GetCar(CarId.Audi));
+		Assert.Equal(10, (int)model.Account.Gold);
+
+		model.Account.AddGold(190);
+		unlock.Buy();
+		Assert.Equal(0, (int)model.Account.Gold);
+		Assert.Equal(CarId.Audi, model.Garage.CurrentCar.CarId);
+	}
+
+	static MECarSale CarSale()
+	{
+		var sale = Add<MECarSale>("carSale");
+		sale.meWindow = Window("saleWindow");
+		sale.carTitle = Add<UILabel>("title", sale);
+		sale.carIcon = Add<UITexture>("icon", sale);
+		sale.carIcon.material = new Material(new Shader());
+		sale.oldPrice = Add<UILabel>("oldPrice", sale);
+		sale.newPrice = Add<UILabel>("newPrice", sale);
+		return sale;
+	}
+
+	// Job 10: once per server date, a car of the player's level that he cannot pay for is offered
+	// at half its cash price, and bought in white; offline no sale shows.
+	[Fact]
+	public void DailyCarSaleSellsAtHalfPriceOncePerServerDate()
+	{
+		var model = StartGame();
+		Add<WindowsStack>("windowsStack");
+		var sale = CarSale();
+		model.gamedatas.Level = 3;
+		EngineHost.Frame(0.1f);
+
+		// Offline: no server date.
+		ServerActions.ServerActions.date = string.Empty;
+		Assert.Equal(CarId.None, MECarSale.TryToShowSale());
+		ServerActions.ServerActions.date = "2026-12-13";
+		CarId car = MECarSale.TryToShowSale();
+		Assert.Contains(car, new[] { CarId.Z350, CarId.Audi });
+		Assert.True(sale.meWindow.gameObject.activeSelf);
+		Price price;
+		model.CarShop.CarsPriceList.GetPrice(car, out price);
+		int salePrice = (int)price.Cash.Value / 2;
+		model.Account.AddCash(salePrice);
+
+		sale.OnOK();
+		Assert.Equal(ColorId.White, model.Garage.GetCar(car).ColorId);
+		Assert.Equal(1000, (int)model.Account.Cash);
+		Assert.Equal(CarId.None, MECarSale.TryToShowSale());
+	}
+
+	// Job 12: the garage skin screen (debug dialog) lists the owned default skin and offers nothing
+	// to buy; buying an owned skin takes no gold.
+	[Fact]
+	public void GarageSkinScreenOffersNoOwnedSkin()
+	{
+		var model = StartGame();
+		Add<DataModelSample>("sample");
+		EngineHost.Frame(0.1f);
+		EngineHost.Click("Cancel");
+		EngineHost.Frame(0.1f);
+		EngineHost.Click("Garage skin...");
+		EngineHost.Frame(0.1f);
+		EngineHost.Frame(0.1f);
+
+		Assert.Contains(EngineHost.GuiControls, c => c.Text == "Current garage skin: Default");
+		Assert.DoesNotContain(EngineHost.GuiControls, c => c.Text.StartsWith("Purchase"));
+		Assert.Equal(PurchaseResult.AlreadyPurchased, model.Garage.Skin.PurchaseSkin(SkinId.Default));
+		Assert.Equal(10, (int)model.Account.Gold);
+	}
+
+	// Job 15: a car short of cash is paid with 1 gold per 1000 cash missing; short of that gold the
+	// carrier billing is asked, which never answers: nothing is granted.
+	[Fact]
+	public void CashShortfallIsCoveredWithGold()
+	{
+		var model = StartGame();
+		Showroom(CarLoader.ShowroomType.SHOP);
+		Add<CarGridManager>("grid");
+		var window = CashToGoldWindow();
+		var popup = BuyPopup("buyWindow");
+		var z350 = Cell(CarId.Z350, popup);
+		EngineHost.Frame(0.1f);
+
+		z350.OnTap();
+		popup.cashButton.SendMessage("OnClick");
+		Assert.True(window.gameObject.activeSelf);
+		window.Buy();
+		Assert.Equal(1, (int)model.Account.Gold);
+		Assert.Equal(0, (int)model.Account.Cash);
+		Assert.Equal(CarId.Z350, model.Garage.CurrentCar.CarId);
+
+		popup = BuyPopup("buyWindow2");
+		var audi = Cell(CarId.Audi, popup);
+		audi.OnTap();
+		popup.cashButton.SendMessage("OnClick");
+		window.Buy();
+		Assert.Equal(1, (int)model.Account.Gold);
+		Assert.Equal(0, (int)model.Account.Cash);
+		Assert.Null(model.Garage.GetCar(CarId.Audi));
+	}
+
+	// Job 16: a gold pack button asks the carrier billing, which never answers, and the store ends the
+	// purchase failed: no gold, the money waiter shows its error.
+	[Fact]
+	public void GoldPackPurchaseFailsAndAddsNoGold()
+	{
+		var model = StartGame();
+		var waiter = new GameObject("moneyWaiter");
+		waiter.SetActive(false);
+		var wait = new GameObject("wait");
+		var error = new GameObject("error");
+		var moneyWaiter = waiter.AddComponent<MoneyWaiter>();
+		typeof(MoneyWaiter).GetField("waitGO", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(moneyWaiter, wait);
+		typeof(MoneyWaiter).GetField("errorGO", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(moneyWaiter, error);
+		waiter.SetActive(true);
+		Add<MoneyManager>("moneyManager");
+		var pack = Add<AddCoinsTestButton>("usd10");
+		pack.inappItemID = "com.roadsmash.usd10";
+		EngineHost.Frame(0.1f);
+		Assert.True(MoneyManager.Instance.Initialized);
+
+		pack.SendMessage("OnClick");
+		Seconds(1f);
+		Unibiller.initiatePurchase("com.roadsmash.usd10");
+
+		Assert.Equal(10, (int)model.Account.Gold);
+		Assert.True(error.activeSelf);
+	}
+
+	static MEDailyBonus DailyBonus()
+	{
+		var bonus = Add<MEDailyBonus>("dailyBonus");
+		bonus.meWindow = Window("bonusWindow");
+		bonus.grid = Add<Grid>("grid", bonus);
+		bonus.buttonContainer = new GameObject("button");
+		bonus.items = new[] { MEDailyBonus.Item.Type.Cash, MEDailyBonus.Item.Type.Gold }.Select(type => new MEDailyBonus.Item
+		{
+			type = type, fromValue = 100, toValue = 101, valueLabel = Add<UILabel>("value", bonus),
+			icon = Add<UISprite>("icon", bonus), completed = Add<UITexture>("completed", bonus), locked = new GameObject("locked"),
+		}).ToArray();
+		return bonus;
+	}
+
+	// Job 18: after the tutorial, the first start of a server date offers the day's bonus once; the
+	// streak moves on when the server says the player came yesterday.
+	[Fact]
+	public void DailyBonusIsPaidOncePerServerDate()
+	{
+		var model = StartGame();
+		model.isTutorialCompleted = true;
+		Add<WindowsStack>("windowsStack");
+		ServerActions.ServerActions.date = "2026-12-13";
+		var bonus = DailyBonus();
+		Seconds(3.5f);
+		Assert.True(bonus.buttonContainer.activeSelf);
+		bonus.SendMessage("OnAward");
+		bonus.SendMessage("OnAward");
+		Assert.Equal(1100, (int)model.Account.Cash);
+
+		bonus = DailyBonus();
+		Seconds(3.5f);
+		Assert.False(bonus.buttonContainer.activeSelf);
+
+		ServerActions.ServerActions.date = "2026-12-14";
+		ServerActions.ServerActions.userWasYesterday = true;
+		bonus = DailyBonus();
+		Seconds(3.5f);
+		bonus.SendMessage("OnAward");
+		Assert.Equal(1100, (int)model.Account.Cash);
+		Assert.Equal(110, (int)model.Account.Gold);
+	}
+
+	// Job 19: a skill is upgraded for its cost in skill points; without the points nothing changes.
+	[Fact]
+	public void SkillUpgradeSpendsSkillPoints()
+	{
+		var model = StartGame();
+		var skills = Add<MESkills>("skills");
+		skills.skillsInfo = ScriptableObject.CreateInstance<MESkillsInfo>();
+		skills.skillsInfo.skills = new[] { new MESkillsInfo.SkillItem { skillId = MESkillsInfo.SkillId.Bump, steps = 10, minValue = 1f, maxValue = 2f } };
+		var prefabs = new GameObject("prefabs");
+		prefabs.SetActive(false);
+		var source = Add<MESkillsUIItem>("skill", prefabs.transform);
+		source.fillSprite = Add<UISprite>("fill", source);
+		source.caption = Add<UILabel>("caption", source);
+		source.text = Add<UILabel>("text", source);
+		source.cost = Add<UILabel>("cost", source);
+		source.buttonContainer = Add<UIAlpha>("button", source);
+		source.panelContents = source.gameObject.AddComponent<UIDragPanelContents>();
+		var list = Add<MESkillsUIList>("list");
+		list.source = source;
+		list.dragPanel = Add<WUIDraggablePanel>("drag", list);
+		list.dragPanel.dragTransform = list.dragPanel.transform;
+		list.dragPanel.panel = list.dragPanel.gameObject.AddComponent<UIPanel>();
+		list.dragPanel.boundsSize = list.dragPanel.gameObject.AddComponent<WUISize>();
+		list.grid = Add<Grid>("grid", list.dragPanel);
+		EngineHost.Frame(0.1f);
+		list.ShowWindow();
+		var item = list.grid.GetComponentsInChildren<MESkillsUIItem>().Single();
+		model.Account.AddSkillPoints(1);
+
+		item.Upgrade();
+		Assert.Equal(0, (int)model.Account.SkillPoints);
+		Assert.Equal(1.1f, MESkills.GetValue(MESkillsInfo.SkillId.Bump), 3);
+		Assert.Equal("2", item.cost.text);
+		Assert.Equal(0.5f, item.buttonContainer.alpha);
+
+		item.Upgrade();
+		Assert.Equal(0, (int)model.Account.SkillPoints);
+		Assert.Equal(1.1f, MESkills.GetValue(MESkillsInfo.SkillId.Bump), 3);
+	}
+
+	// Job 20: experience enough for the next level gives the level, 10 skill points, 10 gold and a
+	// full tank.
+	[Fact]
+	public void LevelUpGivesSkillPointsGoldAndAFullTank()
+	{
+		var model = StartGame();
+		model.gamedatas.FuelSet(3, DateTime.UtcNow);
+
+		model.Account.AddExperience(model.Account.ExperienceCurrentLevelMax);
+
+		Assert.Equal(2, (int)model.Account.Level);
+		Assert.Equal(10, (int)model.Account.SkillPoints);
+		Assert.Equal(20, (int)model.Account.Gold);
+		Assert.Equal(10, (int)model.FuelCan.Fuel);
+	}
+}

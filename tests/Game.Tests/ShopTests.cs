@@ -1,0 +1,283 @@
+using System;
+using CustomDataTypes;
+using DataModel;
+using DataModel.DataSpace;
+using UnityEngine;
+using Xunit;
+
+// The car shop and the garage as their scenes drive them: a car bought through its cell, a colour
+// bought and put on through its cell, the offer car gate, and purchases that never pay.
+// The template profile (src/Resources/Datas): 10 gold, 1000 cash, the Golf (black).
+public class ShopTests : IDisposable
+{
+	public ShopTests()
+	{
+		Environment.SetEnvironmentVariable("UNITY_DEVICE_ID", Guid.NewGuid().ToString("N"));
+		EngineHost.Reset();
+		PlayerPrefs.DeleteAll();
+		CarCell.lastClickedCell = null;
+		BaseCell.lastClickedCell = null;
+	}
+
+	public void Dispose()
+	{
+		EngineHost.Reset();
+		Environment.SetEnvironmentVariable("UNITY_DEVICE_ID", null);
+	}
+
+	static IDataModel StartGame()
+	{
+		new GameObject("DataOwner").AddComponent<DataOwnerSample>();
+		return DataOwnerSample.DataModel;
+	}
+
+	static T Add<T>(string name, Component parent = null) where T : Component
+	{
+		var go = new GameObject(name);
+		if (parent != null) go.transform.parent = parent.transform;
+		return go.AddComponent<T>();
+	}
+
+	static void Seconds(float seconds)
+	{
+		for (float t = 0f; t < seconds; t += 0.1f)
+			EngineHost.Frame(0.1f);
+	}
+
+	// The paints under Resources/CarpaintMaterials (garage) and .../Shop (showroom), each with its own
+	// main colour, and one car model for the cars shown, with its body and ground plane.
+	static MaterialManager PlaceResources()
+	{
+		foreach (ColorId id in Enum.GetValues(typeof(ColorId)))
+		{
+			var paint = new Material(new Shader()) { name = id.ToString().ToLower() };
+			paint.SetVector("_Color", new Vector4((byte)id / 32f, 0f, 0f, 1f));
+			EngineHost.ResourceObjects["CarpaintMaterials/" + paint.name] = paint;
+			EngineHost.ResourceObjects["CarpaintMaterials/Shop/" + paint.name] = paint;
+		}
+		var prefabs = new GameObject("prefabs");
+		prefabs.SetActive(false);
+		var manager = Add<MaterialManager>("car", prefabs.transform);
+		manager.bodyObject = manager.gameObject;
+		manager.bodyObject.AddComponent<MeshRenderer>().sharedMaterials = new[] { new Material(new Shader()) { name = "body" } };
+		manager.goundAO_plane = Add<MeshRenderer>("ground", manager);
+		manager.goundAO_plane.sharedMaterial = new Material(new Shader());
+		manager.defaultShopMaterial = new Material(new Shader()) { name = "red" };
+		manager.gameObject.AddComponent<WheelChanger>();
+		foreach (CarId id in new[] { CarId.Golf, CarId.Z350, CarId.Audi, CarId.Dolorean })
+			EngineHost.ResourceObjects[CarClientOptions.GetResourcePath(id)] = manager.gameObject;
+		return manager;
+	}
+
+	static CarLoader Podium(CarLoader.ShowroomType room)
+	{
+		var go = new GameObject("podium");
+		go.SetActive(false);
+		var loader = go.AddComponent<CarLoader>();
+		loader.TypeOfRoom = room;
+		go.SetActive(true);
+		return loader;
+	}
+
+	static ButtonBuyItem Button(string name, Currency currency, Component parent)
+	{
+		var button = Add<ButtonBuyItem>(name, parent);
+		button.currency = currency;
+		button.pricelabel = Add<UILabel>("price", button);
+		return button;
+	}
+
+	static PopupBuyWindow Popup(string name)
+	{
+		var popup = Add<PopupBuyWindow>(name);
+		popup.content = new GameObject("content");
+		popup.locked = new GameObject("locked");
+		popup.bought = new GameObject("bought");
+		popup.brandLabel = Add<UILabel>("brand", popup);
+		popup.boughtLabel = Add<UILabel>("boughtLabel", popup);
+		popup.buyLabel = Add<UILabel>("buyLabel", popup);
+		popup.buyLabel.gameObject.AddComponent<UILocalize>();
+		popup.cashButton = Button("cash", Currency.Cash, popup);
+		popup.freeButton = Button("free", Currency.Cash, popup);
+		popup.goldButton = Button("gold", Currency.Gold, popup);
+		return popup;
+	}
+
+	static CarCell Cell(CarId carId, PopupBuyWindow popup)
+	{
+		var cell = Add<CarCell>(carId.ToString());
+		cell.carId = carId;
+		cell.popup = popup;
+		cell.backround = Add<UISprite>("background", cell);
+		cell.purchasedContainer = new GameObject("purchased");
+		return cell;
+	}
+
+	[Fact]
+	public void ACarBoughtForCashThroughItsCellBecomesTheCurrentCar()
+	{
+		var model = StartGame();
+		model.Account.AddCash(10000);
+		PlaceResources();
+		Podium(CarLoader.ShowroomType.SHOP);
+		var popup = Popup("buyWindow");
+		var cell = Cell(CarId.Z350, popup);
+		EngineHost.Frame(0.1f);
+
+		cell.OnTap();
+		Assert.Equal(CarId.Z350, model.Garage.CurrentVisibleCarId);
+		Assert.True(popup.cashButton.gameObject.activeSelf);
+		Assert.Equal("10 000", popup.cashButton.pricelabel.text);
+		Assert.Equal("10", popup.goldButton.pricelabel.text);
+		popup.cashButton.SendMessage("OnClick");
+
+		Assert.Equal(1000, (int)model.Account.Cash);
+		Assert.Equal(10, (int)model.Account.Gold);
+		Assert.Equal(CarId.Z350, model.Garage.CurrentCar.CarId);
+		// Bought in the showroom's paint (the model's default shop material).
+		Assert.Equal(ColorId.Red, model.Garage.CurrentCar.ColorId);
+		Assert.True(popup.bought.activeSelf);
+		Assert.False(popup.content.activeSelf);
+		Assert.True(cell.purchasedContainer.activeSelf);
+	}
+
+	[Fact]
+	public void ACarThePlayerCannotPayForIsNotBought()
+	{
+		var model = StartGame();
+		PlaceResources();
+		Podium(CarLoader.ShowroomType.SHOP);
+		var popup = Popup("buyWindow");
+		var cell = Cell(CarId.Audi, popup);
+		var noMoney = new GameObject("noMoney");
+		noMoney.SetActive(false);
+		Add<CarGridManager>("grid").noMoneyPopup = noMoney;
+		EngineHost.Frame(0.1f);
+
+		cell.OnTap();
+		popup.goldButton.SendMessage("OnClick");
+
+		Assert.Null(model.Garage.GetCar(CarId.Audi));
+		Assert.Equal(CarId.Golf, model.Garage.CurrentCar.CarId);
+		Assert.Equal(10, (int)model.Account.Gold);
+		Assert.True(noMoney.activeSelf);
+	}
+
+	[Fact]
+	public void AColourBoughtThroughItsCellIsPutOnTheGarageCar()
+	{
+		var model = StartGame();
+		model.Account.AddCash(1000);
+		PlaceResources();
+		Podium(CarLoader.ShowroomType.GARAGE);
+		Add<GUI_ButtonBackGarageLogic>("back");
+		var dragPanel = Add<WUIDraggablePanel>("drag");
+		dragPanel.dragTransform = dragPanel.transform;
+		dragPanel.panel = dragPanel.gameObject.AddComponent<UIPanel>();
+		dragPanel.panel.clipRange = new Vector4(0f, 0f, 800f, 480f);
+		dragPanel.boundsSize = dragPanel.gameObject.AddComponent<WUISize>();
+		var popup = Popup("buyWindow");
+		var installPopup = Popup("installWindow");
+		var cell = Add<ColorCell>("red", dragPanel);
+		cell.colorId = ColorId.Red;
+		cell.popup = popup;
+		cell.installPopup = installPopup;
+		cell.tap = cell.gameObject.AddComponent<TBTap>();
+		cell.backround = Add<UISprite>("background", cell);
+		cell.brandName = Add<UILabel>("brand", cell);
+		cell.purchasedContainer = new GameObject("purchased");
+		EngineHost.Frame(0.1f);
+
+		// The garage car wears the current car's saved colour.
+		var manager = CarLoader.current.GetComponent<MaterialManager>();
+		Assert.Equal((Color)new Vector4((byte)ColorId.Black / 32f, 0f, 0f, 1f), manager.mainColor);
+
+		cell.Init(dragPanel);
+		cell.tap.RaiseTap(0, Vector2.zero, 1);
+		Assert.True(popup.gameObject.activeSelf);
+		Assert.Equal("2 000", popup.cashButton.pricelabel.text);
+		popup.cashButton.SendMessage("OnClick");
+
+		Assert.Equal(0, (int)model.Account.Cash);
+		Assert.Equal(ColorId.Red, model.Garage.CurrentCar.ColorId);
+		Assert.True(model.Garage.CurrentCar.IsPurchased(ColorId.Red));
+		Assert.True(cell.purchasedContainer.activeSelf);
+		Assert.True(installPopup.gameObject.activeSelf);
+		Assert.False(installPopup.cashButton.gameObject.activeSelf);
+		Seconds(2f);
+		Assert.Equal((Color)new Vector4((byte)ColorId.Red / 32f, 0f, 0f, 1f), manager.mainColor);
+	}
+
+	[Fact]
+	public void AnOfferCarIsFreeOnlyOnceItsOfferIsCompleted()
+	{
+		// The offers an earlier start downloaded; the game reads them back from the cache when it starts.
+		Offers.SaveToCache("{\"android\":[{\"index\":7,\"car\":\"Dolorean\",\"text\":\"Install to drive free\",\"link\":\"http://127.0.0.1/offer\",\"package\":\"org.example.game\"}]}");
+		var model = StartGame();
+		EngineHost.Frame(0.1f);
+		Assert.Single(DataOwnerSample.Instance.offers);
+		PlaceResources();
+		Podium(CarLoader.ShowroomType.SHOP);
+		var window = Add<MEMissionsWindow>("offerCompleted");
+		var offerUI = Add<OfferUI>("offerUI", window);
+		offerUI.item = Add<OffersUIItem>("item", offerUI);
+		offerUI.item.dialogCaption = Add<UILabel>("caption", offerUI.item);
+		offerUI.item.text = Add<UILabel>("text", offerUI.item);
+		offerUI.item.button = Add<UILabel>("button", offerUI.item);
+		offerUI.item.texture = Add<UITexture>("texture", offerUI.item);
+		offerUI.item.buttonContainer = new GameObject("buttonContainer");
+		offerUI.item.buttonContainer.SetActive(false);
+		DataOwnerSample.Instance.popupOfferCompleted = window;
+		DataOwnerSample.Instance.popupOfferUI = offerUI;
+		var popup = Popup("buyWindow");
+		var cell = Cell(CarId.Dolorean, popup);
+		EngineHost.Frame(0.1f);
+
+		Assert.Equal(7, Offers.GetOfferIndexByCar(CarId.Dolorean));
+		Assert.Equal(-1, Offers.GetOfferIndexByCar(CarId.Audi));
+		cell.OnTap();
+		Assert.True(popup.freeButton.gameObject.activeSelf);
+		Assert.False(popup.cashButton.gameObject.activeSelf);
+		popup.freeButton.SendMessage("OnClick");
+
+		// The promoted app is not installed here: the offer is shown, nothing is granted.
+		Assert.Same(DataOwnerSample.Instance.offers[0], offerUI.currentOffer);
+		EngineHost.Frame(0.1f);
+		Assert.Equal("Install to drive free", offerUI.item.text.text);
+		Assert.True(offerUI.item.buttonContainer.activeSelf);
+		offerUI.item.SendMessage("OnClick");
+		Assert.Contains("http://127.0.0.1/offer", EngineHost.OpenedUrls);
+		Assert.False(Offers.IsPurchased(7));
+		Assert.Null(model.Garage.GetCar(CarId.Dolorean));
+		Assert.Equal(10, (int)model.Account.Gold);
+	}
+
+	[Fact]
+	public void GoldPackAndActivationBuysPayNothing()
+	{
+		var model = StartGame();
+		var paywall = new GameObject("FuFeiJiSuo");
+		paywall.SetActive(false);
+		Add<jihuofufei>("paywall").aa = paywall;
+		Add<JiHuo>("jihuo");
+		var activation = Add<AddCoinsTestButton>("usd100");
+		activation.inappItemID = "com.roadsmash.usd100";
+		var pack = Add<AddCoinsTestButton>("usd2");
+		pack.inappItemID = "com.roadsmash.usd2";
+		EngineHost.Frame(0.1f);
+
+		activation.SendMessage("OnClick");
+		pack.SendMessage("OnClick");
+		// The store itself answers a purchase with a failure.
+		Unibiller.initiatePurchase("com.roadsmash.usd2");
+		Seconds(1f);
+
+		Assert.False(PlayerPrefs.HasKey("FuFeiScreess"));
+		Assert.False(JiHuo.jihuo);
+		Assert.True(paywall.activeSelf);
+		Assert.Equal(10, (int)model.Account.Gold);
+		Assert.Null(model.Garage.GetCar(CarId.Bmw_Z4));
+		// No receipt passes without the app's public key.
+		Assert.False(InAppChecker.IsValid("{\"productId\":\"com.roadsmash.usd2\"}", Convert.ToBase64String(new byte[256])));
+	}
+}
