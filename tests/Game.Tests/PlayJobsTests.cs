@@ -24,7 +24,7 @@ public class PlayJobsTests : IDisposable
 	public PlayJobsTests()
 	{
 		Console.SetError(log);
-		Environment.SetEnvironmentVariable("UNITY_DEVICE_ID", Guid.NewGuid().ToString("N"));
+		TestSetup.NewDevice();
 		EngineHost.Reset();
 		PlayerPrefs.DeleteAll();
 		EngineHost.SceneNames = new List<string> { "intro", "startScreen", "Loading", "RaceMapMenu", "FinishGameMenu", "road", "garage" };

@@ -15,6 +15,7 @@ public class SettingsTests
 	public void TemplateLoadsTheNewPlayerAndTheSettings()
 	{
 		EngineHost.Reset();
+		TestSetup.NewDevice();
 		var profile = GameProfileFactory.Assets.LoadGameProfile("Datas/");
 		var datas = profile.GameDatas;
 		var settings = profile.GameSettings;
@@ -40,6 +41,7 @@ public class SettingsTests
 	public void PriceListsAnswerForOwnedAndNotOwnedItems()
 	{
 		EngineHost.Reset();
+		TestSetup.NewDevice();
 		PlayerPrefs.DeleteAll();
 		var profile = GameProfileFactory.Assets.LoadGameProfile("Datas/");
 		var model = DataModelFactory.Create(new GameObject("DataOwner").AddComponent<Owner>(), profile, false);
