@@ -1,4 +1,5 @@
-// Stand-in for FingerGestures' global finger events: OnFingerUp when any finger lifts.
+// Stand-in for FingerGestures' global finger events: OnFingerUp when any finger lifts; there
+// are no touches here.
 using UnityEngine;
 
 public class FingerGestures
@@ -7,12 +8,4 @@ public class FingerGestures
 
 	public static event FingerUpEventHandler OnFingerUp;
 
-	/// <summary>
-	/// What the input layer calls when a finger lifts.
-	/// </summary>
-	public static void RaiseFingerUp(int fingerIndex, Vector2 fingerPos, float timeHeldDown)
-	{
-		if (OnFingerUp != null)
-			OnFingerUp(fingerIndex, fingerPos, timeHeldDown);
-	}
 }

@@ -1,5 +1,5 @@
-// Stand-in for FingerGestures' TBDrag: raises OnDragBegin, OnDragMove (with MoveDelta, the move
-// since the last event) and OnDragEnd while a finger drags the object.
+// Stand-in for FingerGestures' TBDrag: the drag events (OnDragBegin, OnDragMove with MoveDelta,
+// OnDragEnd). There are no touches here, so nothing drags.
 using UnityEngine;
 
 public class TBDrag : TBComponent
@@ -9,31 +9,4 @@ public class TBDrag : TBComponent
 	public event EventHandler<TBDrag> OnDragEnd;
 
 	public Vector2 MoveDelta { get; private set; }
-
-	/// <summary>
-	/// What the input manager calls when a finger starts dragging the object.
-	/// </summary>
-	public void RaiseDragBegin(int fingerIndex, Vector2 fingerPos)
-	{
-		MoveDelta = Vector2.zero;
-		Raise(OnDragBegin, this, fingerIndex, fingerPos);
-	}
-
-	/// <summary>
-	/// What the input manager calls when the dragging finger moves by delta.
-	/// </summary>
-	public void RaiseDragMove(Vector2 fingerPos, Vector2 delta)
-	{
-		MoveDelta = delta;
-		Raise(OnDragMove, this, FingerIndex, fingerPos);
-	}
-
-	/// <summary>
-	/// What the input manager calls when the dragging finger lifts.
-	/// </summary>
-	public void RaiseDragEnd(Vector2 fingerPos)
-	{
-		MoveDelta = Vector2.zero;
-		Raise(OnDragEnd, this, FingerIndex, fingerPos);
-	}
 }

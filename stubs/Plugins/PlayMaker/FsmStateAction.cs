@@ -6,8 +6,6 @@ namespace HutongGames.PlayMaker
 	{
 		public Fsm Fsm;
 
-		public bool Finished { get; private set; }
-
 		public virtual void Reset()
 		{
 		}
@@ -26,7 +24,6 @@ namespace HutongGames.PlayMaker
 
 		public void Finish()
 		{
-			Finished = true;
 		}
 	}
 }
