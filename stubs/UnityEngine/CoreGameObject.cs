@@ -23,12 +23,6 @@ namespace UnityEngine
 			Attach(m_transform);
 		}
 
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components)
-				AddComponent(t);
-		}
-
 		// A bare object for copies: no messages until the copy is complete.
 		internal GameObject(string name, bool bare)
 		{
@@ -53,8 +47,6 @@ namespace UnityEngine
 		public int layer { get { return m_layer; } set { m_layer = value; } }
 
 		public string tag { get { return m_tag; } set { m_tag = value ?? "Untagged"; } }
-
-		public bool CompareTag(string tag) { return m_tag == tag; }
 
 		public bool activeSelf { get { return m_activeSelf; } }
 
@@ -116,43 +108,6 @@ namespace UnityEngine
 			return (T)(object)GetComponent(typeof(T));
 		}
 
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in m_components)
-				if (!c.m_destroyed && c.GetType().Name == type)
-					return c;
-			return null;
-		}
-
-		public Component[] GetComponents(Type type)
-		{
-			List<Component> list = new List<Component>();
-			foreach (Component c in m_components)
-				if (type.IsInstanceOfType(c) && !c.m_destroyed)
-					list.Add(c);
-			return list.ToArray();
-		}
-
-		public T[] GetComponents<T>()
-		{
-			List<T> list = new List<T>();
-			GetComponents<T>(list);
-			return list.ToArray();
-		}
-
-		public void GetComponents<T>(List<T> results)
-		{
-			results.Clear();
-			foreach (Component c in m_components)
-				if (c is T && !c.m_destroyed)
-					results.Add((T)(object)c);
-		}
-
-		public Component GetComponentInChildren(Type type)
-		{
-			return Lifecycle.InChildren(this, type, false) is Component c ? c : null;
-		}
-
 		public Component GetComponentInChildren(Type type, bool includeInactive)
 		{
 			return Lifecycle.InChildren(this, type, includeInactive) is Component c ? c : null;
@@ -163,15 +118,6 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>(bool includeInactive)
 		{
 			return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-		}
-
-		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
-
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-		{
-			List<Component> list = new List<Component>();
-			Lifecycle.CollectChildren(this, type, includeInactive, list);
-			return list.ToArray();
 		}
 
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
@@ -186,39 +132,7 @@ namespace UnityEngine
 			return result;
 		}
 
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
-		{
-			results.Clear();
-			results.AddRange(GetComponentsInChildren<T>(includeInactive));
-		}
-
-		public Component GetComponentInParent(Type type)
-		{
-			for (Transform t = m_transform; (object)t != null; t = t.m_parent)
-			{
-				if (!t.m_gameObject.activeInHierarchy)
-					continue;
-				Component c = t.m_gameObject.GetComponent(type);
-				if ((object)c != null)
-					return c;
-			}
-			return null;
-		}
-
-		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
-
-		public T[] GetComponentsInParent<T>(bool includeInactive = false)
-		{
-			List<T> list = new List<T>();
-			for (Transform t = m_transform; (object)t != null; t = t.m_parent)
-				if (includeInactive || t.m_gameObject.activeInHierarchy)
-					list.AddRange(t.m_gameObject.GetComponents<T>());
-			return list.ToArray();
-		}
-
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
@@ -229,12 +143,6 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-
-		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
 		{
 			bool received = false;
@@ -242,21 +150,6 @@ namespace UnityEngine
 				received |= Messages.SendToObject(t.m_gameObject, methodName, parameter);
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-		}
-
-		public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-
-		public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
-
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
-
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-		{
-			bool received = false;
-			for (Transform t = m_transform; (object)t != null; t = t.m_parent)
-				received |= Messages.SendToObject(t.m_gameObject, methodName, value);
-			if (!received && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
 		}
 
 		public static GameObject Find(string name)
@@ -285,16 +178,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			foreach (GameObject go in Lifecycle.AllGameObjects())
-				if (go.m_tag == tag && go.activeInHierarchy)
-					return go;
-			return null;
-		}
-
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			List<GameObject> list = new List<GameObject>();
@@ -307,11 +190,7 @@ namespace UnityEngine
 		// Unity 4 shortcuts: component lookups.
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Light light { get { return GetComponent<Light>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 	}
 }

@@ -35,8 +35,6 @@ namespace UnityEngine
 		internal virtual string GetName() { return m_name; }
 		internal virtual void SetName(string value) { m_name = value ?? ""; }
 
-		public HideFlags hideFlags { get; set; }
-
 		public int GetInstanceID() { return m_id; }
 
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
@@ -89,8 +87,6 @@ namespace UnityEngine
 			Lifecycle.ScheduleDestroy(obj, t);
 		}
 
-		public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
-
 		public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
 
 		public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
@@ -122,11 +118,6 @@ namespace UnityEngine
 		public static T FindObjectOfType<T>() where T : Object
 		{
 			return (T)FindObjectOfType(typeof(T));
-		}
-
-		public static Object[] FindObjectsOfType(Type type)
-		{
-			return new List<Object>(Lifecycle.FindAll(type)).ToArray();
 		}
 
 		public static T[] FindObjectsOfType<T>() where T : Object

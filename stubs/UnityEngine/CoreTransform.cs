@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: Transform (hierarchy, local and world position, rotation and
 // scale derived through the parent chain, movement helpers).
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -21,8 +20,6 @@ namespace UnityEngine
 			get { return m_parent; }
 			set { SetParent(value, true); }
 		}
-
-		public void SetParent(Transform parent) { SetParent(parent, true); }
 
 		public void SetParent(Transform parent, bool worldPositionStays)
 		{
@@ -75,21 +72,6 @@ namespace UnityEngine
 
 		public IEnumerator GetEnumerator() { return new List<Transform>(m_children).GetEnumerator(); }
 
-		public int GetSiblingIndex() { return (object)m_parent == null ? 0 : m_parent.m_children.IndexOf(this); }
-
-		public void SetSiblingIndex(int index)
-		{
-			if ((object)m_parent == null)
-				return;
-			List<Transform> list = m_parent.m_children;
-			list.Remove(this);
-			list.Insert(Math.Max(0, Math.Min(index, list.Count)), this);
-		}
-
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
 		public Transform Find(string name)
 		{
 			Transform t = this;
@@ -115,12 +97,6 @@ namespace UnityEngine
 				if ((object)t == (object)parent)
 					return true;
 			return false;
-		}
-
-		public void DetachChildren()
-		{
-			foreach (Transform c in new List<Transform>(m_children))
-				c.SetParent(null, true);
 		}
 
 		public Vector3 localPosition { get { return m_localPosition; } set { m_localPosition = value; } }
@@ -176,24 +152,11 @@ namespace UnityEngine
 			set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
 		}
 
-		public Matrix4x4 localToWorldMatrix
-		{
-			get
-			{
-				Matrix4x4 local = Matrix4x4.TRS(m_localPosition, m_localRotation, m_localScale);
-				return (object)m_parent == null ? local : m_parent.localToWorldMatrix * local;
-			}
-		}
-
-		public Matrix4x4 worldToLocalMatrix { get { return Matrix4x4.Inverse(localToWorldMatrix); } }
-
 		public Vector3 TransformPoint(Vector3 p)
 		{
 			Vector3 v = m_localPosition + m_localRotation * Vector3.Scale(m_localScale, p);
 			return (object)m_parent == null ? v : m_parent.TransformPoint(v);
 		}
-
-		public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
 
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
@@ -202,19 +165,7 @@ namespace UnityEngine
 			return new Vector3(Div(v.x, m_localScale.x), Div(v.y, m_localScale.y), Div(v.z, m_localScale.z));
 		}
 
-		public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
-
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-
-		public Vector3 TransformDirection(float x, float y, float z) { return TransformDirection(new Vector3(x, y, z)); }
-
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-
-		public Vector3 InverseTransformDirection(float x, float y, float z) { return InverseTransformDirection(new Vector3(x, y, z)); }
-
-		public Vector3 TransformVector(Vector3 v) { return TransformPoint(v) - TransformPoint(Vector3.zero); }
-
-		public Vector3 InverseTransformVector(Vector3 v) { return InverseTransformPoint(v) - InverseTransformPoint(Vector3.zero); }
 
 		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
 
@@ -222,17 +173,6 @@ namespace UnityEngine
 		{
 			position += relativeTo == Space.World ? translation : TransformDirection(translation);
 		}
-
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-
-		public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
-
-		public void Translate(Vector3 translation, Transform relativeTo)
-		{
-			position += (object)relativeTo == null ? translation : relativeTo.TransformDirection(translation);
-		}
-
-		public void Translate(float x, float y, float z, Transform relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
 
 		public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles, Space.Self); }
 
@@ -247,8 +187,6 @@ namespace UnityEngine
 
 		public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self); }
 
-		public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo) { Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo); }
-
 		public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
 
 		public void Rotate(Vector3 axis, float angle, Space relativeTo)
@@ -260,18 +198,7 @@ namespace UnityEngine
 				rotation = q * rotation;
 		}
 
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
-
 		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-
-		public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
-
-		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
 
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
 		{

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: the enums the game's scripts name (Unity 4 members and values).
-using System;
 
 namespace UnityEngine
 {
@@ -13,17 +12,6 @@ namespace UnityEngine
 	{
 		World = 0,
 		Self = 1
-	}
-
-	[Flags]
-	public enum HideFlags
-	{
-		None = 0,
-		HideInHierarchy = 1,
-		HideInInspector = 2,
-		DontSave = 4,
-		NotEditable = 8,
-		HideAndDontSave = 13
 	}
 
 	public enum LogType
@@ -122,25 +110,6 @@ namespace UnityEngine
 		ClampForever = 8
 	}
 
-	public enum PrimitiveType
-	{
-		Sphere = 0,
-		Capsule = 1,
-		Cylinder = 2,
-		Cube = 3,
-		Plane = 4,
-		Quad = 5
-	}
-
-	public enum CameraClearFlags
-	{
-		Skybox = 1,
-		Color = 2,
-		SolidColor = 2,
-		Depth = 3,
-		Nothing = 4
-	}
-
 	public enum FogMode
 	{
 		Linear = 1,
@@ -148,106 +117,11 @@ namespace UnityEngine
 		ExponentialSquared = 3
 	}
 
-	public enum LightType
-	{
-		Spot = 0,
-		Directional = 1,
-		Point = 2,
-		Area = 3
-	}
-
-	public enum LightShadows
-	{
-		None = 0,
-		Hard = 1,
-		Soft = 2
-	}
-
-	public enum TextureFormat
-	{
-		Alpha8 = 1,
-		ARGB4444 = 2,
-		RGB24 = 3,
-		RGBA32 = 4,
-		ARGB32 = 5,
-		RGB565 = 7,
-		DXT1 = 10,
-		DXT5 = 12,
-		RGBA4444 = 13,
-		BGRA32 = 14,
-		PVRTC_RGB2 = 30,
-		PVRTC_RGBA2 = 31,
-		PVRTC_RGB4 = 32,
-		PVRTC_RGBA4 = 33,
-		ETC_RGB4 = 34,
-		ATC_RGB4 = 35,
-		ATC_RGBA8 = 36
-	}
-
-	public enum RenderTextureFormat
-	{
-		ARGB32 = 0,
-		Depth = 1,
-		ARGBHalf = 2,
-		RGB565 = 4,
-		ARGB4444 = 5,
-		ARGB1555 = 6,
-		Default = 7
-	}
-
-	public enum TextureWrapMode
-	{
-		Repeat = 0,
-		Clamp = 1
-	}
-
-	public enum FilterMode
-	{
-		Point = 0,
-		Bilinear = 1,
-		Trilinear = 2
-	}
-
 	public enum ScaleMode
 	{
 		StretchToFill = 0,
 		ScaleAndCrop = 1,
 		ScaleToFit = 2
-	}
-
-	public enum TextAnchor
-	{
-		UpperLeft = 0,
-		UpperCenter = 1,
-		UpperRight = 2,
-		MiddleLeft = 3,
-		MiddleCenter = 4,
-		MiddleRight = 5,
-		LowerLeft = 6,
-		LowerCenter = 7,
-		LowerRight = 8
-	}
-
-	public enum TextAlignment
-	{
-		Left = 0,
-		Center = 1,
-		Right = 2
-	}
-
-	public enum FontStyle
-	{
-		Normal = 0,
-		Bold = 1,
-		Italic = 2,
-		BoldAndItalic = 3
-	}
-
-	public enum AudioRolloffMode
-	{
-		Logarithmic = 0,
-		Linear = 1,
-		Custom = 2
 	}
 
 	public enum PlayMode
@@ -260,65 +134,6 @@ namespace UnityEngine
 	{
 		Blend = 0,
 		Additive = 1
-	}
-
-	public enum AnimationCullingType
-	{
-		AlwaysAnimate = 0,
-		BasedOnRenderers = 1,
-		BasedOnClipBounds = 2,
-		BasedOnUserBounds = 3
-	}
-
-	public enum ParticleSystemSimulationSpace
-	{
-		Local = 0,
-		World = 1
-	}
-
-	public enum ForceMode
-	{
-		Force = 0,
-		Impulse = 1,
-		VelocityChange = 2,
-		Acceleration = 5
-	}
-
-	[Flags]
-	public enum RigidbodyConstraints
-	{
-		None = 0,
-		FreezePositionX = 2,
-		FreezePositionY = 4,
-		FreezePositionZ = 8,
-		FreezePosition = 14,
-		FreezeRotationX = 16,
-		FreezeRotationY = 32,
-		FreezeRotationZ = 64,
-		FreezeRotation = 112,
-		FreezeAll = 126
-	}
-
-	public enum RigidbodyInterpolation
-	{
-		None = 0,
-		Interpolate = 1,
-		Extrapolate = 2
-	}
-
-	public enum CollisionDetectionMode
-	{
-		Discrete = 0,
-		Continuous = 1,
-		ContinuousDynamic = 2
-	}
-
-	public enum PhysicMaterialCombine
-	{
-		Average = 0,
-		Multiply = 1,
-		Minimum = 2,
-		Maximum = 3
 	}
 
 	public enum TouchPhase
@@ -483,12 +298,5 @@ namespace UnityEngine
 		Mouse0 = 323,
 		Mouse1 = 324,
 		Mouse2 = 325
-	}
-
-	public enum AnisotropicFiltering
-	{
-		Disable = 0,
-		Enable = 1,
-		ForceEnable = 2
 	}
 }

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: cameras, renderers, materials, shaders, lights, fonts, GUI elements
 // and gizmos. They hold what is set; nothing is drawn. Camera gives a simple real projection.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -11,17 +10,9 @@ namespace UnityEngine
 		public float fieldOfView = 60f;
 		public bool orthographic;
 		public float orthographicSize = 5f;
-		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 		public Color backgroundColor = new Color(0.192f, 0.302f, 0.475f, 0.02f);
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-		public int cullingMask = -1;
-		public RenderTexture targetTexture;
-		public bool useOcclusionCulling = true;
 		private Rect m_Rect = new Rect(0f, 0f, 1f, 1f);
 		private float m_Aspect = -1f;
-
-		public static Camera current { get { return null; } }
 
 		// The first enabled camera tagged "MainCamera"; else any enabled camera; else null.
 		public static Camera main
@@ -56,8 +47,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static int allCamerasCount { get { return allCameras.Length; } }
-
 		public Rect rect
 		{
 			get { return this.m_Rect; }
@@ -69,9 +58,6 @@ namespace UnityEngine
 			get { return new Rect(this.m_Rect.x * Screen.width, this.m_Rect.y * Screen.height, this.m_Rect.width * Screen.width, this.m_Rect.height * Screen.height); }
 			set { this.m_Rect = new Rect(value.x / Screen.width, value.y / Screen.height, value.width / Screen.width, value.height / Screen.height); }
 		}
-
-		public float pixelWidth { get { return this.pixelRect.width; } }
-		public float pixelHeight { get { return this.pixelRect.height; } }
 
 		public float aspect
 		{
@@ -85,15 +71,6 @@ namespace UnityEngine
 				return r.height > 0f ? r.width / r.height : 1f;
 			}
 			set { this.m_Aspect = value; }
-		}
-
-		public void ResetAspect()
-		{
-			this.m_Aspect = -1f;
-		}
-
-		public void Render()
-		{
 		}
 
 		// Half the view's height and width at distance 1 (perspective) or in world units (orthographic).
@@ -126,60 +103,19 @@ namespace UnityEngine
 			return this.ViewportToScreenPoint(this.WorldToViewportPoint(position));
 		}
 
-		public Vector3 ScreenToWorldPoint(Vector3 position)
-		{
-			return this.ViewportToWorldPoint(this.ScreenToViewportPoint(position));
-		}
-
 		public Vector3 ViewportToScreenPoint(Vector3 position)
 		{
 			Rect r = this.pixelRect;
 			return new Vector3(r.x + position.x * r.width, r.y + position.y * r.height, position.z);
-		}
-
-		public Vector3 ScreenToViewportPoint(Vector3 position)
-		{
-			Rect r = this.pixelRect;
-			return new Vector3(r.width != 0f ? (position.x - r.x) / r.width : 0f, r.height != 0f ? (position.y - r.y) / r.height : 0f, position.z);
-		}
-
-		public Ray ViewportPointToRay(Vector3 position)
-		{
-			Transform t = this.transform;
-			if (this.orthographic)
-			{
-				Vector3 origin = this.ViewportToWorldPoint(new Vector3(position.x, position.y, this.nearClipPlane));
-				return new Ray(origin, t.rotation * Vector3.forward);
-			}
-			Vector3 near = this.ViewportToWorldPoint(new Vector3(position.x, position.y, this.nearClipPlane));
-			return new Ray(near, near - t.position);
-		}
-
-		public Ray ScreenPointToRay(Vector3 position)
-		{
-			return this.ViewportPointToRay(this.ScreenToViewportPoint(position));
 		}
 	}
 
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public bool castShadows = true;
-		public bool receiveShadows = true;
-		public int sortingOrder;
-		public int sortingLayerID;
-		public string sortingLayerName = "Default";
-		public int lightmapIndex = -1;
 		private Material[] m_Materials = new Material[0];
 		private bool[] m_Instanced = new bool[0];
 		private int m_OwnerId;
-
-		public bool isVisible { get { return this.enabled && this.gameObject != null && this.gameObject.activeInHierarchy; } }
-
-		public Bounds bounds
-		{
-			get { return new Bounds(this.transform.position, Vector3.zero); }
-		}
 
 		public Material sharedMaterial
 		{
@@ -282,106 +218,6 @@ namespace UnityEngine
 	{
 	}
 
-	public class SkinnedMeshRenderer : Renderer
-	{
-		public Mesh sharedMesh;
-		public Transform rootBone;
-		public Transform[] bones = new Transform[0];
-	}
-
-	public class LineRenderer : Renderer
-	{
-		public bool useWorldSpace = true;
-		private int m_VertexCount;
-		private Vector3[] m_Positions = new Vector3[0];
-
-		public void SetVertexCount(int count)
-		{
-			this.m_VertexCount = count;
-			Array.Resize(ref this.m_Positions, count);
-		}
-
-		public void SetPosition(int index, Vector3 position)
-		{
-			this.m_Positions = (Vector3[])this.m_Positions.Clone();
-			this.m_Positions[index] = position;
-		}
-
-		public void SetWidth(float start, float end)
-		{
-		}
-
-		public void SetColors(Color start, Color end)
-		{
-		}
-	}
-
-	public class TrailRenderer : Renderer
-	{
-		public float time = 5f;
-		public float startWidth = 1f;
-		public float endWidth = 1f;
-		public bool autodestruct;
-	}
-
-	public sealed class MeshFilter : Component
-	{
-		public Mesh sharedMesh;
-
-		public Mesh mesh
-		{
-			get
-			{
-				if (this.sharedMesh == null)
-				{
-					this.sharedMesh = new Mesh();
-				}
-				return this.sharedMesh;
-			}
-			set { this.sharedMesh = value; }
-		}
-	}
-
-	public sealed class Mesh : Object
-	{
-		public Vector3[] vertices = new Vector3[0];
-		public Vector3[] normals = new Vector3[0];
-		public Vector2[] uv = new Vector2[0];
-		public Color[] colors = new Color[0];
-		public int[] triangles = new int[0];
-		public Bounds bounds;
-
-		public int vertexCount { get { return this.vertices.Length; } }
-
-		public void Clear()
-		{
-			this.vertices = new Vector3[0];
-			this.normals = new Vector3[0];
-			this.uv = new Vector2[0];
-			this.colors = new Color[0];
-			this.triangles = new int[0];
-		}
-
-		public void RecalculateBounds()
-		{
-			if (this.vertices.Length == 0)
-			{
-				this.bounds = new Bounds(Vector3.zero, Vector3.zero);
-				return;
-			}
-			Bounds b = new Bounds(this.vertices[0], Vector3.zero);
-			foreach (Vector3 v in this.vertices)
-			{
-				b.Encapsulate(v);
-			}
-			this.bounds = b;
-		}
-
-		public void RecalculateNormals()
-		{
-		}
-	}
-
 	public class Material : Object
 	{
 		// The values set on a material. A copy made by Instantiate shares its original's sheet until
@@ -466,18 +302,6 @@ namespace UnityEngine
 			set { this.SetTexture("_MainTex", value); }
 		}
 
-		public Vector2 mainTextureOffset
-		{
-			get { return this.GetTextureOffset("_MainTex"); }
-			set { this.SetTextureOffset("_MainTex", value); }
-		}
-
-		public Vector2 mainTextureScale
-		{
-			get { return this.GetTextureScale("_MainTex"); }
-			set { this.SetTextureScale("_MainTex", value); }
-		}
-
 		// True for the usual color and texture, and for any property set on this material.
 		public bool HasProperty(string propertyName)
 		{
@@ -496,16 +320,6 @@ namespace UnityEngine
 		public void SetFloat(string propertyName, float value)
 		{
 			this.Writable.floats[propertyName] = value;
-		}
-
-		public int GetInt(string propertyName)
-		{
-			return (int)this.GetFloat(propertyName);
-		}
-
-		public void SetInt(string propertyName, int value)
-		{
-			this.SetFloat(propertyName, value);
 		}
 
 		public Vector4 GetVector(string propertyName)
@@ -544,34 +358,6 @@ namespace UnityEngine
 			this.Writable.textures[propertyName] = texture;
 		}
 
-		public Vector2 GetTextureOffset(string propertyName)
-		{
-			Vector2 v;
-			return this.Values.offsets.TryGetValue(propertyName, out v) ? v : Vector2.zero;
-		}
-
-		public void SetTextureOffset(string propertyName, Vector2 offset)
-		{
-			this.Writable.offsets[propertyName] = offset;
-		}
-
-		public Vector2 GetTextureScale(string propertyName)
-		{
-			Vector2 v;
-			return this.Values.scales.TryGetValue(propertyName, out v) ? v : Vector2.one;
-		}
-
-		public void SetTextureScale(string propertyName, Vector2 scale)
-		{
-			this.Writable.scales[propertyName] = scale;
-		}
-
-		public Matrix4x4 GetMatrix(string propertyName)
-		{
-			Matrix4x4 m;
-			return this.Values.matrices.TryGetValue(propertyName, out m) ? m : Matrix4x4.identity;
-		}
-
 		public void SetMatrix(string propertyName, Matrix4x4 matrix)
 		{
 			this.Writable.matrices[propertyName] = matrix;
@@ -588,11 +374,6 @@ namespace UnityEngine
 	public sealed class Shader : Object
 	{
 		private static readonly Dictionary<string, Shader> s_Shaders = new Dictionary<string, Shader>();
-		private static readonly Dictionary<string, int> s_PropertyIds = new Dictionary<string, int>();
-
-		public int maximumLOD = -1;
-
-		public bool isSupported { get { return true; } }
 
 		// There are no shader files: every name finds one shader of that name.
 		public static Shader Find(string name)
@@ -606,114 +387,41 @@ namespace UnityEngine
 			}
 			return s;
 		}
-
-		public static int PropertyToID(string name)
-		{
-			int id;
-			if (!s_PropertyIds.TryGetValue(name, out id))
-			{
-				id = s_PropertyIds.Count + 1;
-				s_PropertyIds[name] = id;
-			}
-			return id;
-		}
 	}
 
 	public sealed class Light : Behaviour
 	{
-		public LightType type = LightType.Point;
 		public float intensity = 1f;
 		public Color color = Color.white;
-		public float range = 10f;
-		public float spotAngle = 30f;
-		public LightShadows shadows;
-		public int cullingMask = -1;
 	}
 
 	public sealed class Font : Object
 	{
-		public Material material;
-		public string[] fontNames = new string[0];
-
 		public Font()
 		{
 		}
 
-		public Font(string name)
-		{
-			this.name = name;
-		}
-
-		public bool dynamic { get { return true; } }
-
 		public void RequestCharactersInTexture(string characters)
 		{
-		}
-
-		public void RequestCharactersInTexture(string characters, int size)
-		{
-		}
-
-		public void RequestCharactersInTexture(string characters, int size, FontStyle style)
-		{
-		}
-
-		public bool HasCharacter(char c)
-		{
-			return true;
 		}
 	}
 
 	public class GUIElement : Behaviour
 	{
-		public bool HitTest(Vector3 screenPosition)
-		{
-			return false;
-		}
-
-		public bool HitTest(Vector3 screenPosition, Camera camera)
-		{
-			return false;
-		}
 	}
 
 	public sealed class GUIText : GUIElement
 	{
 		public string text = "";
 		public Color color = Color.white;
-		public Material material;
-		public Font font;
-		public int fontSize;
-		public FontStyle fontStyle;
-		public TextAnchor anchor;
-		public TextAlignment alignment;
-		public Vector2 pixelOffset;
-		public float lineSpacing = 1f;
-		public float tabSize = 4f;
-		public bool richText = true;
-	}
-
-	public sealed class GUITexture : GUIElement
-	{
-		public Texture texture;
-		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
-		public Rect pixelInset;
 	}
 
 	public sealed class Gizmos
 	{
 		public static Color color = Color.white;
 		public static Matrix4x4 matrix = Matrix4x4.identity;
-
-		public static void DrawLine(Vector3 from, Vector3 to) { }
-		public static void DrawRay(Vector3 from, Vector3 direction) { }
-		public static void DrawRay(Ray r) { }
 		public static void DrawWireCube(Vector3 center, Vector3 size) { }
 		public static void DrawCube(Vector3 center, Vector3 size) { }
-		public static void DrawSphere(Vector3 center, float radius) { }
-		public static void DrawWireSphere(Vector3 center, float radius) { }
-		public static void DrawIcon(Vector3 center, string name) { }
-		public static void DrawIcon(Vector3 center, string name, bool allowScaling) { }
 	}
 
 	public sealed class RenderSettings
@@ -725,8 +433,5 @@ namespace UnityEngine
 		public static float fogStartDistance;
 		public static float fogEndDistance = 300f;
 		public static Color ambientLight = new Color(0.2f, 0.2f, 0.2f, 1f);
-		public static Material skybox;
-		public static float haloStrength = 0.5f;
-		public static float flareStrength = 1f;
 	}
 }

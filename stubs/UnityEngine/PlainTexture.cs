@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: textures. They hold their size, settings, pixels and loaded bytes;
+// Stand-in for the Unity engine: textures. They hold their size, pixels and loaded bytes;
 // EncodeToPNG writes a real PNG of the pixels.
 using System;
 using System.IO;
@@ -10,64 +10,25 @@ namespace UnityEngine
 	{
 		internal int m_Width;
 		internal int m_Height;
-		public TextureWrapMode wrapMode;
-		public FilterMode filterMode = FilterMode.Bilinear;
-		public int anisoLevel = 1;
-		public float mipMapBias;
-
-		public virtual int width { get { return this.m_Width; } set { this.m_Width = value; } }
-		public virtual int height { get { return this.m_Height; } set { this.m_Height = value; } }
 	}
 
 	public sealed class Texture2D : Texture
 	{
-		private TextureFormat m_Format;
-		private bool m_Mipmap;
 		private Color[] m_Pixels;
 		private byte[] m_Image;
-		private int m_PixelsOwnerId;
 
 		public Texture2D(int width, int height)
-			: this(width, height, TextureFormat.ARGB32, true)
-		{
-		}
-
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
 		{
 			this.m_Width = width;
 			this.m_Height = height;
-			this.m_Format = format;
-			this.m_Mipmap = mipmap;
 		}
-
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap, bool linear)
-			: this(width, height, format, mipmap)
-		{
-		}
-
-		public TextureFormat format { get { return this.m_Format; } }
-		public int mipmapCount { get { return this.m_Mipmap ? 1 + (int)Math.Floor(Math.Log(Math.Max(1, Math.Max(this.m_Width, this.m_Height)), 2)) : 1; } }
 
 		private Color[] Pixels()
 		{
 			if (this.m_Pixels == null || this.m_Pixels.Length != this.m_Width * this.m_Height)
 			{
 				this.m_Pixels = new Color[Math.Max(0, this.m_Width * this.m_Height)];
-				this.m_PixelsOwnerId = this.GetInstanceID();
 			}
-			return this.m_Pixels;
-		}
-
-		// A copy made by Instantiate shares its original's pixels until its first change.
-		private Color[] WritablePixels()
-		{
-			Color[] p = this.Pixels();
-			if (this.m_PixelsOwnerId != this.GetInstanceID())
-			{
-				this.m_Pixels = (Color[])p.Clone();
-				this.m_PixelsOwnerId = this.GetInstanceID();
-			}
-			this.m_Image = null;
 			return this.m_Pixels;
 		}
 
@@ -88,11 +49,6 @@ namespace UnityEngine
 			return true;
 		}
 
-		public void LoadRawTextureData(byte[] data)
-		{
-			this.m_Image = null;
-		}
-
 		public byte[] EncodeToPNG()
 		{
 			if (this.m_Image != null)
@@ -100,127 +56,6 @@ namespace UnityEngine
 				return (byte[])this.m_Image.Clone();
 			}
 			return Png.Encode(this.Pixels(), this.m_Width, this.m_Height);
-		}
-
-		public Color GetPixel(int x, int y)
-		{
-			if (this.m_Width <= 0 || this.m_Height <= 0)
-			{
-				return default(Color);
-			}
-			x = Mathf.Clamp(x, 0, this.m_Width - 1);
-			y = Mathf.Clamp(y, 0, this.m_Height - 1);
-			return this.Pixels()[y * this.m_Width + x];
-		}
-
-		public Color GetPixelBilinear(float u, float v)
-		{
-			return this.GetPixel((int)(u * this.m_Width), (int)(v * this.m_Height));
-		}
-
-		public void SetPixel(int x, int y, Color color)
-		{
-			if (x < 0 || y < 0 || x >= this.m_Width || y >= this.m_Height)
-			{
-				return;
-			}
-			this.WritablePixels()[y * this.m_Width + x] = color;
-		}
-
-		public Color[] GetPixels()
-		{
-			return (Color[])this.Pixels().Clone();
-		}
-
-		public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
-		{
-			Color[] block = new Color[blockWidth * blockHeight];
-			for (int j = 0; j < blockHeight; j++)
-			{
-				for (int i = 0; i < blockWidth; i++)
-				{
-					block[j * blockWidth + i] = this.GetPixel(x + i, y + j);
-				}
-			}
-			return block;
-		}
-
-		public void SetPixels(Color[] colors)
-		{
-			Color[] p = this.WritablePixels();
-			Array.Copy(colors, p, Math.Min(colors.Length, p.Length));
-		}
-
-		public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
-		{
-			for (int j = 0; j < blockHeight; j++)
-			{
-				for (int i = 0; i < blockWidth; i++)
-				{
-					this.SetPixel(x + i, y + j, colors[j * blockWidth + i]);
-				}
-			}
-		}
-
-		public Color32[] GetPixels32()
-		{
-			Color[] p = this.Pixels();
-			Color32[] result = new Color32[p.Length];
-			for (int i = 0; i < p.Length; i++)
-			{
-				result[i] = p[i];
-			}
-			return result;
-		}
-
-		public void SetPixels32(Color32[] colors)
-		{
-			Color[] p = this.WritablePixels();
-			for (int i = 0; i < p.Length && i < colors.Length; i++)
-			{
-				p[i] = colors[i];
-			}
-		}
-
-		public void Apply()
-		{
-		}
-
-		public void Apply(bool updateMipmaps)
-		{
-		}
-
-		public void Apply(bool updateMipmaps, bool makeNoLongerReadable)
-		{
-		}
-
-		public bool Resize(int width, int height)
-		{
-			this.m_Width = width;
-			this.m_Height = height;
-			this.m_Pixels = null;
-			this.m_Image = null;
-			return true;
-		}
-
-		public bool Resize(int width, int height, TextureFormat format, bool hasMipMap)
-		{
-			this.m_Format = format;
-			this.m_Mipmap = hasMipMap;
-			return this.Resize(width, height);
-		}
-
-		// There is no screen to read: the texture keeps its pixels.
-		public void ReadPixels(Rect source, int destX, int destY)
-		{
-		}
-
-		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
-		{
-		}
-
-		public void Compress(bool highQuality)
-		{
 		}
 
 		private static class Png
@@ -312,59 +147,6 @@ namespace UnityEngine
 				}
 				return crc ^ 0xFFFFFFFFu;
 			}
-		}
-	}
-
-	public sealed class RenderTexture : Texture
-	{
-		public static RenderTexture active;
-		public int depth;
-		public RenderTextureFormat format;
-		public bool isPowerOfTwo;
-		public int antiAliasing = 1;
-		private bool m_Created;
-
-		public RenderTexture(int width, int height, int depth)
-		{
-			this.m_Width = width;
-			this.m_Height = height;
-			this.depth = depth;
-		}
-
-		public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
-			: this(width, height, depth)
-		{
-			this.format = format;
-		}
-
-		public bool Create()
-		{
-			this.m_Created = true;
-			return true;
-		}
-
-		public void Release()
-		{
-			this.m_Created = false;
-		}
-
-		public bool IsCreated()
-		{
-			return this.m_Created;
-		}
-
-		public static RenderTexture GetTemporary(int width, int height)
-		{
-			return new RenderTexture(width, height, 0);
-		}
-
-		public static RenderTexture GetTemporary(int width, int height, int depthBuffer)
-		{
-			return new RenderTexture(width, height, depthBuffer);
-		}
-
-		public static void ReleaseTemporary(RenderTexture temp)
-		{
 		}
 	}
 }

@@ -24,8 +24,6 @@ namespace UnityEngine
 
 		public static AsyncOperation LoadLevelAsync(string name) { return LoadAsync(name, EngineHost.SceneNames.IndexOf(name)); }
 
-		public static AsyncOperation LoadLevelAsync(int index) { return LoadAsync(SceneName(index), index); }
-
 		static AsyncOperation LoadAsync(string name, int index)
 		{
 			AsyncOperation op = new AsyncOperation { m_progress = 0.9f };
@@ -38,19 +36,12 @@ namespace UnityEngine
 			return index >= 0 && index < EngineHost.SceneNames.Count ? EngineHost.SceneNames[index] : "";
 		}
 
-		// Additive loads bring no objects here.
-		public static void LoadLevelAdditive(string name) { }
-
-		public static void LoadLevelAdditive(int index) { }
-
 		public static bool isPlaying { get { return true; } }
 		public static bool isEditor { get { return false; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
-		public static string unityVersion { get { return "4.6.9f1"; } }
 		public static string bundleIdentifier { get { return "game"; } }
 		public static string version { get { return "1.0"; } }
 
@@ -61,18 +52,6 @@ namespace UnityEngine
 				string path = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
 				if (string.IsNullOrEmpty(path))
 					path = Path.Combine(AppContext.BaseDirectory, "persistent");
-				Directory.CreateDirectory(path);
-				return path;
-			}
-		}
-
-		public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar); } }
-
-		public static string temporaryCachePath
-		{
-			get
-			{
-				string path = Path.Combine(persistentDataPath, "cache");
 				Directory.CreateDirectory(path);
 				return path;
 			}
@@ -93,8 +72,6 @@ namespace UnityEngine
 		}
 
 		public static void CaptureScreenshot(string filename) { }
-
-		public static void CaptureScreenshot(string filename, int superSize) { }
 
 		public static void RegisterLogCallback(LogCallback handler) { s_logCallback = handler; }
 	}
@@ -155,8 +132,6 @@ namespace UnityEngine
 
 		public static void SetFloat(string key, float value) { Put(key, value); }
 
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-
 		public static float GetFloat(string key, float defaultValue)
 		{
 			JsonElement v;
@@ -209,8 +184,6 @@ namespace UnityEngine
 		public TextAsset() { m_bytes = new byte[0]; }
 
 		public string text { get { return System.Text.Encoding.UTF8.GetString(m_bytes); } }
-
-		public byte[] bytes { get { return m_bytes; } }
 
 		public override string ToString() { return text; }
 	}
@@ -265,30 +238,6 @@ namespace UnityEngine
 
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 
-		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
-
-		public static Object[] LoadAll(string path, Type systemTypeInstance)
-		{
-			List<Object> list = new List<Object>();
-			string dir = Path.Combine(Root, path ?? "");
-			if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset)) || !Directory.Exists(dir))
-				return list.ToArray();
-			string[] files = Directory.GetFiles(dir);
-			Array.Sort(files, StringComparer.Ordinal);
-			foreach (string file in files)
-			{
-				TextAsset asset = LoadText(string.IsNullOrEmpty(path) ? Path.GetFileNameWithoutExtension(file) : path.TrimEnd('/') + "/" + Path.GetFileNameWithoutExtension(file));
-				if (asset != null && !list.Contains(asset))
-					list.Add(asset);
-			}
-			return list.ToArray();
-		}
-
-		public static T[] LoadAll<T>(string path) where T : Object
-		{
-			return Array.ConvertAll(LoadAll(path, typeof(T)), o => (T)o);
-		}
-
 		public static void UnloadAsset(Object assetToUnload) { }
 
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { m_isDone = true, m_progress = 1f }; }
@@ -297,8 +246,6 @@ namespace UnityEngine
 	public sealed class Debug
 	{
 		static readonly object s_lock = new object();
-
-		public static bool isDebugBuild { get { return false; } }
 
 		static void Write(LogType type, string message, string stackTrace)
 		{
@@ -315,11 +262,8 @@ namespace UnityEngine
 		}
 
 		public static void Log(object message) { Write(LogType.Log, Text(message), ""); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Write(LogType.Warning, Text(message), ""); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Write(LogType.Error, Text(message), Environment.StackTrace); }
-		public static void LogError(object message, Object context) { LogError(message); }
 
 		public static void LogException(Exception exception)
 		{
@@ -327,15 +271,6 @@ namespace UnityEngine
 		}
 
 		public static void LogException(Exception exception, Object context) { LogException(exception); }
-
-		public static void Break() { }
-
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
 
 		static string Text(object message) { return message == null ? "Null" : message.ToString(); }
 	}

@@ -40,7 +40,6 @@ namespace UnityEngine
 
 		public bool isDone { get { return m_isDone; } }
 		public float progress { get { return m_progress; } }
-		public int priority { get; set; }
 		public bool allowSceneActivation { get; set; } = true;
 	}
 
@@ -50,7 +49,6 @@ namespace UnityEngine
 
 		internal MonoBehaviour m_owner;
 		internal IEnumerator m_routine;
-		internal string m_methodName;
 		internal bool m_done;
 		internal Wait m_wait;
 		internal int m_frame;
@@ -67,7 +65,7 @@ namespace UnityEngine
 		static readonly List<Coroutine> s_running = new List<Coroutine>();
 		static long s_stamp;
 
-		internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null)
 			{
@@ -79,7 +77,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine c = new Coroutine { m_owner = owner, m_routine = routine, m_methodName = methodName };
+			Coroutine c = new Coroutine { m_owner = owner, m_routine = routine };
 			s_running.Add(c);
 			Step(c);
 			return c;
@@ -121,7 +119,7 @@ namespace UnityEngine
 				IEnumerator nested = y as IEnumerator;
 				if (nested != null && !(y is CustomYieldInstruction))
 				{
-					y = Start(c.m_owner, nested, null);
+					y = Start(c.m_owner, nested);
 					if (y == null)
 						continue;
 				}
@@ -185,10 +183,10 @@ namespace UnityEngine
 					Step(w);
 		}
 
-		internal static void Stop(MonoBehaviour owner, Predicate<Coroutine> match)
+		internal static void Stop(MonoBehaviour owner)
 		{
 			foreach (Coroutine c in s_running.ToArray())
-				if ((object)c.m_owner == owner && (match == null || match(c)))
+				if ((object)c.m_owner == owner)
 					End(c);
 		}
 
@@ -236,31 +234,22 @@ namespace UnityEngine
 			public MonoBehaviour Owner;
 			public string Method;
 			public double Time;
-			public float Rate;
 			public bool Cancelled;
 		}
 
 		static readonly List<Entry> s_entries = new List<Entry>();
 
-		internal static void Add(MonoBehaviour owner, string method, float time, float rate)
+		internal static void Add(MonoBehaviour owner, string method, float time)
 		{
-			s_entries.Add(new Entry { Owner = owner, Method = method, Time = UnityEngine.Time.s_time + time, Rate = rate });
+			s_entries.Add(new Entry { Owner = owner, Method = method, Time = UnityEngine.Time.s_time + time });
 		}
 
-		internal static void Cancel(MonoBehaviour owner, string method)
+		internal static void Cancel(MonoBehaviour owner)
 		{
 			foreach (Entry e in s_entries)
-				if ((object)e.Owner == owner && (method == null || e.Method == method))
+				if ((object)e.Owner == owner)
 					e.Cancelled = true;
 			s_entries.RemoveAll(e => e.Cancelled);
-		}
-
-		internal static bool Has(MonoBehaviour owner, string method)
-		{
-			foreach (Entry e in s_entries)
-				if ((object)e.Owner == owner && !e.Cancelled && (method == null || e.Method == method))
-					return true;
-			return false;
 		}
 
 		internal static void Run()
@@ -274,14 +263,11 @@ namespace UnityEngine
 					e.Cancelled = true;
 					continue;
 				}
-				if (e.Rate > 0f)
-					e.Time += e.Rate;
-				else
-					e.Cancelled = true;
+				e.Cancelled = true;
 				if (Messages.Find(e.Owner.GetType(), e.Method, false) == null)
 					Debug.LogError("Trying to Invoke method: " + e.Owner.GetType().Name + "." + e.Method + " couldn't be called.");
 				else
-					Messages.Call(e.Owner, e.Method, null, false, true);
+					Messages.Send(e.Owner, e.Method);
 			}
 			s_entries.RemoveAll(e => e.Cancelled);
 		}

@@ -15,9 +15,7 @@ namespace UnityEngine
 
 		public static float time { get { return (float)(s_inFixed ? s_fixedTime : s_time); } }
 		public static float deltaTime { get { return s_inFixed ? s_fixedDeltaTime : s_deltaTime; } }
-		public static float unscaledTime { get { return (float)s_unscaledTime; } }
 		public static float unscaledDeltaTime { get { return s_unscaledDeltaTime; } }
-		public static float fixedTime { get { return (float)s_fixedTime; } }
 		public static float fixedDeltaTime { get { return s_fixedDeltaTime; } set { s_fixedDeltaTime = Math.Max(0.0001f, value); } }
 		public static float timeScale { get { return s_timeScale; } set { s_timeScale = Math.Max(0f, value); } }
 		public static float realtimeSinceStartup { get { return (float)s_realtime; } }
@@ -193,10 +191,6 @@ namespace UnityEngine
 		/// <summary>The first GUI.Button or GUI.Toggle with this text in the next OnGUI pass is clicked
 		/// (returns true; a Toggle flips). Several clicks may wait for the same pass.</summary>
 		public static void Click(string text) { GUI.s_pendingClicks.Add(text); }
-
-		/// <summary>In the next OnGUI pass, the TextField/TextArea picked by field returns value. field is the
-		/// control's index among the pass's text fields, its current text, or the text of the Label just before it.</summary>
-		public static void Type(string field, string value) { GUI.s_pendingTypes[field] = value; }
 
 		/// <summary>Drops the PlayerPrefs in memory; the next access reads the file again.</summary>
 		public static void ReloadPrefs() { PlayerPrefs.Unload(); }

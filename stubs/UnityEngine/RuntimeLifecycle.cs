@@ -73,7 +73,7 @@ namespace UnityEngine
 				MonoBehaviour mb = c as MonoBehaviour;
 				if ((object)mb == null || mb.m_destroyed)
 					continue;
-				Coroutines.Stop(mb, null);
+				Coroutines.Stop(mb);
 				SendDisable(mb);
 			}
 			foreach (Transform child in go.m_transform.m_children.ToArray())
@@ -190,11 +190,11 @@ namespace UnityEngine
 				MonoBehaviour mb = c as MonoBehaviour;
 				if ((object)mb != null)
 				{
-					Coroutines.Stop(mb, null);
+					Coroutines.Stop(mb);
 					SendDisable(mb);
 					if (mb.m_awake)
 						Messages.Invoke(mb, mb.m_msgs.OnDestroy, null);
-					Invokes.Cancel(mb, null);
+					Invokes.Cancel(mb);
 				}
 				if (c.m_gameObject != null)
 					c.m_gameObject.m_components.Remove(c);
@@ -219,10 +219,10 @@ namespace UnityEngine
 				MonoBehaviour mb = c as MonoBehaviour;
 				if ((object)mb == null)
 					continue;
-				Coroutines.Stop(mb, null);
+				Coroutines.Stop(mb);
 				if (mb.m_awake)
 					Messages.Invoke(mb, mb.m_msgs.OnDestroy, null);
-				Invokes.Cancel(mb, null);
+				Invokes.Cancel(mb);
 			}
 			foreach (Transform child in go.m_transform.m_children.ToArray())
 				if (!child.m_gameObject.m_destroyed)
@@ -581,7 +581,7 @@ namespace UnityEngine
 
 		// Calls the message; exceptions are logged as Unity does. A coroutine result is started on a
 		// MonoBehaviour when startCoroutine is set.
-		internal static object Invoke(Object target, Msg m, object arg, bool startCoroutine = true)
+		internal static object Invoke(Object target, Msg m, object arg)
 		{
 			if (m == null)
 				return null;
@@ -604,15 +604,9 @@ namespace UnityEngine
 			}
 			IEnumerator routine = result as IEnumerator;
 			MonoBehaviour mb = target as MonoBehaviour;
-			if (startCoroutine && routine != null && (object)mb != null)
-				Coroutines.Start(mb, routine, null);
+			if (routine != null && (object)mb != null)
+				Coroutines.Start(mb, routine);
 			return result;
-		}
-
-		// Calls a method by name; returns its result (null if there is none).
-		internal static object Call(Object target, string name, object arg, bool hasArg, bool startCoroutine)
-		{
-			return Invoke(target, Find(target.GetType(), name, hasArg), arg, startCoroutine);
 		}
 
 		internal static void Send(Object target, string name)

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: WWW over real HTTP (System.Net.Http, run in the background; file://
-// urls read the file) and WWWForm (urlencoded, or multipart/form-data once binary data is added).
+// urls read the file) and WWWForm (empty and urlencoded, or multipart/form-data once binary data is added).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,15 +21,6 @@ namespace UnityEngine
 		readonly List<Part> m_parts = new List<Part>();
 		readonly string m_boundary = "----" + Guid.NewGuid().ToString("N");
 		bool m_multipart;
-
-		public void AddField(string fieldName, string value) { AddField(fieldName, value, Encoding.UTF8); }
-
-		public void AddField(string fieldName, string value, Encoding e)
-		{
-			m_parts.Add(new Part { Name = fieldName, Data = e.GetBytes(value ?? ""), MimeType = "text/plain; charset=\"utf-8\"" });
-		}
-
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
 
 		public void AddBinaryData(string fieldName, byte[] contents) { AddBinaryData(fieldName, contents, null, null); }
 
@@ -57,15 +48,7 @@ namespace UnityEngine
 			{
 				MemoryStream s = new MemoryStream();
 				if (!m_multipart)
-				{
-					for (int i = 0; i < m_parts.Count; i++)
-					{
-						string pair = (i > 0 ? "&" : "") + WWW.EscapeURL(m_parts[i].Name) + "=" + WWW.EscapeURL(Encoding.UTF8.GetString(m_parts[i].Data));
-						byte[] b = Encoding.UTF8.GetBytes(pair);
-						s.Write(b, 0, b.Length);
-					}
 					return s.ToArray();
-				}
 				foreach (Part p in m_parts)
 				{
 					string head = "--" + m_boundary + "\r\nContent-Type: " + p.MimeType + "\r\nContent-Disposition: form-data; name=\"" + p.Name + "\""
@@ -91,7 +74,6 @@ namespace UnityEngine
 		volatile bool m_isDone;
 		byte[] m_bytes = new byte[0];
 		string m_error;
-		Dictionary<string, string> m_responseHeaders = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 		Texture2D m_texture;
 
 		public WWW(string url) : this(url, (byte[])null, null) { }
@@ -131,13 +113,6 @@ namespace UnityEngine
 							request.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
 				using (HttpResponseMessage response = await s_client.SendAsync(request, m_cancel.Token))
 				{
-					Dictionary<string, string> rh = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-					rh["STATUS"] = "HTTP/" + response.Version + " " + (int)response.StatusCode + " " + response.ReasonPhrase;
-					foreach (KeyValuePair<string, IEnumerable<string>> h in response.Headers)
-						rh[h.Key] = string.Join(", ", h.Value);
-					foreach (KeyValuePair<string, IEnumerable<string>> h in response.Content.Headers)
-						rh[h.Key] = string.Join(", ", h.Value);
-					m_responseHeaders = rh;
 					m_bytes = await response.Content.ReadAsByteArrayAsync(m_cancel.Token);
 					if (!response.IsSuccessStatusCode)
 						m_error = (int)response.StatusCode + " " + response.ReasonPhrase;
@@ -155,13 +130,10 @@ namespace UnityEngine
 
 		public string url { get { return m_url; } }
 		public bool isDone { get { return m_isDone; } }
-		public float progress { get { return m_isDone ? 1f : 0f; } }
-		public float uploadProgress { get { return m_isDone ? 1f : 0f; } }
 		public string error { get { return m_isDone ? m_error : null; } }
 		public byte[] bytes { get { return m_isDone ? m_bytes : new byte[0]; } }
 		public int bytesDownloaded { get { return bytes.Length; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
-		public Dictionary<string, string> responseHeaders { get { return m_isDone ? m_responseHeaders : new Dictionary<string, string>(); } }
 		public AssetBundle assetBundle { get { return null; } }
 
 		public Texture2D texture
@@ -201,13 +173,6 @@ namespace UnityEngine
 					sb.Append('%').Append(((int)b).ToString("x2"));
 			}
 			return sb.ToString();
-		}
-
-		public static string UnEscapeURL(string s) { return UnEscapeURL(s, Encoding.UTF8); }
-
-		public static string UnEscapeURL(string s, Encoding e)
-		{
-			return s == null ? null : Uri.UnescapeDataString(s.Replace('+', ' '));
 		}
 	}
 }

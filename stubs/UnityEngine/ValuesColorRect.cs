@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: Color, Color32, Rect and Bounds with real math.
-using System;
 using System.Globalization;
 
 namespace UnityEngine
@@ -19,40 +18,6 @@ namespace UnityEngine
 			this.a = a;
 		}
 
-		public Color(float r, float g, float b)
-		{
-			this.r = r;
-			this.g = g;
-			this.b = b;
-			this.a = 1f;
-		}
-
-		public float this[int index]
-		{
-			get
-			{
-				switch (index)
-				{
-				case 0: return this.r;
-				case 1: return this.g;
-				case 2: return this.b;
-				case 3: return this.a;
-				default: throw new IndexOutOfRangeException("Invalid Vector3 index!");
-				}
-			}
-			set
-			{
-				switch (index)
-				{
-				case 0: this.r = value; break;
-				case 1: this.g = value; break;
-				case 2: this.b = value; break;
-				case 3: this.a = value; break;
-				default: throw new IndexOutOfRangeException("Invalid Vector3 index!");
-				}
-			}
-		}
-
 		public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
 		public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
 		public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
@@ -60,12 +25,8 @@ namespace UnityEngine
 		public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
 		public static Color yellow { get { return new Color(1f, 0.921568632f, 0.0156862754f, 1f); } }
 		public static Color cyan { get { return new Color(0f, 1f, 1f, 1f); } }
-		public static Color magenta { get { return new Color(1f, 0f, 1f, 1f); } }
 		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
 		public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
-
-		public float grayscale { get { return 0.299f * this.r + 0.587f * this.g + 0.114f * this.b; } }
 
 		public static Color Lerp(Color a, Color b, float t)
 		{
@@ -75,12 +36,7 @@ namespace UnityEngine
 
 		public static Color operator +(Color a, Color b) { return new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a); }
 		public static Color operator -(Color a, Color b) { return new Color(a.r - b.r, a.g - b.g, a.b - b.b, a.a - b.a); }
-		public static Color operator *(Color a, Color b) { return new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a); }
 		public static Color operator *(Color a, float b) { return new Color(a.r * b, a.g * b, a.b * b, a.a * b); }
-		public static Color operator *(float b, Color a) { return new Color(a.r * b, a.g * b, a.b * b, a.a * b); }
-		public static Color operator /(Color a, float b) { return new Color(a.r / b, a.g / b, a.b / b, a.a / b); }
-		public static bool operator ==(Color lhs, Color rhs) { return (Vector4)lhs == (Vector4)rhs; }
-		public static bool operator !=(Color lhs, Color rhs) { return !(lhs == rhs); }
 
 		public static implicit operator Vector4(Color c) { return new Vector4(c.r, c.g, c.b, c.a); }
 		public static implicit operator Color(Vector4 v) { return new Color(v.x, v.y, v.z, v.w); }
@@ -118,20 +74,9 @@ namespace UnityEngine
 			this.a = a;
 		}
 
-		public static Color32 Lerp(Color32 a, Color32 b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			return new Color32((byte)(a.r + (b.r - a.r) * t), (byte)(a.g + (b.g - a.g) * t), (byte)(a.b + (b.b - a.b) * t), (byte)(a.a + (b.a - a.a) * t));
-		}
-
 		public static implicit operator Color32(Color c)
 		{
 			return new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
-		}
-
-		public static implicit operator Color(Color32 c)
-		{
-			return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
 		}
 
 		private static byte ToByte(float f)
@@ -160,24 +105,10 @@ namespace UnityEngine
 			this.m_Height = height;
 		}
 
-		public Rect(Rect source)
-		{
-			this = source;
-		}
-
-		public static Rect MinMaxRect(float left, float top, float right, float bottom)
-		{
-			return new Rect(left, top, right - left, bottom - top);
-		}
-
 		public float x { get { return this.m_XMin; } set { this.m_XMin = value; } }
 		public float y { get { return this.m_YMin; } set { this.m_YMin = value; } }
 		public float width { get { return this.m_Width; } set { this.m_Width = value; } }
 		public float height { get { return this.m_Height; } set { this.m_Height = value; } }
-		public float left { get { return this.m_XMin; } }
-		public float right { get { return this.m_XMin + this.m_Width; } }
-		public float top { get { return this.m_YMin; } }
-		public float bottom { get { return this.m_YMin + this.m_Height; } }
 
 		public Vector2 position
 		{
@@ -186,16 +117,6 @@ namespace UnityEngine
 			{
 				this.m_XMin = value.x;
 				this.m_YMin = value.y;
-			}
-		}
-
-		public Vector2 size
-		{
-			get { return new Vector2(this.m_Width, this.m_Height); }
-			set
-			{
-				this.m_Width = value.x;
-				this.m_Height = value.y;
 			}
 		}
 
@@ -243,27 +164,9 @@ namespace UnityEngine
 			set { this.m_Height = value - this.m_YMin; }
 		}
 
-		public void Set(float left, float top, float width, float height)
-		{
-			this.m_XMin = left;
-			this.m_YMin = top;
-			this.m_Width = width;
-			this.m_Height = height;
-		}
-
 		public bool Contains(Vector2 point)
 		{
 			return point.x >= this.xMin && point.x < this.xMax && point.y >= this.yMin && point.y < this.yMax;
-		}
-
-		public bool Contains(Vector3 point)
-		{
-			return this.Contains(new Vector2(point.x, point.y));
-		}
-
-		public bool Overlaps(Rect other)
-		{
-			return other.xMax > this.xMin && other.xMin < this.xMax && other.yMax > this.yMin && other.yMin < this.yMax;
 		}
 
 		public static bool operator ==(Rect lhs, Rect rhs)
@@ -316,53 +219,6 @@ namespace UnityEngine
 		{
 			this.SetMinMax(Vector3.Min(this.min, point), Vector3.Max(this.max, point));
 		}
-
-		public void Encapsulate(Bounds bounds)
-		{
-			this.Encapsulate(bounds.min);
-			this.Encapsulate(bounds.max);
-		}
-
-		public void Expand(float amount)
-		{
-			amount *= 0.5f;
-			this.m_Extents += new Vector3(amount, amount, amount);
-		}
-
-		public void Expand(Vector3 amount)
-		{
-			this.m_Extents += amount * 0.5f;
-		}
-
-		public bool Contains(Vector3 point)
-		{
-			Vector3 lo = this.min;
-			Vector3 hi = this.max;
-			return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
-		}
-
-		public bool Intersects(Bounds bounds)
-		{
-			Vector3 lo = this.min;
-			Vector3 hi = this.max;
-			Vector3 olo = bounds.min;
-			Vector3 ohi = bounds.max;
-			return lo.x <= ohi.x && hi.x >= olo.x && lo.y <= ohi.y && hi.y >= olo.y && lo.z <= ohi.z && hi.z >= olo.z;
-		}
-
-		public float SqrDistance(Vector3 point)
-		{
-			Vector3 d = point - this.ClosestPoint(point);
-			return d.sqrMagnitude;
-		}
-
-		public Vector3 ClosestPoint(Vector3 point)
-		{
-			return Vector3.Max(this.min, Vector3.Min(this.max, point));
-		}
-
-		public static bool operator ==(Bounds lhs, Bounds rhs) { return lhs.center == rhs.center && lhs.extents == rhs.extents; }
-		public static bool operator !=(Bounds lhs, Bounds rhs) { return !(lhs == rhs); }
 
 		public override bool Equals(object other)
 		{

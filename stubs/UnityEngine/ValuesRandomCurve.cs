@@ -79,72 +79,6 @@ namespace UnityEngine
 			}
 			return (int)(min - (long)(Next() % (uint)((long)min - max)));
 		}
-
-		public static Vector3 insideUnitSphere
-		{
-			get
-			{
-				while (true)
-				{
-					Vector3 v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-					if (v.sqrMagnitude <= 1f)
-					{
-						return v;
-					}
-				}
-			}
-		}
-
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				while (true)
-				{
-					Vector2 v = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-					if (v.sqrMagnitude <= 1f)
-					{
-						return v;
-					}
-				}
-			}
-		}
-
-		public static Vector3 onUnitSphere
-		{
-			get
-			{
-				while (true)
-				{
-					Vector3 v = insideUnitSphere;
-					if (v.sqrMagnitude > 1E-06f)
-					{
-						return v.normalized;
-					}
-				}
-			}
-		}
-
-		public static Quaternion rotation
-		{
-			get
-			{
-				while (true)
-				{
-					Quaternion q = new Quaternion(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-					float n = Quaternion.Dot(q, q);
-					if (n > 1E-06f && n <= 1f)
-					{
-						return Quaternion.Normalize(q);
-					}
-				}
-			}
-		}
-
-		public static Quaternion rotationUniform
-		{
-			get { return rotation; }
-		}
 	}
 
 	public struct Keyframe
@@ -153,31 +87,11 @@ namespace UnityEngine
 		private float m_Value;
 		private float m_InTangent;
 		private float m_OutTangent;
-		private int m_TangentMode;
-
-		public Keyframe(float time, float value)
-		{
-			this.m_Time = time;
-			this.m_Value = value;
-			this.m_InTangent = 0f;
-			this.m_OutTangent = 0f;
-			this.m_TangentMode = 0;
-		}
-
-		public Keyframe(float time, float value, float inTangent, float outTangent)
-		{
-			this.m_Time = time;
-			this.m_Value = value;
-			this.m_InTangent = inTangent;
-			this.m_OutTangent = outTangent;
-			this.m_TangentMode = 0;
-		}
 
 		public float time { get { return this.m_Time; } set { this.m_Time = value; } }
 		public float value { get { return this.m_Value; } set { this.m_Value = value; } }
 		public float inTangent { get { return this.m_InTangent; } set { this.m_InTangent = value; } }
 		public float outTangent { get { return this.m_OutTangent; } set { this.m_OutTangent = value; } }
-		public int tangentMode { get { return this.m_TangentMode; } set { this.m_TangentMode = value; } }
 	}
 
 	[Serializable]
@@ -205,49 +119,6 @@ namespace UnityEngine
 				this.m_Keys = value == null ? new Keyframe[0] : (Keyframe[])value.Clone();
 				Array.Sort(this.m_Keys, (a, b) => a.time.CompareTo(b.time));
 			}
-		}
-
-		public int length { get { return this.m_Keys.Length; } }
-
-		public Keyframe this[int index] { get { return this.m_Keys[index]; } }
-
-		public int AddKey(float time, float value)
-		{
-			return this.AddKey(new Keyframe(time, value));
-		}
-
-		// -1 when a key already sits at that time.
-		public int AddKey(Keyframe key)
-		{
-			int at = 0;
-			while (at < this.m_Keys.Length && this.m_Keys[at].time < key.time)
-			{
-				at++;
-			}
-			if (at < this.m_Keys.Length && this.m_Keys[at].time == key.time)
-			{
-				return -1;
-			}
-			Keyframe[] next = new Keyframe[this.m_Keys.Length + 1];
-			Array.Copy(this.m_Keys, 0, next, 0, at);
-			next[at] = key;
-			Array.Copy(this.m_Keys, at, next, at + 1, this.m_Keys.Length - at);
-			this.m_Keys = next;
-			return at;
-		}
-
-		public int MoveKey(int index, Keyframe key)
-		{
-			this.RemoveKey(index);
-			return this.AddKey(key);
-		}
-
-		public void RemoveKey(int index)
-		{
-			Keyframe[] next = new Keyframe[this.m_Keys.Length - 1];
-			Array.Copy(this.m_Keys, 0, next, 0, index);
-			Array.Copy(this.m_Keys, index + 1, next, index, this.m_Keys.Length - index - 1);
-			this.m_Keys = next;
 		}
 
 		public float Evaluate(float time)
@@ -325,17 +196,6 @@ namespace UnityEngine
 			float h01 = -2f * t3 + 3f * t2;
 			float h11 = t3 - t2;
 			return h00 * a.value + h10 * dt * a.outTangent + h01 * b.value + h11 * dt * b.inTangent;
-		}
-
-		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			float slope = timeEnd != timeStart ? (valueEnd - valueStart) / (timeEnd - timeStart) : 0f;
-			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, slope), new Keyframe(timeEnd, valueEnd, slope, 0f));
-		}
-
-		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
 		}
 	}
 }

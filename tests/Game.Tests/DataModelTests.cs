@@ -3,6 +3,7 @@ using DataModel;
 using DataModel.DataSpace;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 // The template profile (src/Resources/Datas): 10 gold, 1000 cash, the Golf, fuel 10 of 10.
 // These tests keep to the local model: the login goes where nothing answers, as when no server runs
@@ -20,28 +21,6 @@ public class DataModelTests : IDisposable
 	public void Dispose()
 	{
 		ServerActions.Config.url = url;
-	}
-
-	static IDataModel StartGame()
-	{
-		new GameObject("DataOwner").AddComponent<DataOwnerSample>();
-		return DataOwnerSample.DataModel;
-	}
-
-	// The game is closed and started again: a second owner reads the saved prefs file.
-	static IDataModel Restart()
-	{
-		EngineHost.Quit();
-		EngineHost.Reset();
-		EngineHost.ReloadPrefs();
-		return StartGame();
-	}
-
-	// The fuel timer checks once a second of game time.
-	static void Seconds(float seconds)
-	{
-		for (float t = 0f; t < seconds; t += 0.25f)
-			EngineHost.Frame(0.25f);
 	}
 
 	static TimeSpan Period
@@ -124,9 +103,10 @@ public class DataModelTests : IDisposable
 		Assert.Equal(0, (int)model.Account.Gold);
 		Assert.Equal(PurchaseResult.FailNotEnoughGold, can.Refill());
 
-		// A unit spent a period and a second ago comes back at the timer's next check.
+		// A unit spent a period and a second ago comes back at the timer's next check (once a second
+		// of game time).
 		model.gamedatas.FuelSet(9, DateTime.UtcNow - Period - TimeSpan.FromSeconds(1));
-		Seconds(1.5f);
+		Frames(1.5f, null, 0.25f);
 		Assert.Equal(10, (int)can.Fuel);
 
 		model.Account.AddGold(10);
@@ -147,7 +127,7 @@ public class DataModelTests : IDisposable
 		StartGame().gamedatas.FuelSet(6, DateTime.UtcNow - Period - Period - TimeSpan.FromTicks(Period.Ticks / 2));
 
 		IFuelCan can = Restart().FuelCan;
-		Seconds(1.5f);
+		Frames(1.5f, null, 0.25f);
 
 		TimeSpan half = TimeSpan.FromTicks(Period.Ticks / 2);
 		Assert.Equal(8, (int)can.Fuel);

@@ -1,13 +1,12 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Threading;
 using DataModel.DataSpace;
 using ServerActions;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 // The leaderboard panel, fed by the game server stand-in (stubs/Server) at Config.url; .ci/run
 // starts it. Then the rate-us popup.
@@ -29,7 +28,10 @@ public class LeaderboardTests : IDisposable
 	{
 		EngineHost.Reset();
 		PlayerPrefs.DeleteAll();
-		string device = StartGame();
+		// A device of its own keeps the test apart from the players the server holds; the game waits
+		// until it is online.
+		string device = TestSetup.NewDevice();
+		StartGame(ServerActions.ServerActions.isOnline);
 		// A free ride result is kept and posted as the race end posts it.
 		MEMissions.type = MEMissions.Type.FreeRide;
 		UsersScores.Set(MELeaderboardController.Type.Global, MapId.Map2, 4321);
@@ -61,7 +63,8 @@ public class LeaderboardTests : IDisposable
 	{
 		EngineHost.Reset();
 		PlayerPrefs.DeleteAll();
-		StartGame();
+		TestSetup.NewDevice();
+		StartGame(ServerActions.ServerActions.isOnline);
 		// The leaderboard address points at a port nothing listens on.
 		var listener = new TcpListener(IPAddress.Loopback, 0);
 		listener.Start();
@@ -83,9 +86,9 @@ public class LeaderboardTests : IDisposable
 		EngineHost.Reset();
 		PlayerPrefs.DeleteAll();
 		// The popup shows in the menu, with the data model up (statistics label the player's level).
-		new GameObject("DataOwner").AddComponent<DataOwnerSample>().showAfterInit = new GameObject[0];
+		StartGame();
 		var popup = new GameObject("RateUs").AddComponent<RateUsPopup>();
-		popup.rateButton = Child(popup, "Rate");
+		popup.rateButton = Child("Rate", popup);
 		var stars = new GameObject("Stars").AddComponent<RateUsStars>();
 		stars.popup = popup;
 		stars.buttons = new RateUsButton[0];
@@ -102,19 +105,6 @@ public class LeaderboardTests : IDisposable
 		Assert.StartsWith("mailto:", EngineHost.OpenedUrls.Last());
 	}
 
-	// Starts the game on a device of its own (kept apart from the players the server holds) and
-	// waits until it is online.
-	static string StartGame()
-	{
-		ServerActions.ServerActions.cachedLeaderboards.Clear();
-		ServerActions.ServerActions.dataAvailableReset();
-		string device = Guid.NewGuid().ToString("N");
-		Environment.SetEnvironmentVariable("UNITY_DEVICE_ID", device);
-		new GameObject("DataOwner").AddComponent<DataOwnerSample>().showAfterInit = new GameObject[0];
-		RunUntil(() => ServerActions.ServerActions.isOnline());
-		return device;
-	}
-
 	static MELeaderInfoBotsList.BotList Bots()
 	{
 		return new MELeaderInfoBotsList.BotList { list = new[] {
@@ -126,33 +116,14 @@ public class LeaderboardTests : IDisposable
 	static MELeaderboardController MakePanel()
 	{
 		var row = new GameObject("Row").AddComponent<MELeaderInfoUIItem>();
-		row.placeLabel = Child(row, "Place").AddComponent<UILabel>();
-		row.nameLabel = Child(row, "Name").AddComponent<UILabel>();
-		row.pointsLabel = Child(row, "Points").AddComponent<UILabel>();
-		row.highlightBackground = Child(row, "Highlight");
+		row.placeLabel = Child("Place", row).AddComponent<UILabel>();
+		row.nameLabel = Child("Name", row).AddComponent<UILabel>();
+		row.pointsLabel = Child("Points", row).AddComponent<UILabel>();
+		row.highlightBackground = Child("Highlight", row);
 		var panel = new GameObject("Leaderboard").AddComponent<MELeaderboardController>();
-		panel.grid = Child(panel, "Grid").AddComponent<Grid>();
-		panel.noConnectionGO = Child(panel, "NoConnection");
+		panel.grid = Child("Grid", panel).AddComponent<Grid>();
+		panel.noConnectionGO = Child("NoConnection", panel);
 		panel.itemPrefab = row;
 		return panel;
-	}
-
-	static GameObject Child(Component parent, string name)
-	{
-		var go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go;
-	}
-
-	// Runs frames while the server answers, for up to 10 seconds.
-	static void RunUntil(Func<bool> done)
-	{
-		Stopwatch watch = Stopwatch.StartNew();
-		while (!done() && watch.Elapsed.TotalSeconds < 10)
-		{
-			EngineHost.Frame(0.02f);
-			Thread.Sleep(5);
-		}
-		Assert.True(done());
 	}
 }

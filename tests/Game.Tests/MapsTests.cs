@@ -3,34 +3,13 @@ using System.Reflection;
 using DataModel.DataSpace;
 using UnityEngine;
 using Xunit;
+using static Game;
 using Task = MEMapInfo.Mission.Complexity.Task;
 
 public class MapsTests
 {
-	const float Step = 0.02f;
-
 	// Prefabs live under an inactive holder, so only their copies run.
 	static GameObject prefabs;
-
-	static void Frames(float seconds, System.Func<bool> until = null)
-	{
-		for (float t = 0f; t < seconds && (until == null || !until()); t += Step)
-			EngineHost.Frame(Step);
-	}
-
-	static T Add<T>(string name, Component parent) where T : Component
-	{
-		var go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go.AddComponent<T>();
-	}
-
-	static GameObject Child(string name, Component parent)
-	{
-		var go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go;
-	}
 
 	static MEMapInfo.Mission.Complexity Level(int cash)
 	{
@@ -62,16 +41,6 @@ public class MapsTests
 		var grid = Add<Grid>(name, parent);
 		grid.maxPerLine = 3;
 		return grid;
-	}
-
-	static WUIDraggablePanel DragPanel(string name, Component parent)
-	{
-		var panel = Add<WUIDraggablePanel>(name, parent);
-		panel.dragTransform = panel.transform;
-		panel.panel = panel.gameObject.AddComponent<UIPanel>();
-		panel.panel.clipRange = new Vector4(0f, 0f, 800f, 480f);
-		panel.boundsSize = panel.gameObject.AddComponent<WUISize>();
-		return panel;
 	}
 
 	static MEMapComplexityWindow ComplexityWindow()
@@ -148,10 +117,7 @@ public class MapsTests
 	// The map menu scene with the persistent data owner: the missions' maps and the type chooser.
 	static MEMapsUITypeChoose BuildMapMenu(params MEMapInfo[] maps)
 	{
-		new GameObject("fps60Starter").AddComponent<fps60Starter>();
-		new GameObject("DataOwner").AddComponent<DataOwnerSample>().showAfterInit = new GameObject[0];
-		Frames(10f, () => DataOwnerSample.DataModel != null);
-		Assert.NotNull(DataOwnerSample.DataModel);
+		Assert.NotNull(BootGame());
 
 		prefabs = new GameObject("prefabs");
 		prefabs.SetActive(false);

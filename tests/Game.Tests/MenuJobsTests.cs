@@ -1,12 +1,11 @@
 using System;
 using System.Linq;
-using System.Diagnostics;
 using System.Reflection;
-using System.Threading;
 using DataModel;
 using DataModel.DataSpace;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 // The menu jobs: legacy-profile migration, server awards, the update popup, the garage choice, the
 // unlock-now and daily car sale windows, cash for gold, gold packs, daily bonus, skills, level-up.
@@ -15,12 +14,10 @@ public class MenuJobsTests : IDisposable
 {
 	public MenuJobsTests()
 	{
-		Environment.SetEnvironmentVariable("UNITY_DEVICE_ID", Guid.NewGuid().ToString("N"));
+		TestSetup.NewDevice();
 		EngineHost.Reset();
 		PlayerPrefs.DeleteAll();
 		CarCell.lastClickedCell = null;
-		// A server save loaded by another start in this process is not this device's.
-		ServerActions.ServerActions.dataAvailableReset();
 		ServerActions.ServerActions.date = string.Empty;
 		ServerActions.ServerActions.userWasYesterday = false;
 		ServerActions.ServerActions.awards.Clear();
@@ -35,41 +32,12 @@ public class MenuJobsTests : IDisposable
 		Environment.SetEnvironmentVariable("UNITY_DEVICE_ID", null);
 	}
 
-	// The owner starts and its login is answered (by the server stand-in, or failed without one).
-	static IDataModel StartGame()
+	// Each start waits until the owner's login is answered (by the server stand-in, or failed
+	// without one).
+	static bool LoginAnswered()
 	{
-		new GameObject("DataOwner").AddComponent<DataOwnerSample>().showAfterInit = new GameObject[0];
-		FieldInfo notLoggedIn = typeof(DataOwnerSample).GetField("notLoggedIn", BindingFlags.NonPublic | BindingFlags.Instance);
-		Stopwatch watch = Stopwatch.StartNew();
-		while (!ServerActions.ServerActions.isOnline() && !(bool)notLoggedIn.GetValue(DataOwnerSample.Instance) && watch.Elapsed.TotalSeconds < 10)
-		{
-			EngineHost.Frame(0.02f);
-			Thread.Sleep(5);
-		}
-		return DataOwnerSample.DataModel;
-	}
-
-	// The game is closed and started again on the same device (with no server save loaded yet).
-	static IDataModel Restart()
-	{
-		EngineHost.Quit();
-		EngineHost.Reset();
-		EngineHost.ReloadPrefs();
-		ServerActions.ServerActions.dataAvailableReset();
-		return StartGame();
-	}
-
-	static T Add<T>(string name, Component parent = null) where T : Component
-	{
-		var go = new GameObject(name);
-		if (parent != null) go.transform.parent = parent.transform;
-		return go.AddComponent<T>();
-	}
-
-	static void Seconds(float seconds)
-	{
-		for (float t = 0f; t < seconds; t += 0.1f)
-			EngineHost.Frame(0.1f);
+		return ServerActions.ServerActions.isOnline() || (bool)typeof(DataOwnerSample)
+			.GetField("notLoggedIn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(DataOwnerSample.Instance);
 	}
 
 	// A reply line of the game server, handed to ServerActions as the query stack does.
@@ -94,70 +62,6 @@ public class MenuJobsTests : IDisposable
 		return window;
 	}
 
-	// One car model for the cars shown (with its body paint and shop logo), and the podium.
-	static CarLoader Showroom(CarLoader.ShowroomType room)
-	{
-		var prefabs = new GameObject("prefabs");
-		prefabs.SetActive(false);
-		var manager = Add<MaterialManager>("car", prefabs.transform);
-		manager.bodyObject = manager.gameObject;
-		manager.bodyObject.AddComponent<MeshRenderer>().sharedMaterials = new[] { new Material(new Shader()) { name = "body" } };
-		manager.goundAO_plane = Add<MeshRenderer>("ground", manager);
-		manager.goundAO_plane.sharedMaterial = new Material(new Shader());
-		manager.defaultShopMaterial = new Material(new Shader()) { name = "red" };
-		manager.gameObject.AddComponent<WheelChanger>();
-		manager.gameObject.AddComponent<CarProperties>();
-		foreach (CarId id in new[] { CarId.Golf, CarId.Z350, CarId.Audi })
-			EngineHost.ResourceObjects[CarClientOptions.GetResourcePath(id)] = manager.gameObject;
-		foreach (ColorId id in Enum.GetValues(typeof(ColorId)))
-			EngineHost.ResourceObjects["CarpaintMaterials/" + id.ToString().ToLower()] = new Material(new Shader());
-		var go = new GameObject("podium");
-		go.SetActive(false);
-		var loader = go.AddComponent<CarLoader>();
-		loader.TypeOfRoom = room;
-		loader.podiumCircle = new GameObject("circle").transform;
-		loader.hologramm = new Material(new Shader());
-		go.SetActive(true);
-		return loader;
-	}
-
-	static ButtonBuyItem Button(string name, Currency currency, Component parent)
-	{
-		var button = Add<ButtonBuyItem>(name, parent);
-		button.currency = currency;
-		button.pricelabel = Add<UILabel>("price", button);
-		return button;
-	}
-
-	static PopupBuyWindow BuyPopup(string name)
-	{
-		var popup = Add<PopupBuyWindow>(name);
-		popup.content = new GameObject("content");
-		popup.locked = new GameObject("locked");
-		popup.bought = new GameObject("bought");
-		popup.brandLabel = Add<UILabel>("brand", popup);
-		popup.boughtLabel = Add<UILabel>("boughtLabel", popup);
-		popup.buyLabel = Add<UILabel>("buyLabel", popup);
-		popup.buyLabel.gameObject.AddComponent<UILocalize>();
-		popup.backPlane = Add<UISprite>("backPlane", popup);
-		popup.cashButton = Button("cash", Currency.Cash, popup);
-		popup.freeButton = Button("free", Currency.Cash, popup);
-		popup.goldButton = Button("gold", Currency.Gold, popup);
-		popup.unlockNowButton = Button("unlockNow", Currency.Gold, popup);
-		return popup;
-	}
-
-	static CarCell Cell(CarId carId, PopupBuyWindow popup, PopupBuyWindow installPopup = null)
-	{
-		var cell = Add<CarCell>(carId.ToString());
-		cell.carId = carId;
-		cell.popup = popup;
-		cell.installPopup = installPopup;
-		cell.backround = Add<UISprite>("background", cell);
-		cell.purchasedContainer = new GameObject("purchased");
-		return cell;
-	}
-
 	static MECashToGoldWindow CashToGoldWindow()
 	{
 		var window = Add<MECashToGoldWindow>("cashToGold");
@@ -171,18 +75,18 @@ public class MenuJobsTests : IDisposable
 	[Fact]
 	public void LegacyProfileIsMigratedOnceOnItsNextStart()
 	{
-		var model = StartGame();
+		var model = StartGame(LoginAnswered);
 		model.gamedatas.Level = 4;
 		model.isTutorialCompleted = true;
 		PlayerPrefs.DeleteKey("NewVersion1.6");
 
-		model = Restart();
+		model = Restart(LoginAnswered);
 		Assert.False(model.isTutorialCompleted);
 		Assert.Equal(40, (int)model.Account.Gold);
 		Assert.Equal(1, PlayerPrefs.GetInt("NewVersion1.6"));
 
 		model.isTutorialCompleted = true;
-		model = Restart();
+		model = Restart(LoginAnswered);
 		Assert.True(model.isTutorialCompleted);
 		Assert.Equal(40, (int)model.Account.Gold);
 	}
@@ -191,7 +95,7 @@ public class MenuJobsTests : IDisposable
 	[Fact]
 	public void ServerAwardsAreGrantedAndShownOneAtATime()
 	{
-		var model = StartGame();
+		var model = StartGame(LoginAnswered);
 		var owner = DataOwnerSample.Instance;
 		owner.popupAwardCash = Popup("awardCash");
 		owner.popupAwardGold = Popup("awardGold");
@@ -240,7 +144,7 @@ public class MenuJobsTests : IDisposable
 	[Fact]
 	public void NewerServerVersionShowsTheUpdatePopup()
 	{
-		StartGame();
+		StartGame(LoginAnswered);
 		var owner = DataOwnerSample.Instance;
 		owner.popupNeedUpdate = Popup("needUpdate");
 
@@ -259,23 +163,23 @@ public class MenuJobsTests : IDisposable
 	[Fact]
 	public void GarageInstallMakesTheTappedCarCurrent()
 	{
-		var model = StartGame();
+		var model = StartGame(LoginAnswered);
 		ICar z350;
 		model.CarShop.AwardCar(CarId.Z350, ColorId.Black, out z350);
-		Showroom(CarLoader.ShowroomType.GARAGE);
-		var installPopup = BuyPopup("installWindow");
-		var cell = Cell(CarId.Z350, BuyPopup("buyWindow"), installPopup);
+		ShopTests.Showroom(CarLoader.ShowroomType.GARAGE, true);
+		var installPopup = ShopTests.Popup("installWindow");
+		var cell = ShopTests.Cell(CarId.Z350, ShopTests.Popup("buyWindow"), installPopup);
 		EngineHost.Frame(0.1f);
 
 		cell.OnTap();
-		Seconds(2.5f);
+		Frames(2.5f, null, 0.1f);
 		Assert.Equal(CarId.Z350, model.Garage.CurrentVisibleCarId);
 		Assert.True(installPopup.cashButton.gameObject.activeSelf);
 		installPopup.cashButton.SendMessage("OnClick");
 
 		Assert.Same(z350, model.Garage.CurrentCar);
 		Assert.False(installPopup.cashButton.gameObject.activeSelf);
-		Assert.Equal(CarId.Z350, Restart().Garage.CurrentCar.CarId);
+		Assert.Equal(CarId.Z350, Restart(LoginAnswered).Garage.CurrentCar.CarId);
 	}
 
 	// Job 9: a car above the player's level is unlocked for (needLevel - level) * 100 gold; short of
@@ -283,13 +187,13 @@ public class MenuJobsTests : IDisposable
 	[Fact]
 	public void LevelLockedCarIsUnlockedForGoldOnlyWhenPaid()
 	{
-		var model = StartGame();
-		Showroom(CarLoader.ShowroomType.SHOP);
+		var model = StartGame(LoginAnswered);
+		ShopTests.Showroom(CarLoader.ShowroomType.SHOP, true);
 		var unlock = Add<MEUnlockNowCar>("unlockNow");
 		unlock.text = Add<UILabel>("text", unlock);
 		unlock.gameObject.SetActive(false);
-		var popup = BuyPopup("buyWindow");
-		var audi = Cell(CarId.Audi, popup);
+		var popup = ShopTests.Popup("buyWindow");
+		var audi = ShopTests.Cell(CarId.Audi, popup);
 		EngineHost.Frame(0.1f);
 
 		audi.OnTap();
@@ -322,7 +226,7 @@ public class MenuJobsTests : IDisposable
 	[Fact]
 	public void DailyCarSaleSellsAtHalfPriceOncePerServerDate()
 	{
-		var model = StartGame();
+		var model = StartGame(LoginAnswered);
 		Add<WindowsStack>("windowsStack");
 		var sale = CarSale();
 		model.gamedatas.Level = 3;
@@ -351,7 +255,7 @@ public class MenuJobsTests : IDisposable
 	[Fact]
 	public void GarageSkinScreenOffersNoOwnedSkin()
 	{
-		var model = StartGame();
+		var model = StartGame(LoginAnswered);
 		Add<DataModelSample>("sample");
 		EngineHost.Frame(0.1f);
 		EngineHost.Click("Cancel");
@@ -371,12 +275,12 @@ public class MenuJobsTests : IDisposable
 	[Fact]
 	public void CashShortfallIsCoveredWithGold()
 	{
-		var model = StartGame();
-		Showroom(CarLoader.ShowroomType.SHOP);
+		var model = StartGame(LoginAnswered);
+		ShopTests.Showroom(CarLoader.ShowroomType.SHOP, true);
 		Add<CarGridManager>("grid");
 		var window = CashToGoldWindow();
-		var popup = BuyPopup("buyWindow");
-		var z350 = Cell(CarId.Z350, popup);
+		var popup = ShopTests.Popup("buyWindow");
+		var z350 = ShopTests.Cell(CarId.Z350, popup);
 		EngineHost.Frame(0.1f);
 
 		z350.OnTap();
@@ -387,8 +291,8 @@ public class MenuJobsTests : IDisposable
 		Assert.Equal(0, (int)model.Account.Cash);
 		Assert.Equal(CarId.Z350, model.Garage.CurrentCar.CarId);
 
-		popup = BuyPopup("buyWindow2");
-		var audi = Cell(CarId.Audi, popup);
+		popup = ShopTests.Popup("buyWindow2");
+		var audi = ShopTests.Cell(CarId.Audi, popup);
 		audi.OnTap();
 		popup.cashButton.SendMessage("OnClick");
 		window.Buy();
@@ -402,7 +306,7 @@ public class MenuJobsTests : IDisposable
 	[Fact]
 	public void GoldPackPurchaseFailsAndAddsNoGold()
 	{
-		var model = StartGame();
+		var model = StartGame(LoginAnswered);
 		var waiter = new GameObject("moneyWaiter");
 		waiter.SetActive(false);
 		var wait = new GameObject("wait");
@@ -413,13 +317,13 @@ public class MenuJobsTests : IDisposable
 		waiter.SetActive(true);
 		Add<MoneyManager>("moneyManager");
 		var pack = Add<AddCoinsTestButton>("usd10");
-		pack.inappItemID = "com.roadsmash.usd10";
+		pack.inappItemID = PackId("usd10");
 		EngineHost.Frame(0.1f);
 		Assert.True(MoneyManager.Instance.Initialized);
 
 		pack.SendMessage("OnClick");
-		Seconds(1f);
-		Unibiller.initiatePurchase("com.roadsmash.usd10");
+		Frames(1f, null, 0.1f);
+		Unibiller.initiatePurchase(PackId("usd10"));
 
 		Assert.Equal(10, (int)model.Account.Gold);
 		Assert.True(error.activeSelf);
@@ -444,25 +348,25 @@ public class MenuJobsTests : IDisposable
 	[Fact]
 	public void DailyBonusIsPaidOncePerServerDate()
 	{
-		var model = StartGame();
+		var model = StartGame(LoginAnswered);
 		model.isTutorialCompleted = true;
 		Add<WindowsStack>("windowsStack");
 		ServerActions.ServerActions.date = "2026-12-13";
 		var bonus = DailyBonus();
-		Seconds(3.5f);
+		Frames(3.5f, null, 0.1f);
 		Assert.True(bonus.buttonContainer.activeSelf);
 		bonus.SendMessage("OnAward");
 		bonus.SendMessage("OnAward");
 		Assert.Equal(1100, (int)model.Account.Cash);
 
 		bonus = DailyBonus();
-		Seconds(3.5f);
+		Frames(3.5f, null, 0.1f);
 		Assert.False(bonus.buttonContainer.activeSelf);
 
 		ServerActions.ServerActions.date = "2026-12-14";
 		ServerActions.ServerActions.userWasYesterday = true;
 		bonus = DailyBonus();
-		Seconds(3.5f);
+		Frames(3.5f, null, 0.1f);
 		bonus.SendMessage("OnAward");
 		Assert.Equal(1100, (int)model.Account.Cash);
 		Assert.Equal(110, (int)model.Account.Gold);
@@ -472,7 +376,7 @@ public class MenuJobsTests : IDisposable
 	[Fact]
 	public void SkillUpgradeSpendsSkillPoints()
 	{
-		var model = StartGame();
+		var model = StartGame(LoginAnswered);
 		var skills = Add<MESkills>("skills");
 		skills.skillsInfo = ScriptableObject.CreateInstance<MESkillsInfo>();
 		skills.skillsInfo.skills = new[] { new MESkillsInfo.SkillItem { skillId = MESkillsInfo.SkillId.Bump, steps = 10, minValue = 1f, maxValue = 2f } };
@@ -513,7 +417,7 @@ public class MenuJobsTests : IDisposable
 	[Fact]
 	public void LevelUpGivesSkillPointsGoldAndAFullTank()
 	{
-		var model = StartGame();
+		var model = StartGame(LoginAnswered);
 		model.gamedatas.FuelSet(3, DateTime.UtcNow);
 
 		model.Account.AddExperience(model.Account.ExperienceCurrentLevelMax);

@@ -4,18 +4,12 @@ using DataModel;
 using DataModel.DataSpace;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 // Level missions: the level's missions move with the events of play, a finished set is claimed
 // for the next level, a mission can be bought for gold, and progress outlives a restart.
 public class MissionTests
 {
-	// The game's root as the first scene brings it up: a new player from the template.
-	static IDataModel StartGame()
-	{
-		new GameObject("DataOwner").AddComponent<DataOwnerSample>();
-		return DataOwnerSample.DataModel;
-	}
-
 	[Fact]
 	public void MissionsProgressToALevelUp()
 	{
@@ -119,10 +113,7 @@ public class MissionTests
 		missions.RegisterEvent(MissionCategory.KnockCar, 3);
 		missions.RegisterEvent(MissionCategory.NearMiss, 5);
 
-		EngineHost.Quit();
-		EngineHost.Reset();
-		EngineHost.ReloadPrefs();
-		missions = StartGame().MissionManager;
+		missions = Restart().MissionManager;
 		Assert.Equal(new[] { 3, 5 }, missions.Missions.Take(2).Select(mission => mission.Progress));
 		Assert.Equal(new[] { MissionStatus.Active, MissionStatus.Completed, MissionStatus.Active }, missions.Missions.Select(mission => mission.Status));
 	}

@@ -6,6 +6,7 @@ using DataModel;
 using DataModel.DataSpace;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 // The jobs around the race and the menus as their scenes drive them: boot and scene changes,
 // reminders, pause, results, leagues, the weekly tournament, the social and ad buttons that never
@@ -44,17 +45,10 @@ public class PlayJobsTests : IDisposable
 		Assert.True(exception < 0, exception < 0 ? "" : text.Substring(exception, Math.Min(1500, text.Length - exception)));
 	}
 
-	static IDataModel StartGame()
-	{
-		new GameObject("fps60Starter").AddComponent<fps60Starter>();
-		new GameObject("DataOwner").AddComponent<DataOwnerSample>().showAfterInit = new GameObject[0];
-		return DataOwnerSample.DataModel;
-	}
-
+	// The jobs here run in frames of Step.
 	static void Frames(float seconds, Func<bool> until = null)
 	{
-		for (float t = 0f; t < seconds && (until == null || !until()); t += Step)
-			EngineHost.Frame(Step);
+		Game.Frames(seconds, until, Step);
 	}
 
 	// An object whose fields are set before its OnEnable runs, as a scene's inspector sets them.
@@ -64,23 +58,6 @@ public class PlayJobsTests : IDisposable
 		go.SetActive(false);
 		if (parent != null) go.transform.parent = parent.transform;
 		return go.AddComponent<T>();
-	}
-
-	static T Add<T>(string name, Component parent = null) where T : Component
-	{
-		var go = new GameObject(name);
-		if (parent != null) go.transform.parent = parent.transform;
-		return go.AddComponent<T>();
-	}
-
-	static WUIDraggablePanel DragPanel(string name)
-	{
-		var panel = Add<WUIDraggablePanel>(name);
-		panel.dragTransform = panel.transform;
-		panel.panel = panel.gameObject.AddComponent<UIPanel>();
-		panel.panel.clipRange = new Vector4(0f, 0f, 800f, 480f);
-		panel.boundsSize = panel.gameObject.AddComponent<WUISize>();
-		return panel;
 	}
 
 	// A free ride race on Map1 that ends with points (truck crash, nitro, distance).
@@ -156,7 +133,7 @@ public class PlayJobsTests : IDisposable
 	[Fact]
 	public void LeavingTheGameWithFuelSpentSchedulesTheReminders()
 	{
-		IDataModel model = StartGame();
+		IDataModel model = BootGame();
 		new GameObject("push").AddComponent<LocalPushNotifications>();
 		Race(model);
 		Assert.True(model.FuelCan.Fuel < model.FuelCan.Tankage);
@@ -176,7 +153,7 @@ public class PlayJobsTests : IDisposable
 	[Fact]
 	public void ResultsScreenPaysTheRaceBonusAndKeepsTheMapTotals()
 	{
-		IDataModel model = StartGame();
+		IDataModel model = BootGame();
 		RaceResult result = Race(model);
 		int cash = model.Account.Cash;
 		int points = result.TotalRaitingPoints;
@@ -245,7 +222,7 @@ public class PlayJobsTests : IDisposable
 	[Fact]
 	public void BeatingTheBestBotRaisesTheLeagueOnceAndPaysItsPrize()
 	{
-		IDataModel model = StartGame();
+		IDataModel model = BootGame();
 		var list = ScriptableObject.CreateInstance<MELeaderInfoBotsList>();
 		list.mapId = MapId.Map1;
 		list.botLists = new[]
@@ -284,7 +261,7 @@ public class PlayJobsTests : IDisposable
 	[Fact]
 	public void WithoutAFacebookLoginNoWeekEndsAndNoPrizeIsQueued()
 	{
-		IDataModel model = StartGame();
+		IDataModel model = BootGame();
 		new GameObject("weekTournament").AddComponent<WeekTournament>();
 		WeekTournament.prizes.Clear();
 		Application.LoadLevel("RaceMapMenu");
@@ -301,7 +278,7 @@ public class PlayJobsTests : IDisposable
 	[Fact]
 	public void FacebookLoginLogsNobodyInAndPaysNoAward()
 	{
-		IDataModel model = StartGame();
+		IDataModel model = BootGame();
 		var facebook = new GameObject("facebook").AddComponent<FacebookController>();
 		var button = Add<FacebookLogin>("login");
 		Frames(0.1f);
@@ -321,7 +298,7 @@ public class PlayJobsTests : IDisposable
 	[Fact]
 	public void ShareOffersItsGoldButWithoutALoginPaysNothing()
 	{
-		IDataModel model = StartGame();
+		IDataModel model = BootGame();
 		new GameObject("facebook").AddComponent<FacebookController>();
 		string date = ServerActions.ServerActions.date;
 		ServerActions.ServerActions.date = "2026-12-13";
@@ -351,7 +328,7 @@ public class PlayJobsTests : IDisposable
 	[Fact]
 	public void VideoButtonsHideAndNeverReward()
 	{
-		IDataModel model = StartGame();
+		IDataModel model = BootGame();
 		Race(model);
 		int fuel = model.FuelCan.Fuel;
 		int cash = model.Account.Cash;
@@ -413,7 +390,7 @@ public class PlayJobsTests : IDisposable
 		CheatToolkit.SetString("MENews.cache", "{\"android\":{\"ENGLISH\":[" +
 			"{\"header\":\"New car\",\"text\":\"Drive it\",\"date\":\"01.12\",\"link\":\"\",\"button\":\"\"}," +
 			"{\"header\":\"New map\",\"text\":\"Race it\",\"date\":\"02.12\",\"link\":\"http://127.0.0.1/map\",\"button\":\"Go\"}]}}");
-		StartGame();
+		BootGame();
 
 		var prefabs = new GameObject("prefabs");
 		prefabs.SetActive(false);
@@ -451,7 +428,7 @@ public class PlayJobsTests : IDisposable
 	[Fact]
 	public void SupportMailOpensAMailtoWithTheDeviceId()
 	{
-		StartGame();
+		BootGame();
 		Add<SendMail>("mail").SendMessage("OnClick");
 
 		string url = EngineHost.OpenedUrls.Single();
@@ -515,7 +492,7 @@ public class PlayJobsTests : IDisposable
 	[Fact]
 	public void BackKeyClosesWindowsThenAsksToQuit()
 	{
-		StartGame();
+		BootGame();
 		var windows = new GameObject("windows");
 		UnityEngine.Object.DontDestroyOnLoad(windows);
 		windows.AddComponent<WindowsStack>();
@@ -560,11 +537,11 @@ public class PlayJobsTests : IDisposable
 	[Fact]
 	public void PauseContinueAfterTheCountdownAndAbortStopsTheRace()
 	{
-		IDataModel model = StartGame();
+		IDataModel model = BootGame();
 		IRace race;
 		Assert.Equal(PurchaseResult.Success, model.RaceManager.StartRace(MapId.Map1, RaceMode.Standart, model.Garage.CurrentCar, out race));
 		Application.LoadLevel("road");
-		BuildRoadScene();
+		RaceGameplayTests.BuildRoadScene();
 		new GameObject("windows").AddComponent<WindowsStack>();
 		var counter = Inactive<UnpauseGameCounterLabel>("counter");
 		counter.label = counter.gameObject.AddComponent<GUIText>();
@@ -614,86 +591,5 @@ public class PlayJobsTests : IDisposable
 		Assert.Equal("RaceMapMenu", LoaderVFX.SceneToLoad);
 		Frames(0.2f);
 		Assert.Equal("Loading", Application.loadedLevelName);
-	}
-
-	static ParticleSystem Effect(string name, Transform parent)
-	{
-		var go = new GameObject(name);
-		go.transform.parent = parent;
-		return go.AddComponent<ParticleSystem>();
-	}
-
-	// The road scene as RaceGameplayTests builds it: pools, traffic, camera rig and the player car
-	// prefab that PlayerCarManager loads.
-	static void BuildRoadScene()
-	{
-		var prefabs = new GameObject("prefabs");
-		prefabs.SetActive(false);
-		new GameObject("VFX").AddComponent<PathologicalGames.SpawnPool>();
-		new GameObject("LBMobsPool").AddComponent<PathologicalGames.SpawnPool>();
-		new GameObject("properties").AddComponent<GamePropertiesController>();
-		new GameObject("combo").AddComponent<ComboManager>();
-		var skills = new GameObject("skills").AddComponent<MESkills>();
-		skills.skillsInfo = ScriptableObject.CreateInstance<MESkillsInfo>();
-		skills.skillsInfo.skills = new MESkillsInfo.SkillItem[0];
-		var nitroVfx = new GameObject("nitroVfx").AddComponent<MENitroVFX>();
-		nitroVfx.red = Effect("red", prefabs.transform);
-		nitroVfx.blue = Effect("blue", prefabs.transform);
-
-		var rig = new GameObject("rig");
-		var camera = new GameObject("camera");
-		camera.SetActive(false);
-		camera.tag = "MainCamera";
-		camera.transform.parent = rig.transform;
-		camera.AddComponent<Camera>();
-		var shake = camera.AddComponent<shaker>();
-		shake.indicator = new GameObject("indicator").transform;
-		shake.tweener = camera.AddComponent<ME.Tweener>();
-		camera.SetActive(true);
-
-		var traffic = new GameObject("traffic");
-		traffic.SetActive(false);
-		var generator = traffic.AddComponent<LBTrafficGenerator>();
-		generator.mobPoolName = generator.LKWmobPoolName = "LBMobsPool";
-		traffic.SetActive(true);
-		new GameObject("cops").AddComponent<CopCarSpawnController>().enabled = false;
-		MEControlManager.touchPanel = new GameObject("slider").AddComponent<SliderCentric>();
-		MEControlManager.touchPanel.drag = MEControlManager.touchPanel.gameObject.AddComponent<TBDrag>();
-		SliderCentric.steerValue = SliderCentric.lastSteerValue = 0.5f;
-
-		ICar current = DataOwnerSample.DataModel.Garage.CurrentCar;
-		var car = new GameObject("car");
-		car.transform.parent = prefabs.transform;
-		car.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
-		car.AddComponent<ME.MECollider>().size = new Vector3(2f, 1.5f, 4.5f);
-		var body = new GameObject("body");
-		body.transform.parent = car.transform;
-		body.AddComponent<MeshRenderer>().sharedMaterials = new[] { new Material("") { name = "body" } };
-		var target = new GameObject("target");
-		target.transform.parent = car.transform;
-		new GameObject("mirrorLeftMuzzle").transform.parent = car.transform;
-		new GameObject("mirrorRightMuzzle").transform.parent = car.transform;
-		var follow = car.AddComponent<SmoothFollow>();
-		follow.carBody = body;
-		follow.carMain = body;
-		follow.frontWheels = new GameObject[0];
-		follow.target = target.transform;
-		var controller = car.AddComponent<CarController>();
-		controller.carCollider = car.GetComponent<ME.MECollider>();
-		controller.smoothFollow = follow;
-		controller.carSideCollisionDetection = car.AddComponent<sideCollisionDetection>();
-		controller.NitroVFX = Effect("nitro", car.transform);
-		EngineHost.ResourceObjects[CarClientOptions.GetResourceLODPath(current.CarId)] = car;
-		EngineHost.ResourceObjects["CarpaintMaterials/" + current.ColorId.ToString().ToLower()] = new Material("");
-
-		var manager = new GameObject("player");
-		manager.AddComponent<PlayMakerFSM>();
-		var player = manager.AddComponent<PlayerCarManager>();
-		player.mirrorBreakFX = Effect("mirrorBreak", prefabs.transform);
-		player.hitSparksVFX = Effect("sparks", prefabs.transform);
-		player.bumpSSVFX = Effect("bump", prefabs.transform);
-		player.mirrorSSVFX = Effect("mirror", prefabs.transform);
-		player.nearMissSSVFX = Effect("nearMiss", prefabs.transform);
-		DataOwnerSample.Instance.continueRacePopup = new DataOwnerSample.Popup { go = new GameObject("continuePopup") };
 	}
 }

@@ -4,6 +4,7 @@ using ME;
 using PathologicalGames;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 public class RaceGameplayTests
 {
@@ -17,12 +18,6 @@ public class RaceGameplayTests
 		var go = new GameObject(name);
 		go.transform.parent = prefabs.transform;
 		return go.AddComponent<ParticleSystem>();
-	}
-
-	static void Frames(float seconds, System.Func<bool> until = null)
-	{
-		for (float t = 0f; t < seconds && (until == null || !until()); t += Step)
-			EngineHost.Frame(Step);
 	}
 
 	// Cars drive along +x with their own z axis along the road (x lateral, 2 wide, 4.5 long).
@@ -49,7 +44,9 @@ public class RaceGameplayTests
 		return mob;
 	}
 
-	static void BuildRoadScene()
+	// The road scene: pools, traffic, camera rig, the touch slider and the player car prefab that
+	// PlayerCarManager loads (PlayJobsTests race in it too).
+	internal static void BuildRoadScene()
 	{
 		prefabs = new GameObject("prefabs");
 		prefabs.SetActive(false);
@@ -82,6 +79,7 @@ public class RaceGameplayTests
 		traffic.SetActive(true);
 		new GameObject("cops").AddComponent<CopCarSpawnController>().enabled = false;
 		MEControlManager.touchPanel = new GameObject("slider").AddComponent<SliderCentric>();
+		MEControlManager.touchPanel.drag = MEControlManager.touchPanel.gameObject.AddComponent<TBDrag>();
 		SliderCentric.steerValue = SliderCentric.lastSteerValue = 0.5f;
 
 		// The player car prefab, loaded by PlayerCarManager from its Resources path.
@@ -137,12 +135,10 @@ public class RaceGameplayTests
 		EngineHost.Reset();
 		PlayerPrefs.DeleteAll();
 		TestSetup.NewDevice();
-		new GameObject("fps60Starter").AddComponent<fps60Starter>();
-		new GameObject("DataOwner").AddComponent<DataOwnerSample>();
-		Frames(10f, () => DataOwnerSample.DataModel != null);
-		Assert.NotNull(DataOwnerSample.DataModel);
+		IDataModel model = BootGame();
+		Assert.NotNull(model);
 		IRace race;
-		Assert.Equal(PurchaseResult.Success, DataOwnerSample.DataModel.RaceManager.StartRace(MapId.Map1, RaceMode.Standart, DataOwnerSample.DataModel.Garage.CurrentCar, out race));
+		Assert.Equal(PurchaseResult.Success, model.RaceManager.StartRace(MapId.Map1, RaceMode.Standart, model.Garage.CurrentCar, out race));
 		BuildRoadScene();
 		MEContinueRace offered = null;
 		System.Action<MEContinueRace> onShow = w => offered = w;

@@ -3,6 +3,7 @@ using DataModel;
 using DataModel.DataSpace;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 // Races through the data model of a new player (the template: 10 gold, 1000 cash, fuel 10, the
 // Golf: income factor 1, its own life and no bonus life). Race settings: BaseReward 100, truck
@@ -11,12 +12,6 @@ using Xunit;
 // of 1 gold.
 public class RaceTests
 {
-	static IDataModel StartGame()
-	{
-		new GameObject("DataOwner").AddComponent<DataOwnerSample>();
-		return DataOwnerSample.DataModel;
-	}
-
 	[Fact]
 	public void WholeRaceWithAPaidContinuationCreditsItsCash()
 	{

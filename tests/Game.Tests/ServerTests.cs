@@ -1,41 +1,29 @@
 using System;
-using System.Diagnostics;
-using System.Threading;
 using DataModel.DataSpace;
 using ServerActions;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 // This test talks to the game server stand-in (stubs/Server) at Config.url; .ci/run starts it.
-public class ServerTests
+public class ServerTests : IDisposable
 {
+	// ServerActions is static: a server save loaded by a start is dropped after it.
+	public void Dispose()
+	{
+		Environment.SetEnvironmentVariable("UNITY_DEVICE_ID", null);
+		ServerActions.ServerActions.dataAvailableReset();
+	}
+
 	[Fact]
 	public void SaveComesBackAsRestoreOfferAndScoreInLeaderboard()
 	{
 		EngineHost.Reset();
 		PlayerPrefs.DeleteAll();
-		// ServerActions is static: a server save loaded by another start in this process is dropped,
-		// before and after. A device of its own keeps the test apart from what the server holds.
-		ServerActions.ServerActions.dataAvailableReset();
-		string device = Guid.NewGuid().ToString("N");
-		Environment.SetEnvironmentVariable("UNITY_DEVICE_ID", device);
-		try
-		{
-			RoundTrip(device);
-		}
-		finally
-		{
-			Environment.SetEnvironmentVariable("UNITY_DEVICE_ID", null);
-			ServerActions.ServerActions.dataAvailableReset();
-		}
-	}
-
-	static void RoundTrip(string device)
-	{
-
-		// First start: a new user logs in, earns cash (sent as a save) and posts a score.
-		StartGame();
-		RunUntil(() => ServerActions.ServerActions.isOnline());
+		// First start, on a device of its own (kept apart from what the server holds): a new user logs
+		// in, earns cash (sent as a save) and posts a score.
+		string device = TestSetup.NewDevice();
+		StartGame(ServerActions.ServerActions.isOnline);
 		int cash = DataOwnerSample.DataModel.gamedatas.Cash + 1234;
 		DataOwnerSample.DataModel.Account.AddCash(1234);
 		MELeaderInfo score = MELeaderInfo.FromGameDatas(DataOwnerSample.DataModel.gamedatas);
@@ -53,25 +41,7 @@ public class ServerTests
 		// Second start on the same device with a fresh profile: the server's save is offered back.
 		EngineHost.Reset();
 		PlayerPrefs.DeleteAll();
-		StartGame();
-		RunUntil(() => DataOwnerSample.Instance.isDataAvailable);
+		StartGame(() => DataOwnerSample.Instance.isDataAvailable);
 		Assert.Equal(cash, (int)DataOwnerSample.Instance.gd.Cash);
-	}
-
-	static void StartGame()
-	{
-		new GameObject("DataOwner").AddComponent<DataOwnerSample>().showAfterInit = new GameObject[0];
-	}
-
-	// Runs frames while the server answers, for up to 10 seconds.
-	static void RunUntil(Func<bool> done)
-	{
-		Stopwatch watch = Stopwatch.StartNew();
-		while (!done() && watch.Elapsed.TotalSeconds < 10)
-		{
-			EngineHost.Frame(0.02f);
-			Thread.Sleep(5);
-		}
-		Assert.True(done());
 	}
 }

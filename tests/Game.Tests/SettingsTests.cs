@@ -28,7 +28,7 @@ public class SettingsTests
 
 		Assert.Equal("1", settings.Id);
 		Assert.Equal(1200, (int)settings.FuelSettings.RespawnSeconds);
-		Assert.Contains(settings.GoldPacks, pack => pack.Id == "com.roadsmash.usd2" && pack.Value == 200);
+		Assert.Equal(200, settings.GoldPacks.Single(pack => pack.Id.EndsWith(".usd2")).Value);
 		// Every car on sale has a class, every map its params, every colour a price.
 		Assert.All(settings.CarPrices, price => settings.GetCarClass(price.CarId));
 		Assert.Equal(Enum.GetValues(typeof(MapId)).Cast<MapId>().Where(id => id != MapId.NoMap), settings.MapParams.Select(map => map.MapId));

@@ -4,6 +4,7 @@ using DataModel;
 using DataModel.DataSpace;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 // The car shop and the garage as their scenes drive them: a car bought through its cell, a colour
 // bought and put on through its cell, the offer car gate, and purchases that never pay.
@@ -12,7 +13,7 @@ public class ShopTests : IDisposable
 {
 	public ShopTests()
 	{
-		Environment.SetEnvironmentVariable("UNITY_DEVICE_ID", Guid.NewGuid().ToString("N"));
+		TestSetup.NewDevice();
 		EngineHost.Reset();
 		PlayerPrefs.DeleteAll();
 		CarCell.lastClickedCell = null;
@@ -25,28 +26,10 @@ public class ShopTests : IDisposable
 		Environment.SetEnvironmentVariable("UNITY_DEVICE_ID", null);
 	}
 
-	static IDataModel StartGame()
-	{
-		new GameObject("DataOwner").AddComponent<DataOwnerSample>();
-		return DataOwnerSample.DataModel;
-	}
-
-	static T Add<T>(string name, Component parent = null) where T : Component
-	{
-		var go = new GameObject(name);
-		if (parent != null) go.transform.parent = parent.transform;
-		return go.AddComponent<T>();
-	}
-
-	static void Seconds(float seconds)
-	{
-		for (float t = 0f; t < seconds; t += 0.1f)
-			EngineHost.Frame(0.1f);
-	}
-
 	// The paints under Resources/CarpaintMaterials (garage) and .../Shop (showroom), each with its own
-	// main colour, and one car model for the cars shown, with its body and ground plane.
-	static MaterialManager PlaceResources()
+	// main colour, one car model for the cars shown, with its body, ground plane and shop logo, and
+	// the podium; a turning podium (MenuJobsTests) sinks and turns to change the car.
+	internal static CarLoader Showroom(CarLoader.ShowroomType room, bool turning = false)
 	{
 		foreach (ColorId id in Enum.GetValues(typeof(ColorId)))
 		{
@@ -64,17 +47,18 @@ public class ShopTests : IDisposable
 		manager.goundAO_plane.sharedMaterial = new Material(new Shader());
 		manager.defaultShopMaterial = new Material(new Shader()) { name = "red" };
 		manager.gameObject.AddComponent<WheelChanger>();
+		manager.gameObject.AddComponent<CarProperties>();
 		foreach (CarId id in new[] { CarId.Golf, CarId.Z350, CarId.Audi, CarId.Dolorean })
 			EngineHost.ResourceObjects[CarClientOptions.GetResourcePath(id)] = manager.gameObject;
-		return manager;
-	}
-
-	static CarLoader Podium(CarLoader.ShowroomType room)
-	{
 		var go = new GameObject("podium");
 		go.SetActive(false);
 		var loader = go.AddComponent<CarLoader>();
 		loader.TypeOfRoom = room;
+		if (turning)
+		{
+			loader.podiumCircle = new GameObject("circle").transform;
+			loader.hologramm = new Material(new Shader());
+		}
 		go.SetActive(true);
 		return loader;
 	}
@@ -87,7 +71,7 @@ public class ShopTests : IDisposable
 		return button;
 	}
 
-	static PopupBuyWindow Popup(string name)
+	internal static PopupBuyWindow Popup(string name)
 	{
 		var popup = Add<PopupBuyWindow>(name);
 		popup.content = new GameObject("content");
@@ -97,17 +81,20 @@ public class ShopTests : IDisposable
 		popup.boughtLabel = Add<UILabel>("boughtLabel", popup);
 		popup.buyLabel = Add<UILabel>("buyLabel", popup);
 		popup.buyLabel.gameObject.AddComponent<UILocalize>();
+		popup.backPlane = Add<UISprite>("backPlane", popup);
 		popup.cashButton = Button("cash", Currency.Cash, popup);
 		popup.freeButton = Button("free", Currency.Cash, popup);
 		popup.goldButton = Button("gold", Currency.Gold, popup);
+		popup.unlockNowButton = Button("unlockNow", Currency.Gold, popup);
 		return popup;
 	}
 
-	static CarCell Cell(CarId carId, PopupBuyWindow popup)
+	internal static CarCell Cell(CarId carId, PopupBuyWindow popup, PopupBuyWindow installPopup = null)
 	{
 		var cell = Add<CarCell>(carId.ToString());
 		cell.carId = carId;
 		cell.popup = popup;
+		cell.installPopup = installPopup;
 		cell.backround = Add<UISprite>("background", cell);
 		cell.purchasedContainer = new GameObject("purchased");
 		return cell;
@@ -118,8 +105,7 @@ public class ShopTests : IDisposable
 	{
 		var model = StartGame();
 		model.Account.AddCash(10000);
-		PlaceResources();
-		Podium(CarLoader.ShowroomType.SHOP);
+		Showroom(CarLoader.ShowroomType.SHOP);
 		var popup = Popup("buyWindow");
 		var cell = Cell(CarId.Z350, popup);
 		EngineHost.Frame(0.1f);
@@ -145,8 +131,7 @@ public class ShopTests : IDisposable
 	public void ACarThePlayerCannotPayForIsNotBought()
 	{
 		var model = StartGame();
-		PlaceResources();
-		Podium(CarLoader.ShowroomType.SHOP);
+		Showroom(CarLoader.ShowroomType.SHOP);
 		var popup = Popup("buyWindow");
 		var cell = Cell(CarId.Audi, popup);
 		var noMoney = new GameObject("noMoney");
@@ -168,14 +153,9 @@ public class ShopTests : IDisposable
 	{
 		var model = StartGame();
 		model.Account.AddCash(1000);
-		PlaceResources();
-		Podium(CarLoader.ShowroomType.GARAGE);
+		Showroom(CarLoader.ShowroomType.GARAGE);
 		Add<GUI_ButtonBackGarageLogic>("back");
-		var dragPanel = Add<WUIDraggablePanel>("drag");
-		dragPanel.dragTransform = dragPanel.transform;
-		dragPanel.panel = dragPanel.gameObject.AddComponent<UIPanel>();
-		dragPanel.panel.clipRange = new Vector4(0f, 0f, 800f, 480f);
-		dragPanel.boundsSize = dragPanel.gameObject.AddComponent<WUISize>();
+		var dragPanel = DragPanel("drag");
 		var popup = Popup("buyWindow");
 		var installPopup = Popup("installWindow");
 		var cell = Add<ColorCell>("red", dragPanel);
@@ -204,7 +184,7 @@ public class ShopTests : IDisposable
 		Assert.True(cell.purchasedContainer.activeSelf);
 		Assert.True(installPopup.gameObject.activeSelf);
 		Assert.False(installPopup.cashButton.gameObject.activeSelf);
-		Seconds(2f);
+		Frames(2f, null, 0.1f);
 		Assert.Equal((Color)new Vector4((byte)ColorId.Red / 32f, 0f, 0f, 1f), manager.mainColor);
 	}
 
@@ -216,8 +196,7 @@ public class ShopTests : IDisposable
 		var model = StartGame();
 		EngineHost.Frame(0.1f);
 		Assert.Single(DataOwnerSample.Instance.offers);
-		PlaceResources();
-		Podium(CarLoader.ShowroomType.SHOP);
+		Showroom(CarLoader.ShowroomType.SHOP);
 		var window = Add<MEMissionsWindow>("offerCompleted");
 		var offerUI = Add<OfferUI>("offerUI", window);
 		offerUI.item = Add<OffersUIItem>("item", offerUI);
@@ -261,16 +240,16 @@ public class ShopTests : IDisposable
 		Add<jihuofufei>("paywall").aa = paywall;
 		Add<JiHuo>("jihuo");
 		var activation = Add<AddCoinsTestButton>("usd100");
-		activation.inappItemID = "com.roadsmash.usd100";
+		activation.inappItemID = PackId("usd100");
 		var pack = Add<AddCoinsTestButton>("usd2");
-		pack.inappItemID = "com.roadsmash.usd2";
+		pack.inappItemID = PackId("usd2");
 		EngineHost.Frame(0.1f);
 
 		activation.SendMessage("OnClick");
 		pack.SendMessage("OnClick");
 		// The store itself answers a purchase with a failure.
-		Unibiller.initiatePurchase("com.roadsmash.usd2");
-		Seconds(1f);
+		Unibiller.initiatePurchase(PackId("usd2"));
+		Frames(1f, null, 0.1f);
 
 		Assert.False(PlayerPrefs.HasKey("FuFeiScreess"));
 		Assert.False(JiHuo.jihuo);
@@ -278,6 +257,6 @@ public class ShopTests : IDisposable
 		Assert.Equal(10, (int)model.Account.Gold);
 		Assert.Null(model.Garage.GetCar(CarId.Bmw_Z4));
 		// No receipt passes without the app's public key.
-		Assert.False(InAppChecker.IsValid("{\"productId\":\"com.roadsmash.usd2\"}", Convert.ToBase64String(new byte[256])));
+		Assert.False(InAppChecker.IsValid("{\"productId\":\"" + PackId("usd2") + "\"}", Convert.ToBase64String(new byte[256])));
 	}
 }

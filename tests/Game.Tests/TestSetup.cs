@@ -17,10 +17,14 @@ static class TestSetup
 	}
 
 	// A new player starts on a device of its own: the server stand-in that .ci/run starts keeps every
-	// device's save and would offer an earlier test's save back.
-	public static void NewDevice()
+	// device's save and would offer an earlier test's save back. ServerActions is static: a save and
+	// boards it loaded for an earlier device are dropped.
+	public static string NewDevice()
 	{
-		Environment.SetEnvironmentVariable("UNITY_DEVICE_ID", Guid.NewGuid().ToString("N"));
+		string device = Guid.NewGuid().ToString("N");
+		Environment.SetEnvironmentVariable("UNITY_DEVICE_ID", device);
 		ServerActions.ServerActions.dataAvailableReset();
+		ServerActions.ServerActions.cachedLeaderboards.Clear();
+		return device;
 	}
 }

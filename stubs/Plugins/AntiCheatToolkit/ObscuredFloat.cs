@@ -36,17 +36,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
 		public static ObscuredFloat operator +(ObscuredFloat a, ObscuredFloat b) { return a.Value + b.Value; }
 		public static ObscuredFloat operator -(ObscuredFloat a, ObscuredFloat b) { return a.Value - b.Value; }
-		public static ObscuredFloat operator *(ObscuredFloat a, ObscuredFloat b) { return a.Value * b.Value; }
-		public static ObscuredFloat operator /(ObscuredFloat a, ObscuredFloat b) { return a.Value / b.Value; }
-		public static ObscuredFloat operator -(ObscuredFloat a) { return -a.Value; }
-		public static ObscuredFloat operator ++(ObscuredFloat a) { return a.Value + 1f; }
-		public static ObscuredFloat operator --(ObscuredFloat a) { return a.Value - 1f; }
-		public static bool operator ==(ObscuredFloat a, ObscuredFloat b) { return a.Value == b.Value; }
-		public static bool operator !=(ObscuredFloat a, ObscuredFloat b) { return a.Value != b.Value; }
-		public static bool operator <(ObscuredFloat a, ObscuredFloat b) { return a.Value < b.Value; }
-		public static bool operator >(ObscuredFloat a, ObscuredFloat b) { return a.Value > b.Value; }
-		public static bool operator <=(ObscuredFloat a, ObscuredFloat b) { return a.Value <= b.Value; }
-		public static bool operator >=(ObscuredFloat a, ObscuredFloat b) { return a.Value >= b.Value; }
 
 		public bool Equals(ObscuredFloat other)
 		{
@@ -76,11 +65,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public override string ToString()
 		{
 			return Value.ToString();
-		}
-
-		public string ToString(string format)
-		{
-			return Value.ToString(format);
 		}
 
 		public string ToString(string format, IFormatProvider provider)

@@ -38,10 +38,8 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public static ObscuredInt operator -(ObscuredInt a, ObscuredInt b) { return a.Value - b.Value; }
 		public static ObscuredInt operator *(ObscuredInt a, ObscuredInt b) { return a.Value * b.Value; }
 		public static ObscuredInt operator /(ObscuredInt a, ObscuredInt b) { return a.Value / b.Value; }
-		public static ObscuredInt operator %(ObscuredInt a, ObscuredInt b) { return a.Value % b.Value; }
 		public static ObscuredInt operator -(ObscuredInt a) { return -a.Value; }
 		public static ObscuredInt operator ++(ObscuredInt a) { return a.Value + 1; }
-		public static ObscuredInt operator --(ObscuredInt a) { return a.Value - 1; }
 		public static bool operator ==(ObscuredInt a, ObscuredInt b) { return a.Value == b.Value; }
 		public static bool operator !=(ObscuredInt a, ObscuredInt b) { return a.Value != b.Value; }
 		public static bool operator <(ObscuredInt a, ObscuredInt b) { return a.Value < b.Value; }

@@ -1,11 +1,9 @@
 // Stand-in for Applifier Impact: there are never campaigns to show, showImpact shows nothing, and
-// the video-completed callback is kept but never called, so nothing is rewarded.
+// the video-completed callback is never called, so nothing is rewarded.
 using System;
 
 public static class ApplifierImpactMobile
 {
-	static Action<string, bool> videoCompleted;
-
 	public static bool canShowCampaigns()
 	{
 		return false;
@@ -27,6 +25,5 @@ public static class ApplifierImpactMobile
 
 	public static void setVideoCompletedDelegate(Action<string, bool> onVideoCompleted)
 	{
-		videoCompleted = onVideoCompleted;
 	}
 }

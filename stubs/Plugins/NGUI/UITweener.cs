@@ -35,8 +35,6 @@ public abstract class UITweener : MonoBehaviour
 		}
 	}
 
-	public float tweenFactor { get { return mFactor; } }
-
 	void OnEnable()
 	{
 		mLastRealTime = Time.realtimeSinceStartup;
@@ -108,16 +106,6 @@ public abstract class UITweener : MonoBehaviour
 	public void Sample(float factor, bool isFinished)
 	{
 		OnUpdate(Mathf.Clamp01(factor), isFinished);
-	}
-
-	/// <summary>
-	/// Plays forward (factor towards 1) or in reverse (towards 0) from where it is.
-	/// </summary>
-	public void Play(bool forward)
-	{
-		mAmountPerDelta = Mathf.Abs(amountPerDelta);
-		if (!forward) mAmountPerDelta = -mAmountPerDelta;
-		enabled = true;
 	}
 
 	/// <summary>
