@@ -114,7 +114,6 @@ public class AssetInfo
     public readonly string folder;
     public readonly string assetName;
     public readonly int version;
-    public readonly KeepType keepType;
 
     public UnityEngine.Object loadedAsset;
 
@@ -125,7 +124,6 @@ public class AssetInfo
 
     public AssetInfo(string folder, string assetName, KeepType keepType) : this(folder, assetName)
     {
-        this.keepType = keepType;
     }
 
     public AssetInfo(string folder, string assetName, int version = 1)

@@ -138,12 +138,7 @@ public partial class MELeaderInfo: DataSerializer<MELeaderInfo> {
     }
 
 
-    static public MELeaderInfo GetMy(MELeaderboardController.Type type) {
-        return GetMy(type, MapId.NoMap);
-    }
-
-
-    static public MELeaderInfo GetMy(MELeaderboardController.Type type, MapId mapId) {
+    static public MELeaderInfo GetMy(MELeaderboardController.Type type, MapId mapId = MapId.NoMap) {
         if (type == MELeaderboardController.Type.Country) {
             type = MELeaderboardController.Type.Global;
         }

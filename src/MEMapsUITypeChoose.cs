@@ -40,11 +40,6 @@ public class MEMapsUITypeChoose : MonoBehaviourExt {
         this.Show(Category.Campaign, MapId.Tutorial);
     }
 
-    public void ShowTypes() {
-        this.mapsRoot.SetActive(false);
-        this.typesRoot.SetActive(true);
-    }
-
     /// <summary>
     /// The map with selectedMapId is selected and activated; when the category has no such map,
     /// its first map is.

@@ -96,11 +96,6 @@ namespace CustomDataTypes
             return (int)ToNumber(this[key]);
         }
 
-        public float ToFloat(string key)
-        {
-            return (float)ToNumber(this[key]);
-        }
-
         public bool ToBoolean(string key)
         {
             object value = this[key];
@@ -126,19 +121,19 @@ namespace CustomDataTypes
         }
 
         /// <summary>
-        /// The array field with each item converted to T; empty when the field is missing.
+        /// The array field's items of type T (others are default); empty when the field is missing.
         /// </summary>
         public T[] ToArray<T>(string key)
         {
             IList list = this[key] as IList;
-            if (list == null || this[key] is string)
+            if (list == null)
             {
                 return new T[0];
             }
             T[] result = new T[list.Count];
             for (int i = 0; i < list.Count; i++)
             {
-                result[i] = ConvertItem<T>(list[i]);
+                result[i] = list[i] is T ? (T)list[i] : default(T);
             }
             return result;
         }
@@ -160,44 +155,6 @@ namespace CustomDataTypes
                     fields[field.Key] = field.Value;
                 }
             }
-        }
-
-        private static T ConvertItem<T>(object item)
-        {
-            if (item is T)
-            {
-                return (T)item;
-            }
-            Type type = typeof(T);
-            if (type == typeof(string))
-            {
-                JSON holder = new JSON();
-                holder["v"] = item;
-                return (T)(object)holder.ToString("v");
-            }
-            if (type == typeof(int))
-            {
-                return (T)(object)(int)ToNumber(item);
-            }
-            if (type == typeof(long))
-            {
-                return (T)(object)(long)ToNumber(item);
-            }
-            if (type == typeof(float))
-            {
-                return (T)(object)(float)ToNumber(item);
-            }
-            if (type == typeof(double))
-            {
-                return (T)(object)ToNumber(item);
-            }
-            if (type == typeof(bool))
-            {
-                JSON holder = new JSON();
-                holder["v"] = item;
-                return (T)(object)holder.ToBoolean("v");
-            }
-            return default(T);
         }
 
         private static double ToNumber(object value)

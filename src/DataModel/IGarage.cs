@@ -29,10 +29,6 @@ namespace DataModel
 
         int GetCarsMaxFuelBonus();
 
-        bool isCarClassInGarage(ClassId carClass);
-
-        ClassId GetCarsMaxClassId();
-
         CarClass GetCarClass(CarId carId);
 
         ICar GetCar(CarId carId);

@@ -10,13 +10,6 @@ namespace ME
 	/// </summary>
 	public class Tweener : MonoBehaviour
 	{
-		public enum TimerType
-		{
-			Normal,
-			// Real time, for windows that run while Time.timeScale is 0.
-			Fixed
-		}
-
 		public interface ITransition
 		{
 			float interpolate(float start, float distance, float elapsed, float duration);
@@ -145,8 +138,6 @@ namespace ME
 			}
 		}
 
-		public TimerType timerType = TimerType.Normal;
-
 		private List<IRunningTween> tweens = new List<IRunningTween>();
 
 		public Tween<T> addTween<T>(T target, float duration, float from, float to)
@@ -206,7 +197,7 @@ namespace ME
 
 		void Update()
 		{
-			float deltaTime = this.timerType == TimerType.Fixed ? Time.unscaledDeltaTime : Time.deltaTime;
+			float deltaTime = Time.deltaTime;
 			// Callbacks may add or remove tweens, so the frame walks over a copy.
 			foreach (var tween in this.tweens.ToArray())
 			{

@@ -130,12 +130,6 @@ namespace UnityEngine
 		StopAll = 4
 	}
 
-	public enum AnimationBlendMode
-	{
-		Blend = 0,
-		Additive = 1
-	}
-
 	public enum TouchPhase
 	{
 		Began = 0,

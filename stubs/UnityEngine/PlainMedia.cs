@@ -15,7 +15,6 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool loop;
 		public float volume = 1f;
-		public float pitch = 1f;
 		public bool mute;
 		private bool m_Playing;
 		private float m_StartTime;
@@ -63,7 +62,7 @@ namespace UnityEngine
 
 		private float Elapsed()
 		{
-			return this.m_Time + (Time.time - this.m_StartTime) * Mathf.Abs(this.pitch);
+			return this.m_Time + (Time.time - this.m_StartTime);
 		}
 
 		public void Play()
@@ -99,7 +98,6 @@ namespace UnityEngine
 		public float weight;
 		public int layer;
 		public WrapMode wrapMode;
-		public AnimationBlendMode blendMode;
 		internal float m_Time;
 		internal float m_StartTime;
 
@@ -151,7 +149,6 @@ namespace UnityEngine
 						c.speed = s.speed;
 						c.layer = s.layer;
 						c.wrapMode = s.wrapMode;
-						c.blendMode = s.blendMode;
 						own.Add(c);
 					}
 					this.m_States = own;

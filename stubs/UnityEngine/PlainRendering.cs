@@ -247,7 +247,6 @@ namespace UnityEngine
 		}
 
 		private Shader m_Shader;
-		public int renderQueue = -1;
 		private Sheet m_Sheet;
 
 		public Material(Shader shader)
@@ -366,7 +365,6 @@ namespace UnityEngine
 		public void CopyPropertiesFromMaterial(Material mat)
 		{
 			this.m_Shader = mat.m_Shader;
-			this.renderQueue = mat.renderQueue;
 			this.m_Sheet = mat.m_Sheet.Copy(this);
 		}
 	}

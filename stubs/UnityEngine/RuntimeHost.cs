@@ -22,7 +22,6 @@ namespace UnityEngine
 		public static float timeSinceLevelLoad { get { return (float)(s_time - s_levelLoadTime); } }
 		public static int frameCount { get; internal set; }
 		public static int renderedFrameCount { get { return frameCount; } }
-		public static int captureFramerate { get; set; }
 
 		internal static void Clear()
 		{
@@ -32,7 +31,6 @@ namespace UnityEngine
 			s_timeScale = 1f;
 			s_fixedDeltaTime = 0.02f;
 			frameCount = 0;
-			captureFramerate = 0;
 		}
 	}
 
@@ -82,8 +80,6 @@ namespace UnityEngine
 
 		static void RunFrame(float dt)
 		{
-			if (Time.captureFramerate > 0)
-				dt = 1f / Time.captureFramerate;
 			if (dt < 0f)
 				dt = 0f;
 			Time.frameCount++;

@@ -268,7 +268,6 @@ public class PlayJobsTests : IDisposable
 
 		Race(model);
 		Assert.Equal(0, model.RaceManager.StandartRaceLeaderBoard.PrizeFund(MapId.Map1));
-		Assert.Equal(0, model.RaceManager.StandartRaceLeaderBoard.PrizeFund(MapId.Map1));
 		Frames(1f);
 		Assert.Empty(WeekTournament.prizes);
 	}

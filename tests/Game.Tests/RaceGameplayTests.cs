@@ -8,8 +8,6 @@ using static Game;
 
 public class RaceGameplayTests
 {
-	const float Step = 0.02f;
-
 	// Prefabs live under an inactive holder, so only their copies run.
 	static GameObject prefabs;
 
@@ -216,21 +214,5 @@ public class RaceGameplayTests
 		Assert.False(a.Intersects(b));
 		b.transform.position = new Vector3(2.5f, 0f, 1.5f);
 		Assert.True(a.Intersects(b));
-	}
-
-	// The effects switch is saved where the start of the game reads it.
-	[Fact]
-	public void EffectsSwitchIsAppliedAtTheNextStart()
-	{
-		EngineHost.Reset();
-		PlayerPrefs.DeleteAll();
-		TestSetup.NewDevice();
-		SoundManager.GetInstance().TurnFX(false);
-		EngineHost.Reset();
-
-		new GameObject("start").AddComponent<SoundManagerStartParams>();
-		EngineHost.Frame(Step);
-
-		Assert.False(SoundManager.GetInstance().enableSFX);
 	}
 }

@@ -38,8 +38,11 @@ public class ServerTests : IDisposable
 		Assert.Equal(device, board.me.uniqueId);
 		Assert.Equal(98765, board.me.points);
 
-		// Second start on the same device with a fresh profile: the server's save is offered back.
+		// Second start on the same device with a fresh profile: the server's save is offered back. As in
+		// a new process, the first start's queued requests are gone (their replies would mark the prompt
+		// answered).
 		EngineHost.Reset();
+		TestSetup.DropQueuedRequests();
 		PlayerPrefs.DeleteAll();
 		StartGame(() => DataOwnerSample.Instance.isDataAvailable);
 		Assert.Equal(cash, (int)DataOwnerSample.Instance.gd.Cash);

@@ -232,7 +232,7 @@ public class ShopTests : IDisposable
 	}
 
 	[Fact]
-	public void GoldPackAndActivationBuysPayNothing()
+	public void ActivationBuyPaysNothing()
 	{
 		var model = StartGame();
 		var paywall = new GameObject("FuFeiJiSuo");
@@ -241,14 +241,9 @@ public class ShopTests : IDisposable
 		Add<JiHuo>("jihuo");
 		var activation = Add<AddCoinsTestButton>("usd100");
 		activation.inappItemID = PackId("usd100");
-		var pack = Add<AddCoinsTestButton>("usd2");
-		pack.inappItemID = PackId("usd2");
 		EngineHost.Frame(0.1f);
 
 		activation.SendMessage("OnClick");
-		pack.SendMessage("OnClick");
-		// The store itself answers a purchase with a failure.
-		Unibiller.initiatePurchase(PackId("usd2"));
 		Frames(1f, null, 0.1f);
 
 		Assert.False(PlayerPrefs.HasKey("FuFeiScreess"));

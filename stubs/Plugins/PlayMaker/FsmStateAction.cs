@@ -1,5 +1,5 @@
-// Stand-in for PlayMaker's FsmStateAction: the base of a state's actions. The state machine calls
-// Reset, OnEnter, OnUpdate each frame until Finish, and OnExit.
+// Stand-in for PlayMaker's FsmStateAction: the base of a state's actions, with the hooks a state
+// machine calls (Reset, OnEnter, OnUpdate, OnExit) and Finish. No state machine runs them here.
 namespace HutongGames.PlayMaker
 {
 	public abstract class FsmStateAction

@@ -1,5 +1,6 @@
 // Stand-in for iTween: MoveTo adds an iTween component to the object, which moves its
-// transform.position to "position" over "time" seconds along "easetype" and then removes itself.
+// transform.position to "position" over "time" seconds (easeInExpo, the only ease the game asks
+// for) and then removes itself.
 using System;
 using System.Collections;
 using UnityEngine;
