@@ -2,14 +2,15 @@ using System;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using DataModel.DataSpace;
 using ServerActions;
 using UnityEngine;
 using Xunit;
 using static Game;
 
-// The leaderboard panel, fed by the game server stand-in (stubs/Server) at Config.url; .ci/run
-// starts it. Then the rate-us popup.
+// The leaderboard panel, fed by the game server stand-in (stubs/Server) at Config.url, which the
+// tests' setup starts. Then the rate-us popup.
 public class LeaderboardTests : IDisposable
 {
 	static readonly string lbUrl = Config.lbUrl;
@@ -64,7 +65,9 @@ public class LeaderboardTests : IDisposable
 		EngineHost.Reset();
 		PlayerPrefs.DeleteAll();
 		TestSetup.NewDevice();
-		StartGame(ServerActions.ServerActions.isOnline);
+		// The login is answered (or fails) before the board is asked.
+		StartGame(() => ServerActions.ServerActions.isOnline() || (bool)typeof(DataOwnerSample)
+			.GetField("notLoggedIn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(DataOwnerSample.Instance));
 		// The leaderboard address points at a port nothing listens on.
 		var listener = new TcpListener(IPAddress.Loopback, 0);
 		listener.Start();

@@ -5,7 +5,8 @@ using UnityEngine;
 using Xunit;
 using static Game;
 
-// This test talks to the game server stand-in (stubs/Server) at Config.url; .ci/run starts it.
+// This test talks to the game server stand-in (stubs/Server) at Config.url, which the tests'
+// setup starts.
 public class ServerTests : IDisposable
 {
 	// ServerActions is static: a server save loaded by a start is dropped after it.

@@ -1,6 +1,9 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Threading;
 using System.Runtime.CompilerServices;
 using Xunit;
 
@@ -9,15 +12,28 @@ using Xunit;
 
 static class TestSetup
 {
-	// Each test run keeps its PlayerPrefs file in a folder of its own.
+	// Each test run keeps its PlayerPrefs file in a folder of its own, and runs the game server
+	// stand-in (stubs/Server) on a free port with its data in that folder; GAME_SERVER_URL points the
+	// game at it before Config is first read.
 	[ModuleInitializer]
 	internal static void Init()
 	{
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
-			Path.Combine(Path.GetTempPath(), "game-tests", Environment.ProcessId.ToString()));
+		string folder = Path.Combine(Path.GetTempPath(), "game-tests", Environment.ProcessId.ToString());
+		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
+		var free = new TcpListener(IPAddress.Loopback, 0);
+		free.Start();
+		string port = ((IPEndPoint)free.LocalEndpoint).Port.ToString();
+		free.Stop();
+		MethodInfo main = Assembly.Load("Server").GetType("Server").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
+		new Thread(() => main.Invoke(null, new object[] { new[] { port, Path.Combine(folder, "server") } })) { IsBackground = true }.Start();
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port + "/");
+		for (bool up = false; !up; Thread.Sleep(50))
+		{
+			try { new TcpClient("127.0.0.1", int.Parse(port)).Dispose(); up = true; } catch (SocketException) { }
+		}
 	}
 
-	// A new player starts on a device of its own: the server stand-in that .ci/run starts keeps every
+	// A new player starts on a device of its own: the server stand-in keeps every
 	// device's save and would offer an earlier test's save back. ServerActions is static: a save and
 	// boards it loaded for an earlier device are dropped, and so are its queued requests, as in a new
 	// process.
