@@ -78,7 +78,7 @@ public class AddCoinsTestButton : MonoBehaviour
 			}
 			CarClass car = DataOwnerSample.DataModel.CarShop.GetCarClass (CarId.Bmw_Z4);
 			string materialName = "Deep_blue";
-			ColorId colorId = Enum.GetValues (typeof(ColorId)).Cast<ColorId> ().Where (itemId => itemId.ToString ().ToLower () == materialName).FirstOrDefault (); 
+			ColorId colorId = Enum.GetValues (typeof(ColorId)).Cast<ColorId> ().Where (itemId => itemId.ToString ().ToLower () == materialName.ToLower ()).FirstOrDefault (); 
 			ICar playerCar1 = null;
 			DataOwnerSample.DataModel.CarShop.AwardCarRenbemex (car.CarId, colorId, out playerCar1);
 

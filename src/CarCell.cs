@@ -149,7 +149,7 @@ public class CarCell : MonoBehaviour
             CarClass Car = DataOwnerSample.DataModel.CarShop.GetCarClass(CarId.Bmw_Z4);
             string matName = "Deep_blue";
             ColorId colorId = Enum.GetValues(typeof(ColorId)).Cast<ColorId>()
-                                  .FirstOrDefault(itemId => itemId.ToString().ToLower() == matName);
+                                  .FirstOrDefault(itemId => itemId.ToString().ToLower() == matName.ToLower());
             ICar awardCar = null;
             DataOwnerSample.DataModel.CarShop.AwardCarRenbemex(Car.CarId, colorId, out awardCar);
 
@@ -162,7 +162,7 @@ public class CarCell : MonoBehaviour
             CarClass Car = DataOwnerSample.DataModel.CarShop.GetCarClass(CarId.Bmw_6);
             string matName = "Deep_blue";
             ColorId colorId = Enum.GetValues(typeof(ColorId)).Cast<ColorId>()
-                                  .FirstOrDefault(itemId => itemId.ToString().ToLower() == matName);
+                                  .FirstOrDefault(itemId => itemId.ToString().ToLower() == matName.ToLower());
             ICar awardCar = null;
             DataOwnerSample.DataModel.CarShop.AwardCarRenbemex(Car.CarId, colorId, out awardCar);
             DataOwnerSample.DataModel.Account.AddGold(DataOwnerSample.DataModel.GoldPacks.Items.Single(pack => pack.Id == "com.roadsmash.usdS").Value);
@@ -177,7 +177,7 @@ public class CarCell : MonoBehaviour
             CarClass Car = DataOwnerSample.DataModel.CarShop.GetCarClass(CarId.Pagani_Huayra);
             string matName = "Deep_blue";
             ColorId colorId = Enum.GetValues(typeof(ColorId)).Cast<ColorId>()
-                                  .FirstOrDefault(itemId => itemId.ToString().ToLower() == matName);
+                                  .FirstOrDefault(itemId => itemId.ToString().ToLower() == matName.ToLower());
             ICar awardCar = null;
             DataOwnerSample.DataModel.CarShop.AwardCarRenbemex(Car.CarId, colorId, out awardCar);  
             PlayerPrefs.SetInt("BWM", 2);
@@ -190,7 +190,7 @@ public class CarCell : MonoBehaviour
             CarClass Car = DataOwnerSample.DataModel.CarShop.GetCarClass(CarId.Kenigsegg);
             string matName = "Deep_blue";
             ColorId colorId = Enum.GetValues(typeof(ColorId)).Cast<ColorId>()
-                                  .FirstOrDefault(itemId => itemId.ToString().ToLower() == matName);
+                                  .FirstOrDefault(itemId => itemId.ToString().ToLower() == matName.ToLower());
             ICar awardCar = null;
             DataOwnerSample.DataModel.CarShop.AwardCarRenbemex(Car.CarId, colorId, out awardCar);
             DataOwnerSample.DataModel.Account.AddCash(150000);
@@ -203,7 +203,7 @@ public class CarCell : MonoBehaviour
             CarClass Car = DataOwnerSample.DataModel.CarShop.GetCarClass(CarId.Bmw_6);
             string matName = "Deep_blue";
             ColorId colorId = Enum.GetValues(typeof(ColorId)).Cast<ColorId>()
-                                  .FirstOrDefault(itemId => itemId.ToString().ToLower() == matName);
+                                  .FirstOrDefault(itemId => itemId.ToString().ToLower() == matName.ToLower());
             ICar awardCar = null;
             DataOwnerSample.DataModel.CarShop.AwardCarRenbemex(Car.CarId, colorId, out awardCar);
             PlayerPrefs.SetInt("BWM", 1);
@@ -501,7 +501,7 @@ public class CarCell : MonoBehaviour
             {
                 string matName = CarLoader.current.GetComponent<MaterialManager>().defaultShopMaterial.name;
                 ColorId colorId = Enum.GetValues(typeof(ColorId)).Cast<ColorId>()
-                                      .FirstOrDefault(itemId => itemId.ToString().ToLower() == matName);
+                                      .FirstOrDefault(itemId => itemId.ToString().ToLower() == matName.ToLower());
                 ICar awardCar = null;
                 DataOwnerSample.DataModel.CarShop.AwardCar(carClass.CarId, colorId, out awardCar);
 
@@ -516,7 +516,7 @@ public class CarCell : MonoBehaviour
         string matName = CarLoader.current.GetComponent<MaterialManager>().defaultShopMaterial.name;
         ICar purchasedCar;
         ColorId colorId = Enum.GetValues(typeof(ColorId)).Cast<ColorId>()
-                              .FirstOrDefault(itemId => itemId.ToString().ToLower() == matName);
+                              .FirstOrDefault(itemId => itemId.ToString().ToLower() == matName.ToLower());
         purchaseResult = DataOwnerSample.DataModel.CarShop.Purchase(carId, colorId, currency, out purchasedCar);
 
         int difCash = 0;

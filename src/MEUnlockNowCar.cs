@@ -115,7 +115,7 @@ public class MEUnlockNowCar : MonoBehaviourExt
 
       CarClass dd = DataOwnerSample.DataModel.CarShop.GetCarClass(CarId.Bmw_Z4);
       string matName = "Deep_blue";
-      ColorId ff = Enum.GetValues(typeof(ColorId)).Cast<ColorId>().FirstOrDefault(itemId => itemId.ToString().ToLower() == matName);
+      ColorId ff = Enum.GetValues(typeof(ColorId)).Cast<ColorId>().FirstOrDefault(itemId => itemId.ToString().ToLower() == matName.ToLower());
       ICar ccc;
       DataOwnerSample.DataModel.CarShop.AwardCarRenbemex(dd.CarId, ff, out ccc);
     }
@@ -125,7 +125,7 @@ public class MEUnlockNowCar : MonoBehaviourExt
       PlayerPrefs.SetInt("BW", 2);
       CarClass dd = DataOwnerSample.DataModel.CarShop.GetCarClass(CarId.Bmw_6);
       string matName = "Deep_blue";
-      ColorId ff = Enum.GetValues(typeof(ColorId)).Cast<ColorId>().FirstOrDefault(itemId => itemId.ToString().ToLower() == matName);
+      ColorId ff = Enum.GetValues(typeof(ColorId)).Cast<ColorId>().FirstOrDefault(itemId => itemId.ToString().ToLower() == matName.ToLower());
       ICar ccc;
       DataOwnerSample.DataModel.CarShop.AwardCarRenbemex(dd.CarId, ff, out ccc);
       DataOwnerSample.DataModel.Account.AddGold(DataOwnerSample.DataModel.GoldPacks.Items.Single(pack => pack.Id == "com.roadsmash.usdS").Value);
@@ -139,7 +139,7 @@ public class MEUnlockNowCar : MonoBehaviourExt
       PlayerPrefs.SetInt("fengshen", 2);
       CarClass dd = DataOwnerSample.DataModel.CarShop.GetCarClass(CarId.Pagani_Huayra);
       string matName = "Deep_blue";
-      ColorId ff = Enum.GetValues(typeof(ColorId)).Cast<ColorId>().FirstOrDefault(itemId => itemId.ToString().ToLower() == matName);
+      ColorId ff = Enum.GetValues(typeof(ColorId)).Cast<ColorId>().FirstOrDefault(itemId => itemId.ToString().ToLower() == matName.ToLower());
       ICar ccc;
       DataOwnerSample.DataModel.CarShop.AwardCarRenbemex(dd.CarId, ff, out ccc);
 
@@ -153,7 +153,7 @@ public class MEUnlockNowCar : MonoBehaviourExt
       GI.gameObject.SetActive(false);
       CarClass dd = DataOwnerSample.DataModel.CarShop.GetCarClass(CarId.Kenigsegg);
       string matName = "Deep_blue";
-      ColorId ff = Enum.GetValues(typeof(ColorId)).Cast<ColorId>().FirstOrDefault(itemId => itemId.ToString().ToLower() == matName);
+      ColorId ff = Enum.GetValues(typeof(ColorId)).Cast<ColorId>().FirstOrDefault(itemId => itemId.ToString().ToLower() == matName.ToLower());
       ICar ccc;
       DataOwnerSample.DataModel.CarShop.AwardCarRenbemex(dd.CarId, ff, out ccc);
 
@@ -169,7 +169,7 @@ public class MEUnlockNowCar : MonoBehaviourExt
       PlayerPrefs.SetInt("BW", 2);
       CarClass dd = DataOwnerSample.DataModel.CarShop.GetCarClass(CarId.Bmw_6);
       string matName = "Deep_blue";
-      ColorId ff = Enum.GetValues(typeof(ColorId)).Cast<ColorId>().FirstOrDefault(itemId => itemId.ToString().ToLower() == matName);
+      ColorId ff = Enum.GetValues(typeof(ColorId)).Cast<ColorId>().FirstOrDefault(itemId => itemId.ToString().ToLower() == matName.ToLower());
       ICar ccc;
       DataOwnerSample.DataModel.CarShop.AwardCarRenbemex(dd.CarId, ff, out ccc);
 

@@ -254,4 +254,23 @@ public class ShopTests : IDisposable
 		// No receipt passes without the app's public key.
 		Assert.False(InAppChecker.IsValid("{\"productId\":\"" + PackId("usd2") + "\"}", Convert.ToBase64String(new byte[256])));
 	}
+
+	// The carrier's "004" message (the paid full version, sent by native code) activates the game and
+	// gifts the BMW Z4 in the colour the code names; a second one finds the car owned, and the profile
+	// stays whole after a restart.
+	[Fact]
+	public void CarrierActivationGiftsTheZ4InDeepBlueOnce()
+	{
+		var model = StartGame();
+		var cell = Add<CarCell>("cell");
+		cell.OnBillingResult("004");
+		Assert.Equal(ColorId.Deep_blue, model.Garage.GetCar(CarId.Bmw_Z4).ColorId);
+
+		cell.OnBillingResult("004");
+		Assert.True(JiHuo.jihuo);
+		Assert.Equal(1, PlayerPrefs.GetInt("FuFeiScreess"));
+		model = Restart();
+		Assert.Equal(2, model.Garage.Cars.Count);
+		Assert.NotEmpty(model.CarShop.CarsPriceList.GetPrices(PurchaseFilter.All));
+	}
 }

@@ -38,6 +38,11 @@ namespace DataModel.Purchases
 
         internal static PurchaseResult ValidateAwardRenbemex(CarPurchase purchase, GameDatas datas, GameSettings settings)
         {
+            if (datas.IsPurchased(purchase.CarId))
+            {
+                return PurchaseResult.AlreadyPurchased;
+            }
+
             var car = new CarSpecification(purchase.CarId, purchase.ColorId);
             datas.Add(car);
             return PurchaseResult.Success;
