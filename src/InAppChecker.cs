@@ -3,12 +3,12 @@ using System.Security.Cryptography;
 using System.Text;
 
 /// <summary>
-/// Checks a purchase receipt's signature (SHA1 with RSA) with the app's public key, given base64 in
-/// GAME_RECEIPT_PUBLIC_KEY. No key is shipped, so without one no receipt passes.
+/// Checks a purchase receipt's signature (SHA1 with RSA) with the app's public key (base64). The
+/// app's key is not in the repository, so no receipt passes.
 /// </summary>
 public static class InAppChecker {
 
-    private static readonly string publicKey = Environment.GetEnvironmentVariable("GAME_RECEIPT_PUBLIC_KEY");
+    private const string publicKey = "";
 
     public static bool IsValid(string signedData, string signatureBase64) {
         if (string.IsNullOrEmpty(publicKey)) {
