@@ -8,38 +8,44 @@ using CodeStage.AntiCheat.ObscuredTypes;
 public static class CheatToolkit
 {
 	/// <summary>
-	/// Set at start-up (fps60Starter) to keep the saved values to this device.
+	/// Set at start-up (fps60Starter) to keep the saved values to this device: a value written on
+	/// another device reads as the caller's default.
 	/// </summary>
 	public static bool lockedToDevice = false;
 
+	static string Key(string key)
+	{
+		return lockedToDevice ? SystemInfo.deviceUniqueIdentifier + key : key;
+	}
+
 	public static int GetInt(string key, int defaultValue)
 	{
-		return ObscuredPrefs.GetInt(key, defaultValue);
+		return ObscuredPrefs.GetInt(Key(key), defaultValue);
 	}
 
 	public static void SetInt(string key, int value)
 	{
-		ObscuredPrefs.SetInt(key, value);
+		ObscuredPrefs.SetInt(Key(key), value);
 	}
 
 	public static string GetString(string key, string defaultValue)
 	{
-		return ObscuredPrefs.GetString(key, defaultValue);
+		return ObscuredPrefs.GetString(Key(key), defaultValue);
 	}
 
 	public static void SetString(string key, string value)
 	{
-		ObscuredPrefs.SetString(key, value);
+		ObscuredPrefs.SetString(Key(key), value);
 	}
 
 	public static bool HasKey(string key)
 	{
-		return ObscuredPrefs.HasKey(key);
+		return ObscuredPrefs.HasKey(Key(key));
 	}
 
 	public static void DeleteKey(string key)
 	{
-		ObscuredPrefs.DeleteKey(key);
+		ObscuredPrefs.DeleteKey(Key(key));
 	}
 
 	public static void Save()

@@ -4,6 +4,7 @@ using DataModel;
 using DataModel.DataSpace;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 // Settings and catalogue: the new player's template and the settings load from Resources/Datas
 // through the XML reader, and the shop's price lists answer from the settings and what the player owns.
@@ -68,5 +69,19 @@ public class SettingsTests
 
 		Assert.Equal(new[] { SkinId.Default }, model.Garage.Skin.PriceList.GetPrices(PurchaseFilter.Purchased).Keys);
 		Assert.Empty(model.Garage.Skin.PriceList.GetPrices(PurchaseFilter.NonPurchased));
+	}
+
+	// fps60Starter locks the protected values to the device: the skill points kept at boot read back
+	// after a restart on the same device and as none under another device id.
+	[Fact]
+	public void LockedValuesReadBackOnlyOnTheirDevice()
+	{
+		EngineHost.Reset();
+		TestSetup.NewDevice();
+		PlayerPrefs.DeleteAll();
+		BootGame().Account.AddSkillPoints(3);
+		Assert.Equal(3, (int)Restart().Account.SkillPoints);
+		TestSetup.NewDevice();
+		Assert.Equal(0, (int)Restart().Account.SkillPoints);
 	}
 }
