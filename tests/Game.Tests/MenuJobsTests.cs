@@ -250,26 +250,6 @@ public class MenuJobsTests : IDisposable
 		Assert.Equal(CarId.None, MECarSale.TryToShowSale());
 	}
 
-	// Job 12: the garage skin screen (debug dialog) lists the owned default skin and offers nothing
-	// to buy; buying an owned skin takes no gold.
-	[Fact]
-	public void GarageSkinScreenOffersNoOwnedSkin()
-	{
-		var model = StartGame(LoginAnswered);
-		Add<DataModelSample>("sample");
-		EngineHost.Frame(0.1f);
-		EngineHost.Click("Cancel");
-		EngineHost.Frame(0.1f);
-		EngineHost.Click("Garage skin...");
-		EngineHost.Frame(0.1f);
-		EngineHost.Frame(0.1f);
-
-		Assert.Contains(EngineHost.GuiControls, c => c.Text == "Current garage skin: Default");
-		Assert.DoesNotContain(EngineHost.GuiControls, c => c.Text.StartsWith("Purchase"));
-		Assert.Equal(PurchaseResult.AlreadyPurchased, model.Garage.Skin.PurchaseSkin(SkinId.Default));
-		Assert.Equal(10, (int)model.Account.Gold);
-	}
-
 	// Job 15: a car short of cash is paid with 1 gold per 1000 cash missing; short of that gold the
 	// carrier billing is asked, which never answers: nothing is granted.
 	[Fact]

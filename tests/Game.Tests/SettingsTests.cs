@@ -67,6 +67,6 @@ public class SettingsTests
 		Assert.True(shop.NeonsPriceList.GetPrice(NeonId.Default, out price));
 
 		Assert.Equal(new[] { SkinId.Default }, model.Garage.Skin.PriceList.GetPrices(PurchaseFilter.Purchased).Keys);
-		Assert.Empty(model.Garage.Skin.PriceList.GetPrices(PurchaseFilter.NonPurchased));
+		Assert.Equal(new[] { SkinId.Skin1, SkinId.Skin2, SkinId.Skin3 }, model.Garage.Skin.PriceList.GetPrices(PurchaseFilter.NonPurchased).Keys);
 	}
 }

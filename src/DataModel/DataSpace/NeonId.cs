@@ -3,5 +3,8 @@ namespace DataModel.DataSpace
     public enum NeonId : byte
     {
         Default,
+        Neon1,
+        Neon2,
+        Neon3,
     }
 }
