@@ -254,4 +254,49 @@ public class ShopTests : IDisposable
 		// No receipt passes without the app's public key.
 		Assert.False(InAppChecker.IsValid("{\"productId\":\"" + PackId("usd2") + "\"}", Convert.ToBase64String(new byte[256])));
 	}
+
+	// Jobs 11 and 12 on the debug screen: a neon on the Tune screen's Neons tab, a garage skin in its
+	// dialog; short of gold nothing is bought, and what is bought is still owned after a restart.
+	[Fact]
+	public void NeonsAndGarageSkinsAreBoughtAndKept()
+	{
+		var model = StartGame();
+		model.Account.AddGold(-8);
+		model.Account.AddCash(2000);
+		Add<DataModelSample>("sample");
+		EngineHost.Frame(0.1f);
+		foreach (var screen in new[] { "Cancel", "Garage...", "Tune...", "Neons", "gold:3" })
+			Tap(screen);
+		Assert.Equal(NeonId.Default, model.Garage.CurrentCar.NeonId);
+		Assert.Equal(2, (int)model.Account.Gold);
+
+		model.Account.AddGold(1);
+		Tap("gold:3");
+		Assert.Equal(NeonId.Neon1, model.Garage.CurrentCar.NeonId);
+		Tap("cash:3000");
+		Assert.Equal(NeonId.Neon2, model.Garage.CurrentCar.NeonId);
+		Assert.Equal(new[] { 0, 0 }, new int[] { model.Account.Gold, model.Account.Cash });
+
+		const string skin1 = "Purchase\nskin: Skin1 \n price: 5 gold(s)";
+		foreach (var screen in new[] { "Cancel", "Ok", "Garage skin...", skin1 })
+			Tap(screen);
+		Assert.Equal(new[] { SkinId.Default }, model.Garage.Skin.GetSkins(true));
+		model.Account.AddGold(5);
+		Tap(skin1);
+		Tap("Skin1");
+		Assert.Equal(PurchaseResult.AlreadyPurchased, model.Garage.Skin.PurchaseSkin(SkinId.Skin1));
+		Assert.Equal(0, (int)model.Account.Gold);
+
+		model = Restart();
+		Assert.Equal(new[] { NeonId.Default, NeonId.Neon1, NeonId.Neon2 }, model.Garage.CurrentCar.GetNeons(true));
+		Assert.Equal(NeonId.Neon2, model.Garage.CurrentCar.NeonId);
+		Assert.Equal(new[] { SkinId.Default, SkinId.Skin1 }, model.Garage.Skin.GetSkins(true));
+		Assert.Equal(SkinId.Skin1, model.Garage.Skin.Current);
+	}
+
+	static void Tap(string text)
+	{
+		EngineHost.Click(text);
+		EngineHost.Frame(0.1f);
+	}
 }
