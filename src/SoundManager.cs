@@ -8,10 +8,25 @@ public class SoundManager : MonoBehaviour
 	public class SettingsData
 	{
 		public bool SFXOn = true;
-		public string FacebookId;
+
+		// Kept across starts; null (Logout) clears it.
+		public string FacebookId
+		{
+			get { return CheatToolkit.GetString("FACEBOOK_ID", null); }
+			set
+			{
+				if (value == null)
+					CheatToolkit.DeleteKey("FACEBOOK_ID");
+				else
+					CheatToolkit.SetString("FACEBOOK_ID", value);
+			}
+		}
 	}
 
 	private static SoundManager instance;
+
+	// The effects volume SoundManagerStartParams gives at start when effects are on.
+	public const float startVolumeSFX = 0.4f;
 
 	public bool enableSFX = true;
 	public bool enableMusic = true;
@@ -21,6 +36,8 @@ public class SoundManager : MonoBehaviour
 
 	public static SoundManager GetInstance()
 	{
+		if (instance == null)
+			instance = FindObjectOfType<SoundManager>();
 		if (instance == null)
 		{
 			GameObject go = new GameObject("SoundManager");
@@ -37,6 +54,9 @@ public class SoundManager : MonoBehaviour
 	{
 		enableSFX = on;
 		Settings.SFXOn = on;
+		// After a start with effects off their volume is 0: switched on, they play at the start-up volume.
+		if (on && volumeSFX == 0f)
+			volumeSFX = startVolumeSFX;
 		CheatToolkit.SetString("FX_ON", on.ToString());
 	}
 

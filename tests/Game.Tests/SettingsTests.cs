@@ -69,4 +69,42 @@ public class SettingsTests
 		Assert.Equal(new[] { SkinId.Default }, model.Garage.Skin.PriceList.GetPrices(PurchaseFilter.Purchased).Keys);
 		Assert.Empty(model.Garage.Skin.PriceList.GetPrices(PurchaseFilter.NonPurchased));
 	}
+
+	// Options and Facebook login: the scene's sound manager plays the soundtrack, so music switched
+	// off mutes it, and it stays muted at the next start; effects off at a start come back on at the
+	// start-up volume; the saved Facebook id is there after a restart, and Logout clears it.
+	[Fact]
+	public void SoundSettingsAndTheFacebookIdAreKeptAcrossStarts()
+	{
+		TestSetup.NewDevice();
+		var soundtrack = new GameObject("SoundManager").AddComponent<SoundManager>().gameObject.AddComponent<AudioSource>();
+		Game.BootGame();
+		ClickSwitch<MusicSwitcher>((item, switcher) => item.swithcer = switcher);
+		ClickSwitch<FXSwitcher>((item, switcher) => item.swithcer = switcher);
+		Assert.True(soundtrack.mute);
+		SoundManager.GetInstance().Settings.FacebookId = "1000000001";
+
+		Game.Restart();
+		soundtrack = new GameObject("SoundManager").AddComponent<SoundManager>().gameObject.AddComponent<AudioSource>();
+		new GameObject("sound").AddComponent<SoundManagerStartParams>();
+		EngineHost.Frame(0.02f);
+		Assert.True(soundtrack.mute);
+		ClickSwitch<FXSwitcher>((item, switcher) => item.swithcer = switcher);
+		Assert.True(SoundManager.GetInstance().enableSFX);
+		Assert.Equal(0.4f, SoundManager.GetInstance().volumeSFX);
+		Assert.Equal("1000000001", SoundManager.GetInstance().Settings.FacebookId);
+		new GameObject("facebook").AddComponent<FacebookController>().Logout();
+		Assert.Null(SoundManager.GetInstance().Settings.FacebookId);
+	}
+
+	// An options switch as the scene wires it (its UISwitcher set before it wakes), clicked once.
+	static void ClickSwitch<T>(Action<T, UISwitcher> wire) where T : Component
+	{
+		var go = new GameObject(typeof(T).Name);
+		go.SetActive(false);
+		T item = go.AddComponent<T>();
+		wire(item, go.AddComponent<UISwitcher>());
+		go.SetActive(true);
+		item.SendMessage("OnClick");
+	}
 }
