@@ -25,9 +25,6 @@ public class SoundManager : MonoBehaviour
 
 	private static SoundManager instance;
 
-	// The effects volume SoundManagerStartParams gives at start when effects are on.
-	public const float startVolumeSFX = 0.4f;
-
 	public bool enableSFX = true;
 	public bool enableMusic = true;
 	public SettingsData Settings = new SettingsData();
@@ -54,9 +51,10 @@ public class SoundManager : MonoBehaviour
 	{
 		enableSFX = on;
 		Settings.SFXOn = on;
-		// After a start with effects off their volume is 0: switched on, they play at the start-up volume.
+		// After a start with effects off their volume is 0: switched on, they play at the start-up
+		// volume that SoundManagerStartParams gives.
 		if (on && volumeSFX == 0f)
-			volumeSFX = startVolumeSFX;
+			volumeSFX = 0.4f;
 		CheatToolkit.SetString("FX_ON", on.ToString());
 	}
 

@@ -11,7 +11,7 @@ public class SoundManagerStartParams : MonoBehaviour
         // bool.Parse throw.
         var music = bool.Parse(CheatToolkit.GetString("MUSIC_ON", "true"));
         var fx = bool.Parse(CheatToolkit.GetString("FX_ON", "true"));
-        SoundManager.SetVolumeSFX(fx ? SoundManager.startVolumeSFX : 0f);
+        SoundManager.SetVolumeSFX(fx ? 0.4f : 0f);
         SoundManager.MuteMusic(!music);
         // When music is off, it is muted and its volume is left unchanged.
         if (music) SoundManager.SetVolumeMusic(0.3f);
