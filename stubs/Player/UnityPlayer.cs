@@ -1,7 +1,8 @@
 // Stands in for the Unity player: it brings up what the first scene holds that needs no scene data
 // (fps60Starter, the DataOwnerSample owner, the DataModelSample screen), runs frames at a fixed step,
-// prints the IMGUI controls when they change and takes typed lines: a button's text (or its start)
-// clicks it, `wait N` runs N seconds of frames, `quit` ends. -v mirrors Debug.Log to stderr.
+// prints the IMGUI controls when they change, buttons and toggles numbered, and takes typed lines:
+// a button's number or text (or its start) clicks it, `wait N` runs N seconds of frames, `quit`
+// ends. -v mirrors Debug.Log to stderr.
 using System;
 using System.Globalization;
 using System.IO;
@@ -52,7 +53,8 @@ public static class UnityPlayer
 					output.WriteLine("? no button \"" + line + "\"");
 					continue;
 				}
-				EngineHost.Click(button.Text);
+				// The control of this pass is clicked, whatever text it has in the next.
+				EngineHost.Click(EngineHost.GuiControls.IndexOf(button));
 				Frames(Settle);
 			}
 			Show(output, ref shown);
@@ -74,10 +76,12 @@ public static class UnityPlayer
 	}
 
 	/// <summary>Prints the controls of the last OnGUI pass, one per line and then an empty line, if
-	/// they differ from the last print. A line break in a control's text prints as " | ".</summary>
+	/// they differ from the last print, buttons and toggles numbered from 1. A line break in a
+	/// control's text prints as " | ".</summary>
 	static void Show(TextWriter output, ref string shown)
 	{
-		string text = string.Join(Environment.NewLine, EngineHost.GuiControls.Select(c => "[" + c.Kind + "] " + Flat(c.Text)));
+		int number = 0;
+		string text = string.Join(Environment.NewLine, EngineHost.GuiControls.Select(c => (Clickable(c) ? ++number + " " : "") + "[" + c.Kind + "] " + Flat(c.Text)));
 		if (text == shown)
 			return;
 		shown = text;
@@ -85,12 +89,21 @@ public static class UnityPlayer
 		output.WriteLine();
 	}
 
-	/// <summary>The button or toggle whose printed text is the line, else the first that starts with it.</summary>
+	/// <summary>The button or toggle with the typed number, else whose printed text is the line, else the
+	/// first that starts with it.</summary>
 	static GuiControl Find(string line)
 	{
-		var clickable = EngineHost.GuiControls.Where(c => c.Kind == "Button" || c.Kind == "Toggle").ToList();
+		var clickable = EngineHost.GuiControls.Where(Clickable).ToList();
+		int number;
+		if (int.TryParse(line, NumberStyles.None, CultureInfo.InvariantCulture, out number))
+			return clickable.ElementAtOrDefault(number - 1);
 		return clickable.FirstOrDefault(c => Flat(c.Text) == line)
 			?? clickable.FirstOrDefault(c => Flat(c.Text).StartsWith(line, StringComparison.OrdinalIgnoreCase));
+	}
+
+	static bool Clickable(GuiControl control)
+	{
+		return control.Kind == "Button" || control.Kind == "Toggle";
 	}
 
 	static string Flat(string text)

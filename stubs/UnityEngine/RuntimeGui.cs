@@ -17,8 +17,9 @@ namespace UnityEngine
 	{
 		public delegate void WindowFunction(int id);
 
-		internal static readonly List<string> s_pendingClicks = new List<string>();
-		static List<string> s_clicks = new List<string>();
+		// A click is a control's text or its index in the pass (EngineHost.GuiControls).
+		internal static readonly List<object> s_pendingClicks = new List<object>();
+		static List<object> s_clicks = new List<object>();
 
 		public static Color color { get; set; } = Color.white;
 		public static Color backgroundColor { get; set; } = Color.white;
@@ -31,7 +32,7 @@ namespace UnityEngine
 		internal static void BeginPass()
 		{
 			EngineHost.GuiControls.Clear();
-			s_clicks = new List<string>(s_pendingClicks);
+			s_clicks = new List<object>(s_pendingClicks);
 			s_pendingClicks.Clear();
 			depth = 0;
 		}
@@ -59,7 +60,7 @@ namespace UnityEngine
 
 		static bool Clicked(string text)
 		{
-			if (!enabled || !s_clicks.Remove(text))
+			if (!enabled || !(s_clicks.Remove(text) || s_clicks.Remove(EngineHost.GuiControls.Count - 1)))
 				return false;
 			changed = true;
 			return true;

@@ -188,6 +188,10 @@ namespace UnityEngine
 		/// (returns true; a Toggle flips). Several clicks may wait for the same pass.</summary>
 		public static void Click(string text) { GUI.s_pendingClicks.Add(text); }
 
+		/// <summary>The GUI.Button or GUI.Toggle at this index of GuiControls in the next OnGUI pass is clicked,
+		/// whatever its text.</summary>
+		public static void Click(int index) { GUI.s_pendingClicks.Add(index); }
+
 		/// <summary>Drops the PlayerPrefs in memory; the next access reads the file again.</summary>
 		public static void ReloadPrefs() { PlayerPrefs.Unload(); }
 

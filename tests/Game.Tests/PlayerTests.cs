@@ -35,4 +35,22 @@ public class PlayerTests
 		Assert.Contains("[TextArea] Gold: 0", second);
 		Assert.DoesNotContain("[TextArea] Gold: 10", second);
 	}
+
+	// Typed numbers reach buttons that share a text: the second "+200" pack opens its dialog, and the
+	// third colour of the Tune tab (White, each colour's gold button reads "gold:2") is bought.
+	[Fact]
+	public void ATypedNumberClicksThatButtonAmongOnesOfTheSameText()
+	{
+		PlayerPrefs.DeleteAll();
+		TestSetup.NewDevice();
+
+		string output = Play("Cancel\n6\nCancel\nGarage...\nTune...\n8\nquit\n");
+
+		Assert.Contains("6 [Button] +200", output);
+		Assert.Contains("[TextArea] Purchase gold pack.. |   gold:200", output);
+		Assert.Contains("8 [Button] gold:2", output);
+		Assert.Contains("Color: White", output);
+		Assert.Contains("[TextArea] Gold: 8", output);
+		Assert.DoesNotContain("? no button", output);
+	}
 }
