@@ -94,4 +94,45 @@ public class RaceTests
 		Assert.Equal(PurchaseResult.Success, raceManager.StartRace(MapId.Tutorial, RaceMode.Standart, model.Garage.CurrentCar, out race));
 		Assert.Equal(0, (int)model.FuelCan.Fuel);
 	}
+
+	// The debug screen (DataModelSample) as the player clicks it, the map screen's selection left
+	// at Tutorial: the race's own map decides the fuel. A NoMap race (no map params) has no
+	// continuation: a fatal accident ends it. "use up" empties the tank; then a Map1 race is refused
+	// and Refill shows.
+	[Fact]
+	public void DebugScreenRacesTakeFuelAndANoMapCrashEndsTheRace()
+	{
+		EngineHost.Reset();
+		PlayerPrefs.DeleteAll();
+		TestSetup.NewDevice();
+		var model = StartGame();
+		StartRaceTrackOnClick.raceToStartMapId = MapId.Tutorial;
+		Add<DataModelSample>("sample");
+		EngineHost.Frame(0.1f);
+		System.Action<string> click = text => { EngineHost.Click(text); EngineHost.Frame(0.1f); EngineHost.Frame(0.1f); };
+		System.Func<string, bool> shown = text => EngineHost.GuiControls.Exists(c => c.Text == text);
+
+		click("Map1");
+		click("Start");
+		Assert.True(shown("Fuel: 9/10"));
+		click("Cancel");
+		click("NoMap");
+		click("Start");
+		click("Fatal");
+		click("Default");
+		Assert.True(shown("Ok"));
+		click("Ok");
+		click("Cancel");
+		for (var i = 0; i < 8; i++)
+			click("use up");
+		Assert.True(shown("Fuel: 0/10"));
+		Assert.False(shown("use up"));
+		Assert.Contains(EngineHost.GuiControls, c => c.Text.StartsWith("Refill"));
+
+		click("Race...");
+		click("Map1");
+		click("Start");
+		Assert.Null(model.RaceManager.CurrentRace);
+		Assert.True(shown("Start"));
+	}
 }

@@ -184,7 +184,7 @@ namespace DataModel.Implementation
         /// Each fatal accident takes a life: the car's own one, then the bonus lives of the garage's
         /// cars (Garage.GetCarsLifes); with none left the race is over (null). The first bought
         /// continuation costs the map's price 1, any later one price 2; a crash into the police
-        /// takes the special prices.
+        /// takes the special prices. A map without params (NoMap) gives none: the race is over.
         /// </summary>
         public IRaceContinuation RegisterAccidentFatal(Opponent opponent, int combo = 0)
         {
@@ -194,7 +194,9 @@ namespace DataModel.Implementation
                 return null;
             }
 
-            var mapParams = _settings.MapParams.First(item => item.MapId == _mapId);
+            var mapParams = _settings.MapParams.FirstOrDefault(item => item.MapId == _mapId);
+            if (mapParams == null)
+                return null;
             bool special = opponent == Opponent.Police;
             Price price;
             if (_continuations == 0)

@@ -74,7 +74,7 @@ namespace DataModel.Implementation
         public PurchaseResult StartRace(MapId mapId, RaceMode mode, ICar car, out IRace race)
         {
             race = null;
-            var result = RaceValidator.Validate(new StandartRaceStartValidation(DateTime.UtcNow), _datas, _settings);
+            var result = RaceValidator.Validate(new StandartRaceStartValidation(DateTime.UtcNow), mapId, _datas, _settings);
             if (result != PurchaseResult.Success)
             {
                 return result;

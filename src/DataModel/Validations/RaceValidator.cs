@@ -9,9 +9,9 @@ namespace DataModel.Validations
 {
     internal static class RaceValidator
     {
-        internal static PurchaseResult Validate(StandartRaceStartValidation validation, GameDatas datas, GameSettings settings)
+        internal static PurchaseResult Validate(StandartRaceStartValidation validation, MapId mapId, GameDatas datas, GameSettings settings)
         {
-            var isTraining = StartRaceTrackOnClick.raceToStartMapId == MapId.Tutorial;
+            var isTraining = mapId == MapId.Tutorial;
             if (datas.Fuel <= 0 && !isTraining)
             {
                 return PurchaseResult.FailNotEnoughFuel;
