@@ -153,4 +153,26 @@ public class DataModelTests : IDisposable
 
 		Assert.Equal(16, (int)Restart().FuelCan.Tankage);
 	}
+
+	// ResetButton (GameModel.Reset) after a tank upgrade on the debug screen: the screen's listener
+	// is told of the template's tank, so the offer is again a 10-gold button.
+	[Fact]
+	public void AfterAResetTheDebugScreenOffersTheTemplatesTankUpgrade()
+	{
+		EngineHost.Reset();
+		PlayerPrefs.DeleteAll();
+		StartGame();
+		Add<DataModelSample>("sample");
+		EngineHost.Frame(0.1f);
+		EngineHost.Click("Cancel");
+		EngineHost.Frame(0.1f);
+		EngineHost.Click("Upgrade to 15/15\n10 gold(s)");
+		EngineHost.Frame(0.1f);
+		EngineHost.Frame(0.1f);
+		Assert.Contains(EngineHost.GuiControls, c => c.Text == "Fuel: 15/15");
+
+		Add<ResetButton>("reset").SendMessage("OnClick");
+		EngineHost.Frame(0.1f);
+		Assert.Contains(EngineHost.GuiControls, c => c.Kind == "Button" && c.Text == "Upgrade to 15/15\n10 gold(s)");
+	}
 }

@@ -145,6 +145,28 @@ namespace DataModel.DataSpace
 			};
 		}
 
+		/// <summary>
+		/// This profile replaces old (GameModel.Reset): it takes old's listeners and tells them each
+		/// value that differs, as the setters do.
+		/// </summary>
+		public void TakeListeners(GameDatas old)
+		{
+			GoldChangedEvent += old.GoldChangedEvent;
+			CashChangedEvent += old.CashChangedEvent;
+			ExperienceChangedEvent += old.ExperienceChangedEvent;
+			LevelChangedEvent += old.LevelChangedEvent;
+			FuelChangedEvent += old.FuelChangedEvent;
+			TankageChangedEvent += old.TankageChangedEvent;
+			SkinChangedEvent += old.SkinChangedEvent;
+			if (_gold != old._gold && GoldChangedEvent != null) GoldChangedEvent(_gold, _gold - old._gold);
+			if (_cash != old._cash && CashChangedEvent != null) CashChangedEvent(_cash, _cash - old._cash);
+			if (_experience != old._experience && ExperienceChangedEvent != null) ExperienceChangedEvent(_experience);
+			if (_level != old._level && LevelChangedEvent != null) LevelChangedEvent(_level);
+			if (_fuel != old._fuel && FuelChangedEvent != null) FuelChangedEvent(_fuel);
+			if (_tankage != old._tankage && TankageChangedEvent != null) TankageChangedEvent(Tankage);
+			if (_currentSkin != old._currentSkin && SkinChangedEvent != null) SkinChangedEvent(_currentSkin);
+		}
+
 		public string UniqueId
 		{
 			get { return _uniqueId; }

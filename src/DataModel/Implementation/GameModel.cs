@@ -155,7 +155,7 @@ namespace DataModel.Implementation
 
         /// <summary>
         /// Wipes the progress: the profile starts again from the template, under the same id and
-        /// registration date, and is saved and sent.
+        /// registration date, and is saved and sent. Its listeners go on with the new values.
         /// </summary>
         public void Reset()
         {
@@ -163,7 +163,10 @@ namespace DataModel.Implementation
             datas.UniqueId = _datas.UniqueId;
             datas.RegistrationDateTime = _datas.RegistrationDateTime;
             GameDatasFactory.Prefs.SaveGameDatas(datas, true);
+            var old = _datas;
+            _missionManager.Release();
             Init(datas);
+            datas.TakeListeners(old);
         }
     }
 }

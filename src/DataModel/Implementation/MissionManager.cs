@@ -85,6 +85,14 @@ namespace DataModel.Implementation
             if (StatusChangedEvent != null) StatusChangedEvent(mission);
         }
 
+        /// <summary>
+        /// GameModel.Reset: the missions no longer follow the replaced datas.
+        /// </summary>
+        internal void Release()
+        {
+            _datas.LevelChangedEvent -= OnLevelChanged;
+        }
+
         void OnLevelChanged(ObscuredInt level)
         {
             _missions = CreateMissions();
