@@ -1,6 +1,7 @@
 // Stands in for the game's server: a plain HTTP loop on 127.0.0.1 that answers the JSON requests of
 // ServerActions (login, saves, static saves, score posts, leaderboards, awards, purchases) from what it
-// has stored, and serves Versions.json, Offers.xml and News.json from its files folder.
+// has stored, and serves Versions.json, Offers.xml and News.json from its files folder (the game fetches
+// them after the login's "URL" reply).
 // Usage: Server [port] [data folder] [files folder]; or GAME_SERVER_PORT, GAME_SERVER_DATA,
 // GAME_SERVER_FILES. Defaults: 8080, "data" beside the program, "files" in the data folder.
 // What it stores (users with their save, static data, name, last day and awards; the best score of
@@ -16,6 +17,8 @@ using System.Text.Json.Nodes;
 static class Server
 {
 	const long NoMap = 255;
+
+	const string GamePath = "/game/";
 
 	static JsonObject store;
 
@@ -74,12 +77,12 @@ static class Server
 		else
 		{
 			string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
-			reply = Encoding.UTF8.GetBytes(string.Join("\n", Answer(JsonNode.Parse(body).AsObject()).Select(line => line.ToJsonString())));
+			reply = Encoding.UTF8.GetBytes(string.Join("\n", Answer(JsonNode.Parse(body).AsObject(), context.Request.Url).Select(line => line.ToJsonString())));
 		}
 		context.Response.OutputStream.Write(reply, 0, reply.Length);
 	}
 
-	static List<JsonObject> Answer(JsonObject query)
+	static List<JsonObject> Answer(JsonObject query, Uri url)
 	{
 		string cmd = Text(query, "cmd");
 		string uid = Text(query, "uid");
@@ -89,6 +92,12 @@ static class Server
 		switch (cmd)
 		{
 		case "login":
+			// The game's first address answers with the one to use ("URL"), where the game logs in
+			// again and fetches its files; the two logins differ only in the address they are sent to.
+			if (url.AbsolutePath != GamePath)
+			{
+				return new List<JsonObject> { new JsonObject { ["result"] = "URL", ["URL"] = new Uri(url, GamePath).ToString() } };
+			}
 			return Login(user, query);
 		case "":
 			// The blocks of saves: the user's save is the last one sent.

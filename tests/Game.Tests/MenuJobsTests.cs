@@ -47,7 +47,7 @@ public class MenuJobsTests : IDisposable
 			.Invoke(null, new object[] { 0, line, ServerActions.Config.url });
 	}
 
-	static DataOwnerSample.Popup Popup(string name)
+	internal static DataOwnerSample.Popup Popup(string name)
 	{
 		var popup = new DataOwnerSample.Popup { go = new GameObject(name), text = Add<UILabel>("text"), value = Add<UILabel>("value"),
 			ok = Add<TBTap>("ok"), cancel = Add<TBTap>("cancel"), cancelContainer = new GameObject("cancelContainer") };

@@ -12,6 +12,9 @@ using Xunit;
 
 static class TestSetup
 {
+	// The server stand-in's files folder (Versions.json, Offers.xml, News.json).
+	public static string ServerFiles;
+
 	// Each test run keeps its PlayerPrefs file in a folder of its own, and runs the game server
 	// stand-in (stubs/Server) on a free port with its data in that folder; GAME_SERVER_URL points the
 	// game at it before Config is first read.
@@ -24,6 +27,7 @@ static class TestSetup
 		free.Start();
 		string port = ((IPEndPoint)free.LocalEndpoint).Port.ToString();
 		free.Stop();
+		ServerFiles = Path.Combine(folder, "server", "files");
 		MethodInfo main = Assembly.Load("Server").GetType("Server").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
 		new Thread(() => main.Invoke(null, new object[] { new[] { port, Path.Combine(folder, "server") } })) { IsBackground = true }.Start();
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port + "/");
