@@ -1405,6 +1405,12 @@ namespace ServerActions
 				case "FLAGFLB":
 				{
 					int completionDate = jSON.ToInt("endingTime");
+					if (iteration == -1)
+					{
+						// The weekly board (RefreshStandartRaceTop) asks for the map to start with key -1.
+						ServerActions.ParseLeaderBoards(iteration, jSON.ToArray<JSON>(Config.Parameters.resultData), string.Empty, false, -1, StartRaceTrackOnClick.raceToStartMapId, 0, completionDate);
+						break;
+					}
 					ServerActions.LeaderBoardLoaded(jSON.ToArray<JSON>(Config.Parameters.resultData), jSON.ToArray<JSON>("lb2"), jSON.ToArray<JSON>("bots"), iteration, 0, string.Empty, completionDate);
 					break;
 				}

@@ -5,7 +5,7 @@
 // Usage: Server [port] [data folder] [files folder]; or GAME_SERVER_PORT, GAME_SERVER_DATA,
 // GAME_SERVER_FILES. Defaults: 8080, "data" beside the program, "files" in the data folder.
 // What it stores (users with their save, static data, name, last day and awards; the best score of
-// each user on each map) is kept in <data folder>/server.json, so a restart keeps it.
+// each user on each map in each week) is kept in <data folder>/server.json, so a restart keeps it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -129,9 +129,10 @@ static class Server
 			JsonObject data = new JsonObject { ["lb"] = lb, ["lb2"] = new JsonArray(), ["bots"] = new JsonArray(), ["place"] = place, ["lang"] = Text(query, "lang") };
 			return new List<JsonObject> { new JsonObject { ["result"] = "FLAGLB", ["data"] = data } };
 		case "getFriendScores":
+			// The friends' board is the week's: their best scores of this week, and its end.
 			HashSet<string> friends = new HashSet<string>((query["friends"] as JsonArray ?? new JsonArray()).Select(f => f.ToString())) { Text(query, "fb") };
-			JsonArray flb = Board(Number(query, "mapId"), Text(query, "fb"), (int)Number(query, "count"), out place, s => Text(s, "fb") != string.Empty && friends.Contains(Text(s, "fb")), "fb");
-			return new List<JsonObject> { new JsonObject { ["result"] = "FLAGFLB", ["resultData"] = flb, ["lb2"] = new JsonArray(), ["bots"] = new JsonArray() } };
+			JsonArray flb = Board(Number(query, "mapId"), Text(query, "fb"), (int)Number(query, "count"), out place, s => Text(s, "fb") != string.Empty && friends.Contains(Text(s, "fb")) && Number(s, "endingTime") == WeekEnd(), "fb");
+			return new List<JsonObject> { new JsonObject { ["result"] = "FLAGFLB", ["resultData"] = flb, ["lb2"] = new JsonArray(), ["bots"] = new JsonArray(), ["endingTime"] = WeekEnd() } };
 		default:
 			return new List<JsonObject> { new JsonObject { ["result"] = "ERROR", ["data"] = query.DeepClone() } };
 		}
@@ -170,19 +171,21 @@ static class Server
 		return lines;
 	}
 
-	// Keeps the best score of the user on the map, with the player's figures sent beside it.
+	// Keeps the best score of the user on the map in the week (by the week's end), with the player's
+	// figures sent beside it.
 	static List<JsonObject> Post(JsonObject user, string uid, JsonObject query)
 	{
 		JsonObject entry = (query["data"] as JsonObject ?? new JsonObject()).DeepClone().AsObject();
 		entry["uid"] = uid;
 		entry["mapId"] = Number(query, "mapId");
 		entry["fb"] = Text(user, "fb");
+		entry["endingTime"] = WeekEnd();
 		if (Text(entry, "name") != string.Empty)
 		{
 			user["name"] = Text(entry, "name");
 		}
 		JsonArray scores = store["scores"].AsArray();
-		JsonNode old = scores.FirstOrDefault(s => Text(s, "uid") == uid && Number(s, "mapId") == Number(entry, "mapId"));
+		JsonNode old = scores.FirstOrDefault(s => Text(s, "uid") == uid && Number(s, "mapId") == Number(entry, "mapId") && Number(s, "endingTime") == WeekEnd());
 		if (old == null || Number(old, "points") < Number(entry, "points"))
 		{
 			scores.Remove(old);
@@ -191,16 +194,22 @@ static class Server
 		return Stored();
 	}
 
-	// The scores of a map (or each user's best of all maps), best first, the first count of them
+	// Each user's best score on a map (or of all maps), best first, the first count of them
 	// (count -1: all), and the place (from 1; 0 when absent) of the player named by who.
 	static JsonArray Board(long mapId, string who, int count, out int place, Func<JsonNode, bool> filter = null, string whoKey = "uid")
 	{
-		IEnumerable<JsonNode> scores = store["scores"].AsArray().Where(s => filter == null || filter(s));
-		scores = mapId == NoMap ? scores.GroupBy(s => Text(s, "uid")).Select(g => g.OrderByDescending(s => Number(s, "points")).First())
-			: scores.Where(s => Number(s, "mapId") == mapId);
-		List<JsonNode> sorted = scores.OrderByDescending(s => Number(s, "points")).ToList();
+		IEnumerable<JsonNode> scores = store["scores"].AsArray().Where(s => (filter == null || filter(s)) && (mapId == NoMap || Number(s, "mapId") == mapId));
+		List<JsonNode> sorted = scores.GroupBy(s => Text(s, "uid")).Select(g => g.OrderByDescending(s => Number(s, "points")).First())
+			.OrderByDescending(s => Number(s, "points")).ToList();
 		place = sorted.FindIndex(s => Text(s, whoKey) == who) + 1;
 		return new JsonArray(sorted.Take(count < 0 ? sorted.Count : count).Select(s => s.DeepClone()).ToArray());
+	}
+
+	// The end of the current week (Monday 00:00 UTC), in seconds since 1970.
+	static long WeekEnd()
+	{
+		DateTime today = DateTime.UtcNow.Date;
+		return new DateTimeOffset(today.AddDays(7 - ((int)today.DayOfWeek + 6) % 7)).ToUnixTimeSeconds();
 	}
 
 	static JsonObject User(string uid)

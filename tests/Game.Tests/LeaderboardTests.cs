@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -106,6 +107,48 @@ public class LeaderboardTests : IDisposable
 		stars.SetValue(3);
 		popup.rateButton.SendMessage("OnClick");
 		Assert.StartsWith("mailto:", EngineHost.OpenedUrls.Last());
+	}
+
+	// Job 29: the weekly board. The Facebook stand-in logs nobody in, so the test plays the host's
+	// part: friends' games log in with their Facebook ids and post scores, and the player's request
+	// goes out as RefreshStandartRaceTop sends it once logged in (key -1, the map to start). The
+	// friends' scores of the week on that map and the week's end reach the model's weekly board.
+	[Fact]
+	public void WeeklyBoardGetsTheFriendsScoresOfTheWeekAndItsEnd()
+	{
+		EngineHost.Reset();
+		PlayerPrefs.DeleteAll();
+		TestSetup.NewDevice();
+		DataModel.IDataModel model = StartGame(ServerActions.ServerActions.isOnline);
+		FriendPosts("friend1", MapId.Map1, 300);
+		FriendPosts("friend2", MapId.Map1, 200);
+		FriendPosts("friend2", MapId.Map2, 900);
+		FriendPosts("stranger", MapId.Map1, 5000);
+		EngineHost.Frame(0.02f);
+		StartRaceTrackOnClick.raceToStartMapId = MapId.Map1;
+		// A read of the board asks for it; the request is sent as a logged-in player's would be.
+		model.RaceManager.StandartRaceLeaderBoard.PrizeFund(MapId.Map1);
+		((QueryStack)typeof(ServerActions.ServerActions).GetField("queryStack", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))
+			.SendRequest(Config.CmdCreatorJson.GetFriendsScores(30, "me", new[] { "friend1", "friend2" }, MapId.Map1, 0, 0), Config.lbUrl, -1);
+		var boards = (Dictionary<MapId, WeeklyLeaderBoard>)model.RaceManager.StandartRaceLeaderBoard.GetType()
+			.GetField("_boards", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(model.RaceManager.StandartRaceLeaderBoard);
+		RunUntil(() => boards[MapId.Map1].FinishDateTime != 0);
+		StartRaceTrackOnClick.raceToStartMapId = MapId.Tutorial;
+
+		WeeklyLeaderBoard board = boards[MapId.Map1];
+		Assert.Equal(new[] { "friend1", "friend2" }, board.Results.Select(result => result.FacebookId));
+		Assert.Equal(new[] { 300, 200 }, board.Results.Select(result => result.Points));
+		DateTime end = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(board.FinishDateTime);
+		Assert.Equal(DayOfWeek.Monday, end.DayOfWeek);
+		Assert.InRange(end - DateTime.UtcNow, TimeSpan.Zero, TimeSpan.FromDays(7));
+	}
+
+	// A friend's game on a device of its own, logged in with its Facebook id, posts a score.
+	static void FriendPosts(string fb, MapId map, int points)
+	{
+		Environment.SetEnvironmentVariable("UNITY_DEVICE_ID", fb + Guid.NewGuid().ToString("N"));
+		ServerActions.ServerActions.TryToLogin(new Login.LoginType { mode = Config.LoginMode.byFacebookId, uid = DataOwnerSample.GetDeviceId(), fb = fb }, null, null);
+		ServerActions.ServerActions.PostLeadeboardItem(new MELeaderInfo { points = points }, map);
 	}
 
 	static MELeaderInfoBotsList.BotList Bots()
