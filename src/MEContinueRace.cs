@@ -24,9 +24,9 @@ public class MEContinueRace : MonoBehaviourExt {
     private Action onCancel;
 
     /// <summary>
-    /// The race stands still while the window is up. The tutorial pieces mark each showing as
-    /// tutorial in OnShow. Otherwise each bonus life of the garage's cars gives one free continue
-    /// in a race; after that the race's continuation is bought for gold.
+    /// The race stands still while the window is up, and the pause stays shut. The tutorial pieces
+    /// mark each showing as tutorial in OnShow. Otherwise each bonus life of the garage's cars gives
+    /// one free continue in a race; after that the race's continuation is bought for gold.
     /// </summary>
     public void ShowWindow(Action onContinue, Action onCancel) {
 
@@ -48,11 +48,13 @@ public class MEContinueRace : MonoBehaviourExt {
         UIEventListener.Get(this.cancelButton).onClick = this.OnCancel;
 
         this.gameObject.SetActive(true);
+        DataOwnerSample.Instance.continueRacePopup.shown = true;
         Time.timeScale = 0f;
     }
 
     private void OnContinueFree(GameObject go) {
         MEStatistic.Game.ContinueFree(CarController.times);
+        ((DataModel.Implementation.RaceContinuation)CarController.continuation).ContinueFree();
         this.Close(this.onContinue);
     }
 

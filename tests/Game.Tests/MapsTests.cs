@@ -209,8 +209,9 @@ public class MapsTests
 		Assert.Equal(cash + METutorialHelper.awardCash, (int)model.Account.Cash);
 	}
 
-	// A crash with no bonus life left offers the race's continuation for gold: buying it goes on
-	// with the race. In the tutorial (its pieces mark the window on show) the continue is free.
+	// A crash with no bonus life left offers the race's continuation for gold (the pause stays shut
+	// meanwhile): buying it goes on with the race, shielded. In the tutorial (its pieces mark the
+	// window on show) the continue is free and shields the car the same way.
 	[Fact]
 	public void AfterACrashTheContinueIsBoughtForGoldOrFreeInTheTutorial()
 	{
@@ -239,6 +240,7 @@ public class MapsTests
 			CarController.continuation = race.RegisterAccidentFatal(Opponent.Default);
 			DataOwnerSample.ShowContinueRacePopup(() => continued++, () => Assert.Fail("cancelled"));
 			Assert.Equal(0f, Time.timeScale);
+			Assert.True(DataOwnerSample.Instance.continueRacePopup.shown);
 		};
 
 		crash();
@@ -260,6 +262,7 @@ public class MapsTests
 			window.continueButtonFree.SendMessage("OnClick");
 			Assert.Equal(2, continued);
 			Assert.Equal(gold - 1, (int)model.Account.Gold);
+			Assert.True(model.RaceManager.CurrentRace.ShieldActivity);
 		}
 		finally
 		{
