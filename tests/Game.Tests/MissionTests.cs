@@ -45,6 +45,8 @@ public class MissionTests
 		getLevel.SendMessage("OnClick");
 		Assert.Equal(2, (int)model.Account.Level);
 		Assert.Equal(gold + model.GoldForLevelUp(2), (int)model.Account.Gold);
+		// The level bar starts the new level empty, and the next level needs its own span.
+		Assert.Equal(new[] { 0, 95 }, new int[] { model.Account.ExperienceCurrentLevel, model.Account.ExperienceCurrentLevelMax });
 		Assert.Equal(1, setChanges);
 		Assert.Equal(missions.GetMissionDatas(1).Select(data => data.LocalizationKey), missions.Missions.Select(mission => mission.LocalizationKey));
 		Assert.All(missions.Missions, mission => Assert.Equal(MissionStatus.Active, mission.Status));

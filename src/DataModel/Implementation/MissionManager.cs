@@ -53,7 +53,8 @@ namespace DataModel.Implementation
 
         /// <summary>
         /// Claims the level once every mission of it is done: LevelUpValidation raises the level and
-        /// pays GoldForLevelUp, and the next level's missions come in on the level change.
+        /// pays GoldForLevelUp, and the next level's missions come in on the level change. The
+        /// experience then stands at least at the new level's start.
         /// </summary>
         public void Refresh()
         {
@@ -61,6 +62,9 @@ namespace DataModel.Implementation
                 return;
 
             RaceValidator.Validate(new LevelUpValidation(DateTime.UtcNow), _datas, _settings);
+            int levelStart = _settings.GetLevelExperiencePrevSummMax(_datas.Level);
+            if (_datas.Experience < levelStart)
+                _datas.Experience = levelStart;
         }
 
         /// <summary>
