@@ -3,8 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// HUD of the in-race scoring events: the time of each running action turned into points, its
-/// failure on a crash, and the combo. The race itself is credited by the callers' own Register
-/// calls; the points here go to the campaign tasks.
+/// failure on a crash, the combo, and the instant events (near miss, mirror, double bump,
+/// springboard, knocked car). The race itself is credited by the callers' own Register calls; the
+/// points here go to the campaign tasks.
 /// </summary>
 public class MERegisterEventUI : MonoBehaviour
 {
@@ -33,7 +34,8 @@ public class MERegisterEventUI : MonoBehaviour
 	{
 		MEMapInfo.Mission.Complexity.Task.Id task = GetTask(id);
 		Running action;
-		if (!running.TryGetValue(id, out action))
+		bool started = !running.TryGetValue(id, out action);
+		if (started)
 		{
 			action = new Running();
 			running[id] = action;
@@ -42,8 +44,12 @@ public class MERegisterEventUI : MonoBehaviour
 		{
 			MEMissions.EndRegister(task);
 			action.points = 0;
+			started = true;
 		}
 		action.seconds = seconds;
+		// Each jump starts a new run of the springboard time: one springboard passed.
+		if (started && id == MEMapInfo.Mission.Complexity.Task.Id.PointsSpringboards)
+			MEMissions.StartRegister(MEMapInfo.Mission.Complexity.Task.Id.Springboards, 1);
 
 		int points = MERegisterConfig.GetValue(id, seconds);
 		if (points > action.points)
@@ -63,11 +69,12 @@ public class MERegisterEventUI : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Each knock of a combo: reaching level 2, 3 and 4 counts once each, per combo, for the task of
-	/// that combo.
+	/// Each knock of a combo: the knocked car's points, and reaching level 2, 3 and 4 counts once
+	/// each, per combo, for the task of that combo.
 	/// </summary>
 	public static void UpdateCombo(float duration, int level)
 	{
+		MEMissions.StartRegister(MEMapInfo.Mission.Complexity.Task.Id.PointsKnockCar, MERegisterConfig.GetValue(MEMapInfo.Mission.Complexity.Task.Id.PointsKnockCar));
 		int step = Mathf.Min(level, 4);
 		if (step < 2 || step <= comboLevel)
 			return;
@@ -86,6 +93,47 @@ public class MERegisterEventUI : MonoBehaviour
 	public static void ResetCombo()
 	{
 		comboLevel = 0;
+	}
+
+	/// <summary>
+	/// Taken in Start, after PlayerCarManager has reset its handlers of the scene before.
+	/// </summary>
+	void Start()
+	{
+		PlayerCarManager.OnNearMiss += OnNearMiss;
+		LBMobBehaviour.OnMirrorHit += OnMirrorHit;
+		mobsCollisionDetection.OnDoubleBump += OnDoubleBump;
+	}
+
+	void OnDestroy()
+	{
+		PlayerCarManager.OnNearMiss -= OnNearMiss;
+		LBMobBehaviour.OnMirrorHit -= OnMirrorHit;
+		mobsCollisionDetection.OnDoubleBump -= OnDoubleBump;
+	}
+
+	void OnNearMiss(LBMobBehaviour mob)
+	{
+		Register(MEMapInfo.Mission.Complexity.Task.Id.Nearmiss, MEMapInfo.Mission.Complexity.Task.Id.PointsNearmiss);
+	}
+
+	void OnMirrorHit(LBMobBehaviour mob)
+	{
+		Register(MEMapInfo.Mission.Complexity.Task.Id.Mirrors, MEMapInfo.Mission.Complexity.Task.Id.PointsMirrors);
+	}
+
+	void OnDoubleBump()
+	{
+		Register(MEMapInfo.Mission.Complexity.Task.Id.DoubleBump, MEMapInfo.Mission.Complexity.Task.Id.PointsDoubleBump);
+	}
+
+	/// <summary>
+	/// An instant event counts one for its task and its points for its points task.
+	/// </summary>
+	private static void Register(MEMapInfo.Mission.Complexity.Task.Id count, MEMapInfo.Mission.Complexity.Task.Id points)
+	{
+		MEMissions.StartRegister(count, 1);
+		MEMissions.StartRegister(points, MERegisterConfig.GetValue(points));
 	}
 
 	/// <summary>
