@@ -28,7 +28,7 @@ public class RaceGameplayTests
 		return go;
 	}
 
-	static LBMobBehaviour Traffic(float x, float z)
+	internal static LBMobBehaviour Traffic(float x, float z)
 	{
 		var go = Car("mob", new Vector3(x, 0f, z));
 		var mob = go.AddComponent<LBMobBehaviour>();
@@ -113,6 +113,8 @@ public class RaceGameplayTests
 		player.bumpSSVFX = Effect("bump");
 		player.mirrorSSVFX = Effect("mirror");
 		player.nearMissSSVFX = Effect("nearMiss");
+		player.doubleBumpSSVFX = Effect("doubleBump");
+		player.expolosionsVFX = new System.Collections.Generic.List<ParticleSystem> { Effect("explosion") };
 
 		var popup = new GameObject("continuePopup");
 		var window = popup.AddComponent<MEContinueRace>();
