@@ -2,7 +2,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Text;
+using System.Linq;
+using System.Text.Encodings.Web;
+using System.Text.Json;
+using System.Text.Json.Serialization;
 
 namespace CustomDataTypes
 {
@@ -32,9 +35,7 @@ namespace CustomDataTypes
         {
             get
             {
-                StringBuilder sb = new StringBuilder();
-                WriteValue(sb, this);
-                return sb.ToString();
+                return JsonSerializer.Serialize(this, options);
             }
             set
             {
@@ -45,23 +46,16 @@ namespace CustomDataTypes
                 }
                 try
                 {
-                    int pos = 0;
-                    JSON parsed = ReadValue(value, ref pos) as JSON;
+                    JSON parsed = JsonSerializer.Deserialize<JSON>(value, options);
                     if (parsed != null)
                     {
                         fields = parsed.fields;
                     }
                 }
-                catch (FormatException)
+                catch (JsonException)
                 {
-                    fields = new Dictionary<string, object>();
                 }
             }
-        }
-
-        public override string ToString()
-        {
-            return serialized;
         }
 
         /// <summary>
@@ -86,9 +80,7 @@ namespace CustomDataTypes
             {
                 return ((IConvertible)value).ToString(CultureInfo.InvariantCulture);
             }
-            StringBuilder sb = new StringBuilder();
-            WriteValue(sb, value);
-            return sb.ToString();
+            return JsonSerializer.Serialize(value, options);
         }
 
         public int ToInt(string key)
@@ -179,255 +171,53 @@ namespace CustomDataTypes
             return 0.0;
         }
 
-        private static void WriteValue(StringBuilder sb, object value)
+        private static readonly JsonSerializerOptions options = new JsonSerializerOptions
         {
-            if (value == null)
+            Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping,
+            Converters = { new Converter() }
+        };
+
+        /// <summary>
+        /// Reads and writes JSON objects for System.Text.Json: objects as JSON, arrays as object[],
+        /// whole numbers as long, other numbers as double.
+        /// </summary>
+        private class Converter : JsonConverter<JSON>
+        {
+            public override JSON Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options)
             {
-                sb.Append("null");
+                return ToValue(JsonElement.ParseValue(ref reader)) as JSON;
             }
-            else if (value is JSON)
+
+            public override void Write(Utf8JsonWriter writer, JSON value, JsonSerializerOptions options)
             {
-                sb.Append('{');
-                bool first = true;
-                foreach (KeyValuePair<string, object> field in ((JSON)value).fields)
-                {
-                    if (!first)
-                    {
-                        sb.Append(',');
-                    }
-                    first = false;
-                    WriteString(sb, field.Key);
-                    sb.Append(':');
-                    WriteValue(sb, field.Value);
-                }
-                sb.Append('}');
-            }
-            else if (value is string)
-            {
-                WriteString(sb, (string)value);
-            }
-            else if (value is bool)
-            {
-                sb.Append((bool)value ? "true" : "false");
-            }
-            else if (value is Enum)
-            {
-                sb.Append(Convert.ToInt64(value, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture));
-            }
-            else if (value is float)
-            {
-                sb.Append(((float)value).ToString("R", CultureInfo.InvariantCulture));
-            }
-            else if (value is double)
-            {
-                sb.Append(((double)value).ToString("R", CultureInfo.InvariantCulture));
-            }
-            else if (value is IList)
-            {
-                sb.Append('[');
-                IList list = (IList)value;
-                for (int i = 0; i < list.Count; i++)
-                {
-                    if (i > 0)
-                    {
-                        sb.Append(',');
-                    }
-                    WriteValue(sb, list[i]);
-                }
-                sb.Append(']');
-            }
-            else if (value is IConvertible)
-            {
-                sb.Append(((IConvertible)value).ToString(CultureInfo.InvariantCulture));
-            }
-            else
-            {
-                WriteString(sb, value.ToString());
+                JsonSerializer.Serialize(writer, value.fields, options);
             }
         }
 
-        private static void WriteString(StringBuilder sb, string s)
+        private static object ToValue(JsonElement element)
         {
-            sb.Append('"');
-            foreach (char c in s)
+            switch (element.ValueKind)
             {
-                switch (c)
-                {
-                case '"': sb.Append("\\\""); break;
-                case '\\': sb.Append("\\\\"); break;
-                case '\n': sb.Append("\\n"); break;
-                case '\r': sb.Append("\\r"); break;
-                case '\t': sb.Append("\\t"); break;
-                case '\b': sb.Append("\\b"); break;
-                case '\f': sb.Append("\\f"); break;
-                default:
-                    if (c < ' ')
-                    {
-                        sb.Append("\\u").Append(((int)c).ToString("x4"));
-                    }
-                    else
-                    {
-                        sb.Append(c);
-                    }
-                    break;
-                }
-            }
-            sb.Append('"');
-        }
-
-        private static void SkipSpace(string text, ref int pos)
-        {
-            while (pos < text.Length && char.IsWhiteSpace(text[pos]))
-            {
-                pos++;
-            }
-        }
-
-        private static void Expect(string text, ref int pos, char c)
-        {
-            SkipSpace(text, ref pos);
-            if (pos >= text.Length || text[pos] != c)
-            {
-                throw new FormatException("JSON: '" + c + "' expected at " + pos);
-            }
-            pos++;
-        }
-
-        private static object ReadValue(string text, ref int pos)
-        {
-            SkipSpace(text, ref pos);
-            if (pos >= text.Length)
-            {
-                throw new FormatException("JSON: unexpected end");
-            }
-            char c = text[pos];
-            if (c == '{')
-            {
-                pos++;
+            case JsonValueKind.Object:
                 JSON json = new JSON();
-                SkipSpace(text, ref pos);
-                if (pos < text.Length && text[pos] == '}')
+                foreach (JsonProperty field in element.EnumerateObject())
                 {
-                    pos++;
-                    return json;
+                    json.fields[field.Name] = ToValue(field.Value);
                 }
-                while (true)
-                {
-                    SkipSpace(text, ref pos);
-                    string key = ReadString(text, ref pos);
-                    Expect(text, ref pos, ':');
-                    json.fields[key] = ReadValue(text, ref pos);
-                    SkipSpace(text, ref pos);
-                    if (pos < text.Length && text[pos] == ',')
-                    {
-                        pos++;
-                        continue;
-                    }
-                    Expect(text, ref pos, '}');
-                    return json;
-                }
-            }
-            if (c == '[')
-            {
-                pos++;
-                List<object> list = new List<object>();
-                SkipSpace(text, ref pos);
-                if (pos < text.Length && text[pos] == ']')
-                {
-                    pos++;
-                    return list.ToArray();
-                }
-                while (true)
-                {
-                    list.Add(ReadValue(text, ref pos));
-                    SkipSpace(text, ref pos);
-                    if (pos < text.Length && text[pos] == ',')
-                    {
-                        pos++;
-                        continue;
-                    }
-                    Expect(text, ref pos, ']');
-                    return list.ToArray();
-                }
-            }
-            if (c == '"')
-            {
-                return ReadString(text, ref pos);
-            }
-            if (string.CompareOrdinal(text, pos, "true", 0, 4) == 0)
-            {
-                pos += 4;
-                return true;
-            }
-            if (string.CompareOrdinal(text, pos, "false", 0, 5) == 0)
-            {
-                pos += 5;
-                return false;
-            }
-            if (string.CompareOrdinal(text, pos, "null", 0, 4) == 0)
-            {
-                pos += 4;
+                return json;
+            case JsonValueKind.Array:
+                return element.EnumerateArray().Select(ToValue).ToArray();
+            case JsonValueKind.String:
+                return element.GetString();
+            case JsonValueKind.Number:
+                long l;
+                return element.TryGetInt64(out l) ? (object)l : element.GetDouble();
+            case JsonValueKind.True:
+            case JsonValueKind.False:
+                return element.GetBoolean();
+            default:
                 return null;
             }
-            int start = pos;
-            while (pos < text.Length && "+-0123456789.eE".IndexOf(text[pos]) >= 0)
-            {
-                pos++;
-            }
-            string number = text.Substring(start, pos - start);
-            long l;
-            if (long.TryParse(number, NumberStyles.Integer, CultureInfo.InvariantCulture, out l))
-            {
-                return l;
-            }
-            double d;
-            if (double.TryParse(number, NumberStyles.Float, CultureInfo.InvariantCulture, out d))
-            {
-                return d;
-            }
-            throw new FormatException("JSON: value expected at " + start);
-        }
-
-        private static string ReadString(string text, ref int pos)
-        {
-            Expect(text, ref pos, '"');
-            StringBuilder sb = new StringBuilder();
-            while (pos < text.Length)
-            {
-                char c = text[pos++];
-                if (c == '"')
-                {
-                    return sb.ToString();
-                }
-                if (c != '\\')
-                {
-                    sb.Append(c);
-                    continue;
-                }
-                if (pos >= text.Length)
-                {
-                    break;
-                }
-                char e = text[pos++];
-                switch (e)
-                {
-                case 'n': sb.Append('\n'); break;
-                case 'r': sb.Append('\r'); break;
-                case 't': sb.Append('\t'); break;
-                case 'b': sb.Append('\b'); break;
-                case 'f': sb.Append('\f'); break;
-                case 'u':
-                    if (pos + 4 > text.Length)
-                    {
-                        throw new FormatException("JSON: bad escape at " + pos);
-                    }
-                    sb.Append((char)int.Parse(text.Substring(pos, 4), NumberStyles.HexNumber, CultureInfo.InvariantCulture));
-                    pos += 4;
-                    break;
-                default: sb.Append(e); break;
-                }
-            }
-            throw new FormatException("JSON: unterminated string");
         }
     }
 }

@@ -1,172 +1,48 @@
 // Stand-in for the MiniJSON parser that the Facebook SDK (Facebook.MiniJSON.Json) and Unibill
-// (Unibill.Impl.MiniJSON) each carry a copy of: one reader shared by both. It gives objects as
-// Dictionary<string, object>, arrays as List<object>, whole numbers as long, other numbers as
-// double, and strings, bools and null; text that isn't JSON gives null.
-using System;
+// (Unibill.Impl.MiniJSON) each carry a copy of: one reader over System.Text.Json shared by both. It
+// gives objects as Dictionary<string, object>, arrays as List<object>, whole numbers as long, other
+// numbers as double, and strings, bools and null; text that isn't JSON gives null.
 using System.Collections.Generic;
-using System.Globalization;
-using System.Text;
+using System.Linq;
+using System.Text.Json;
 
-internal sealed class MiniJsonReader
+internal static class MiniJsonReader
 {
-	readonly string json;
-	int pos;
-
-	MiniJsonReader(string json)
-	{
-		this.json = json;
-	}
-
 	public static object Parse(string json)
 	{
 		if (json == null)
 			return null;
 		try
 		{
-			MiniJsonReader reader = new MiniJsonReader(json);
-			object value = reader.ReadValue();
-			reader.SkipSpace();
-			return reader.pos == json.Length ? value : null;
+			return Convert(JsonDocument.Parse(json).RootElement);
 		}
-		catch (FormatException)
+		catch (JsonException)
 		{
 			return null;
 		}
 	}
 
-	void SkipSpace()
+	static object Convert(JsonElement value)
 	{
-		while (pos < json.Length && char.IsWhiteSpace(json[pos]))
-			pos++;
-	}
-
-	char Next()
-	{
-		SkipSpace();
-		if (pos >= json.Length)
-			throw new FormatException();
-		return json[pos];
-	}
-
-	void Expect(char c)
-	{
-		if (Next() != c)
-			throw new FormatException();
-		pos++;
-	}
-
-	object ReadValue()
-	{
-		char c = Next();
-		if (c == '{')
+		switch (value.ValueKind)
 		{
-			pos++;
-			Dictionary<string, object> obj = new Dictionary<string, object>();
-			if (Next() == '}')
-			{
-				pos++;
+			case JsonValueKind.Object:
+				Dictionary<string, object> obj = new Dictionary<string, object>();
+				foreach (JsonProperty field in value.EnumerateObject())
+					obj[field.Name] = Convert(field.Value);
 				return obj;
-			}
-			while (true)
-			{
-				if (Next() != '"')
-					throw new FormatException();
-				string key = ReadString();
-				Expect(':');
-				obj[key] = ReadValue();
-				c = Next();
-				pos++;
-				if (c == '}')
-					return obj;
-				if (c != ',')
-					throw new FormatException();
-			}
+			case JsonValueKind.Array:
+				return value.EnumerateArray().Select(Convert).ToList();
+			case JsonValueKind.String:
+				return value.GetString();
+			case JsonValueKind.Number:
+				long whole;
+				return value.TryGetInt64(out whole) ? (object)whole : value.GetDouble();
+			case JsonValueKind.True:
+			case JsonValueKind.False:
+				return value.GetBoolean();
+			default:
+				return null;
 		}
-		if (c == '[')
-		{
-			pos++;
-			List<object> list = new List<object>();
-			if (Next() == ']')
-			{
-				pos++;
-				return list;
-			}
-			while (true)
-			{
-				list.Add(ReadValue());
-				c = Next();
-				pos++;
-				if (c == ']')
-					return list;
-				if (c != ',')
-					throw new FormatException();
-			}
-		}
-		if (c == '"')
-			return ReadString();
-		if (ReadWord("true"))
-			return true;
-		if (ReadWord("false"))
-			return false;
-		if (ReadWord("null"))
-			return null;
-		return ReadNumber();
-	}
-
-	bool ReadWord(string word)
-	{
-		if (string.CompareOrdinal(json, pos, word, 0, word.Length) != 0)
-			return false;
-		pos += word.Length;
-		return true;
-	}
-
-	string ReadString()
-	{
-		pos++;
-		StringBuilder sb = new StringBuilder();
-		while (true)
-		{
-			if (pos >= json.Length)
-				throw new FormatException();
-			char c = json[pos++];
-			if (c == '"')
-				return sb.ToString();
-			if (c != '\\')
-			{
-				sb.Append(c);
-				continue;
-			}
-			if (pos >= json.Length)
-				throw new FormatException();
-			c = json[pos++];
-			switch (c)
-			{
-				case 'b': sb.Append('\b'); break;
-				case 'f': sb.Append('\f'); break;
-				case 'n': sb.Append('\n'); break;
-				case 'r': sb.Append('\r'); break;
-				case 't': sb.Append('\t'); break;
-				case 'u':
-					if (pos + 4 > json.Length)
-						throw new FormatException();
-					sb.Append((char)int.Parse(json.Substring(pos, 4), NumberStyles.HexNumber));
-					pos += 4;
-					break;
-				default: sb.Append(c); break;
-			}
-		}
-	}
-
-	object ReadNumber()
-	{
-		int start = pos;
-		while (pos < json.Length && "+-0123456789.eE".IndexOf(json[pos]) >= 0)
-			pos++;
-		string number = json.Substring(start, pos - start);
-		long whole;
-		if (number.IndexOfAny(new[] { '.', 'e', 'E' }) < 0 && long.TryParse(number, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out whole))
-			return whole;
-		return double.Parse(number, NumberStyles.Float, CultureInfo.InvariantCulture);
 	}
 }
