@@ -1,6 +1,6 @@
-// Stand-in for Anti-Cheat Toolkit's ObscuredFloat: a float kept XOR-ed (by its bits) with a
-// per-value key in memory. It converts to and from float both ways and has float's arithmetic,
-// comparisons and formatting; it serializes (BinaryFormatter) with its hidden value and key.
+// Stand-in for Anti-Cheat Toolkit's ObscuredFloat: a plain float. It converts to and from float both
+// ways and has float's arithmetic, comparisons and formatting; it serializes (BinaryFormatter) with
+// its value.
 using System;
 
 namespace CodeStage.AntiCheat.ObscuredTypes
@@ -8,20 +8,11 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 	[Serializable]
 	public struct ObscuredFloat : IEquatable<ObscuredFloat>, IComparable<ObscuredFloat>, IComparable, IFormattable
 	{
-		static int nextKey = Environment.TickCount;
-
-		int cryptoKey;
-		int hiddenValue;
+		float Value;
 
 		ObscuredFloat(float value)
 		{
-			cryptoKey = ++nextKey;
-			hiddenValue = BitConverter.SingleToInt32Bits(value) ^ cryptoKey;
-		}
-
-		float Value
-		{
-			get { return BitConverter.Int32BitsToSingle(hiddenValue ^ cryptoKey); }
+			Value = value;
 		}
 
 		public static implicit operator ObscuredFloat(float value)
@@ -33,9 +24,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		{
 			return value.Value;
 		}
-
-		public static ObscuredFloat operator +(ObscuredFloat a, ObscuredFloat b) { return a.Value + b.Value; }
-		public static ObscuredFloat operator -(ObscuredFloat a, ObscuredFloat b) { return a.Value - b.Value; }
 
 		public bool Equals(ObscuredFloat other)
 		{

@@ -1,6 +1,5 @@
-// Stand-in for Anti-Cheat Toolkit's ObscuredInt: an int kept XOR-ed with a per-value key in
-// memory. It converts to and from int both ways and has int's arithmetic, comparisons and
-// formatting; it serializes (BinaryFormatter) with its hidden value and key.
+// Stand-in for Anti-Cheat Toolkit's ObscuredInt: a plain int. It converts to and from int both ways
+// and has int's arithmetic, comparisons and formatting; it serializes (BinaryFormatter) with its value.
 using System;
 
 namespace CodeStage.AntiCheat.ObscuredTypes
@@ -8,20 +7,11 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 	[Serializable]
 	public struct ObscuredInt : IEquatable<ObscuredInt>, IComparable<ObscuredInt>, IComparable, IFormattable
 	{
-		static int nextKey = Environment.TickCount;
-
-		int cryptoKey;
-		int hiddenValue;
+		int Value;
 
 		ObscuredInt(int value)
 		{
-			cryptoKey = ++nextKey;
-			hiddenValue = value ^ cryptoKey;
-		}
-
-		int Value
-		{
-			get { return hiddenValue ^ cryptoKey; }
+			Value = value;
 		}
 
 		public static implicit operator ObscuredInt(int value)
@@ -34,18 +24,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 			return value.Value;
 		}
 
-		public static ObscuredInt operator +(ObscuredInt a, ObscuredInt b) { return a.Value + b.Value; }
-		public static ObscuredInt operator -(ObscuredInt a, ObscuredInt b) { return a.Value - b.Value; }
-		public static ObscuredInt operator *(ObscuredInt a, ObscuredInt b) { return a.Value * b.Value; }
-		public static ObscuredInt operator /(ObscuredInt a, ObscuredInt b) { return a.Value / b.Value; }
-		public static ObscuredInt operator -(ObscuredInt a) { return -a.Value; }
 		public static ObscuredInt operator ++(ObscuredInt a) { return a.Value + 1; }
-		public static bool operator ==(ObscuredInt a, ObscuredInt b) { return a.Value == b.Value; }
-		public static bool operator !=(ObscuredInt a, ObscuredInt b) { return a.Value != b.Value; }
-		public static bool operator <(ObscuredInt a, ObscuredInt b) { return a.Value < b.Value; }
-		public static bool operator >(ObscuredInt a, ObscuredInt b) { return a.Value > b.Value; }
-		public static bool operator <=(ObscuredInt a, ObscuredInt b) { return a.Value <= b.Value; }
-		public static bool operator >=(ObscuredInt a, ObscuredInt b) { return a.Value >= b.Value; }
 
 		public bool Equals(ObscuredInt other)
 		{
