@@ -3,12 +3,10 @@ using System.IO;
 namespace ServerInit
 {
 	/// <summary>
-	/// A record that can write itself for the server: as a binary stream or as one byte buffer.
+	/// A record that can write itself for the server as a binary stream.
 	/// </summary>
 	public interface IBaseInit
 	{
 		void SaveBinary(BinaryWriter writer);
-
-		byte[] SaveBinary();
 	}
 }

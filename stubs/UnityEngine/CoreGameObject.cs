@@ -190,7 +190,5 @@ namespace UnityEngine
 		// Unity 4 shortcuts: component lookups.
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 	}
 }

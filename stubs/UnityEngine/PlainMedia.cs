@@ -18,7 +18,6 @@ namespace UnityEngine
 		public bool mute;
 		private bool m_Playing;
 		private float m_StartTime;
-		private float m_Time;
 
 		// True from Play to Stop; a one-shot clip of known length ends when its length has passed.
 		public bool isPlaying
@@ -29,7 +28,7 @@ namespace UnityEngine
 				{
 					return false;
 				}
-				if (!this.loop && this.clip != null && this.clip.length > 0f && this.Elapsed() >= this.clip.length)
+				if (!this.loop && this.clip != null && this.clip.length > 0f && Time.time - this.m_StartTime >= this.clip.length)
 				{
 					this.m_Playing = false;
 					return false;
@@ -38,40 +37,12 @@ namespace UnityEngine
 			}
 		}
 
-		public float time
-		{
-			get
-			{
-				if (!this.m_Playing)
-				{
-					return this.m_Time;
-				}
-				float t = this.Elapsed();
-				if (this.clip != null && this.clip.length > 0f)
-				{
-					t = this.loop ? Mathf.Repeat(t, this.clip.length) : Mathf.Min(t, this.clip.length);
-				}
-				return t;
-			}
-			set
-			{
-				this.m_Time = value;
-				this.m_StartTime = Time.time;
-			}
-		}
-
-		private float Elapsed()
-		{
-			return this.m_Time + (Time.time - this.m_StartTime);
-		}
-
 		public void Play()
 		{
 			if (this.clip == null)
 			{
 				return;
 			}
-			this.m_Time = 0f;
 			this.m_StartTime = Time.time;
 			this.m_Playing = true;
 		}
@@ -79,7 +50,6 @@ namespace UnityEngine
 		public void Stop()
 		{
 			this.m_Playing = false;
-			this.m_Time = 0f;
 		}
 	}
 
@@ -245,7 +215,6 @@ namespace UnityEngine
 		public bool enableEmission = true;
 		public float startSpeed = 5f;
 		public float startLifetime = 5f;
-		public float time;
 		private bool m_Playing;
 
 		private IEnumerable<ParticleSystem> All(bool withChildren)

@@ -12,18 +12,10 @@ namespace UnityEngine
 
 	public sealed class Rigidbody : Component
 	{
-		public float drag;
-
-		public Vector3 position
-		{
-			get { return this.transform.position; }
-			set { this.transform.position = value; }
-		}
 	}
 
 	public sealed class ConstantForce : Behaviour
 	{
-		public Vector3 force;
 	}
 
 	public struct LayerMask
@@ -40,12 +32,6 @@ namespace UnityEngine
 		private static int s_NextLayer = 8;
 
 		private int m_Mask;
-
-		public int value
-		{
-			get { return this.m_Mask; }
-			set { this.m_Mask = value; }
-		}
 
 		public static int NameToLayer(string layerName)
 		{

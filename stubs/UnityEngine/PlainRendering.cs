@@ -390,7 +390,6 @@ namespace UnityEngine
 	public sealed class Light : Behaviour
 	{
 		public float intensity = 1f;
-		public Color color = Color.white;
 	}
 
 	public sealed class Font : Object
@@ -411,7 +410,6 @@ namespace UnityEngine
 	public sealed class GUIText : GUIElement
 	{
 		public string text = "";
-		public Color color = Color.white;
 	}
 
 	public sealed class Gizmos

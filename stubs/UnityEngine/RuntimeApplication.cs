@@ -43,7 +43,6 @@ namespace UnityEngine
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 		public static int targetFrameRate { get; set; } = -1;
 		public static string bundleIdentifier { get { return "game"; } }
-		public static string version { get { return "1.0"; } }
 
 		public static string persistentDataPath
 		{

@@ -8,8 +8,6 @@ namespace UnityEngine
 {
 	public class GUIStyle
 	{
-		public string name = "";
-
 		public GUIStyle() { }
 	}
 

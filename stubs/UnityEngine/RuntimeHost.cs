@@ -8,14 +8,13 @@ namespace UnityEngine
 	public class Time
 	{
 		internal static double s_time, s_unscaledTime, s_fixedTime, s_realtime, s_levelLoadTime;
-		internal static float s_deltaTime, s_unscaledDeltaTime;
+		internal static float s_deltaTime;
 		internal static bool s_inFixed;
 		static float s_timeScale = 1f;
 		static float s_fixedDeltaTime = 0.02f;
 
 		public static float time { get { return (float)(s_inFixed ? s_fixedTime : s_time); } }
 		public static float deltaTime { get { return s_inFixed ? s_fixedDeltaTime : s_deltaTime; } }
-		public static float unscaledDeltaTime { get { return s_unscaledDeltaTime; } }
 		public static float fixedDeltaTime { get { return s_fixedDeltaTime; } set { s_fixedDeltaTime = Math.Max(0.0001f, value); } }
 		public static float timeScale { get { return s_timeScale; } set { s_timeScale = Math.Max(0f, value); } }
 		public static float realtimeSinceStartup { get { return (float)s_realtime; } }
@@ -26,7 +25,7 @@ namespace UnityEngine
 		internal static void Clear()
 		{
 			s_time = s_unscaledTime = s_fixedTime = s_realtime = s_levelLoadTime = 0;
-			s_deltaTime = s_unscaledDeltaTime = 0f;
+			s_deltaTime = 0f;
 			s_inFixed = false;
 			s_timeScale = 1f;
 			s_fixedDeltaTime = 0.02f;
@@ -83,7 +82,6 @@ namespace UnityEngine
 			if (dt < 0f)
 				dt = 0f;
 			Time.frameCount++;
-			Time.s_unscaledDeltaTime = dt;
 			Time.s_unscaledTime += dt;
 			Time.s_realtime += dt;
 			Time.s_deltaTime = dt * Time.timeScale;

@@ -69,7 +69,6 @@ namespace UnityEngine
 	{
 		static readonly HttpClient s_client = new HttpClient();
 
-		readonly string m_url;
 		readonly CancellationTokenSource m_cancel = new CancellationTokenSource();
 		volatile bool m_isDone;
 		byte[] m_bytes = new byte[0];
@@ -84,7 +83,6 @@ namespace UnityEngine
 
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
-			m_url = url;
 			Task.Run(() => Fetch(url, postData, headers));
 		}
 
@@ -128,7 +126,6 @@ namespace UnityEngine
 			}
 		}
 
-		public string url { get { return m_url; } }
 		public bool isDone { get { return m_isDone; } }
 		public string error { get { return m_isDone ? m_error : null; } }
 		public byte[] bytes { get { return m_isDone ? m_bytes : new byte[0]; } }

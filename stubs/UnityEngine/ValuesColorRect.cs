@@ -110,16 +110,6 @@ namespace UnityEngine
 		public float width { get { return this.m_Width; } set { this.m_Width = value; } }
 		public float height { get { return this.m_Height; } set { this.m_Height = value; } }
 
-		public Vector2 position
-		{
-			get { return new Vector2(this.m_XMin, this.m_YMin); }
-			set
-			{
-				this.m_XMin = value.x;
-				this.m_YMin = value.y;
-			}
-		}
-
 		public Vector2 center
 		{
 			get { return new Vector2(this.m_XMin + this.m_Width / 2f, this.m_YMin + this.m_Height / 2f); }

@@ -15,15 +15,6 @@ namespace DataModel.ArcadeSpace
 		public CopSettings(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
 			: base(info, context) { }
 
-		public override byte[] SaveBinary()
-		{
-			return ServerActions.ServerActions.Serialize(this);
-		}
-
-		public override void SaveBinary(BinaryWriter writer)
-		{
-		}
-
 		public static CopSettings Load(BinaryReader reader)
 		{
 			return new CopSettings();
