@@ -230,7 +230,7 @@ namespace DataModel.Implementation
         {
             ColorId[] colors = CarColors.GetColors(_specification.CarId);
 
-            ColorsInfo = (from colorId in colors.Distinct()
+            ColorsInfo = (from colorId in colors
                           select new ColorInfo
                                      {
                                          ColorId = colorId,

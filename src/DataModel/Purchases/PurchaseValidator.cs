@@ -279,7 +279,7 @@ namespace DataModel.Purchases
 
             var needtimeSpan = new TimeSpan(respawnTimeSpan.Ticks * purchase.Fuel);
 
-            if (purchase.DateTime - datas.FuelRespawn < needtimeSpan)
+            if (needtimeSpan < purchase.DateTime - datas.FuelRespawn)
             {
                 return PurchaseResult.NotValid;
             }
