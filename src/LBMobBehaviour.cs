@@ -399,54 +399,6 @@ public class LBMobBehaviour : MonoBehaviourExt
 	{
 		return distance;
 	}
-	
-	/// <summary>
-	/// How far ahead of the car the road is looked at for obstacles.
-	/// </summary>
-	public float frontCheckDistance = 30f;
-	
-	/// <summary>
-	/// The colliders of the road that may stand in the way; CheckFrontObstacle fills it.
-	/// </summary>
-	protected System.Collections.Generic.List<ME.MECollider> frontObstacles = new System.Collections.Generic.List<ME.MECollider>();
-	
-	/// <summary>
-	/// The nearest collider ahead (toward +x, the way the traffic drives) in this car's lane, or null
-	/// when the road is clear. The check box is the car's box lengthened by frontCheckDistance.
-	/// </summary>
-	protected Transform CheckFrontObstacle()
-	{
-		frontObstacles.Clear();
-		foreach (ME.MECollider each in FindObjectsOfType<ME.MECollider>())
-		{
-			if (!each.transform.IsChildOf(transform))
-				frontObstacles.Add(each);
-		}
-		
-		var bounds = meCollider.GetBounds();
-		Quaternion toLocal = Quaternion.Inverse(transform.rotation);
-		Vector3 ahead = toLocal * new Vector3(frontCheckDistance, 0f, 0f);
-		checkBounds.additionalPosition = ahead * 0.5f;
-		checkBounds.additionalScale = bounds.size + new Vector3(Mathf.Abs(ahead.x), Mathf.Abs(ahead.y), Mathf.Abs(ahead.z));
-		checkBounds.UpdateFastCheckParts();
-		checkBounds.UpdateSlowCheckParts();
-		
-		Transform nearest = null;
-		float nearestX = float.MaxValue;
-		ME.MEMath.Bounds.HitInfo hitInfo = new ME.MEMath.Bounds.HitInfo();
-		foreach (ME.MECollider each in frontObstacles)
-		{
-			var other = each.GetBounds();
-			if (other.center.x <= transform.position.x || !checkBounds.Intersects(other, ref hitInfo))
-				continue;
-			if (other.center.x < nearestX)
-			{
-				nearestX = other.center.x;
-				nearest = each.transform;
-			}
-		}
-		return nearest;
-	}
 	private float touchDelay = 0f;
 	private void OnDrawGizmos()
 	{
