@@ -45,26 +45,37 @@ public class MEMapsUIItem : MonoBehaviourExt {
     }
 
     /// <summary>
-    /// Init must come first. Sets the shared start-race state so the next race launched loads this
-    /// map and scene with its bots; a locked map gets no scene, so nothing starts.
+    /// Init must come first. Selects this map's race; a locked map gets no scene, so nothing starts.
     /// </summary>
     public void Activate() {
 
-        MEMissions.type = this.IsCampaign() ? MEMissions.Type.Campaign : MEMissions.Type.FreeRide;
-        MEMissions.mapInfo = this.mapInfo;
-
-        StartRaceTrackOnClick.raceToStartLBType = this.mapInfo.type;
-        StartRaceTrackOnClick.raceToStartMapId = this.mapInfo.mapId;
-        StartRaceTrackOnClick.raceToStartOfferId = this.mapInfo.offerId;
-        StartRaceTrackOnClick.raceToStartSceneName = this.locked ? null : this.mapInfo.sceneName;
-        StartRaceTrackOnClick.currentBots = this.mapInfo.bots.GetList();
-
-        StartRaceTrackOnClick.raceToStartClassOfCar = ClassId.Class1;
-        StartRaceTrackOnClick.raceToStartRaceMode = RaceMode.Standart;
+        Select(this.mapInfo, this.IsCampaign() ? MEMissions.Type.Campaign : MEMissions.Type.FreeRide);
+        if (this.locked) {
+            StartRaceTrackOnClick.raceToStartSceneName = null;
+        }
 
         if (!this.IsCampaign()) {
             MEStatistic.FreeRide.Start(this.mapInfo.mapId, this.mapInfo.bots.GetLeagueIndex());
         }
+    }
+
+    /// <summary>
+    /// Sets the shared start-race state so the next race launched loads the map and scene with its
+    /// bots.
+    /// </summary>
+    public static void Select(MEMapInfo mapInfo, MEMissions.Type type) {
+
+        MEMissions.type = type;
+        MEMissions.mapInfo = mapInfo;
+
+        StartRaceTrackOnClick.raceToStartLBType = mapInfo.type;
+        StartRaceTrackOnClick.raceToStartMapId = mapInfo.mapId;
+        StartRaceTrackOnClick.raceToStartOfferId = mapInfo.offerId;
+        StartRaceTrackOnClick.raceToStartSceneName = mapInfo.sceneName;
+        StartRaceTrackOnClick.currentBots = mapInfo.bots.GetList();
+
+        StartRaceTrackOnClick.raceToStartClassOfCar = ClassId.Class1;
+        StartRaceTrackOnClick.raceToStartRaceMode = RaceMode.Standart;
     }
 
     /// <summary>

@@ -1,4 +1,3 @@
-using DataModel.DataSpace;
 using UnityEngine;
 
 /// <summary>
@@ -21,26 +20,17 @@ public class MEMapsUIStartRace : MonoBehaviour {
     }
 
     /// <summary>
-    /// The mission and the race selection go into the shared statics, then the race starts as
-    /// StartRaceButton starts it.
+    /// The mission and the map's race (as its card selects it) go into the shared statics, then the
+    /// race starts as StartRaceButton starts it.
     /// </summary>
     void OnClick() {
         if (!enabled)
             return;
 
-        MEMissions.mapInfo = this.mapInfo;
         MEMissions.currentMission = this.mission;
         MEMissions.currentComplexityLevel = this.complexityLevel;
         MEMissions.currentComplexity = this.complexity;
-        MEMissions.type = MEMissions.Type.Campaign;
-
-        StartRaceTrackOnClick.raceToStartLBType = this.mapInfo.type;
-        StartRaceTrackOnClick.raceToStartMapId = this.mapInfo.mapId;
-        StartRaceTrackOnClick.raceToStartOfferId = this.mapInfo.offerId;
-        StartRaceTrackOnClick.raceToStartSceneName = this.mapInfo.sceneName;
-        StartRaceTrackOnClick.currentBots = this.mapInfo.bots.GetList();
-        StartRaceTrackOnClick.raceToStartClassOfCar = ClassId.Class1;
-        StartRaceTrackOnClick.raceToStartRaceMode = RaceMode.Standart;
+        MEMapsUIItem.Select(this.mapInfo, MEMissions.Type.Campaign);
 
         MEStatistic.Missions.Start(this.mapInfo.mapId, this.mission.id, this.complexityLevel);
 
