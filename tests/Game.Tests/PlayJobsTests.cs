@@ -128,22 +128,23 @@ public class PlayJobsTests : IDisposable
 		Assert.Equal(1f, loader.fillProgress.fillAmount, 3);
 	}
 
-	// Job 14: leaving the game with fuel spent schedules the "fuel restored" and "come back"
-	// reminders (ELAN does nothing here); coming back cancels them. Neither step may fail.
+	// Job 14: leaving the game with fuel spent schedules the "fuel restored" reminder for when the
+	// can is full again and the "come back" one in 3 days; coming back cancels them.
 	[Fact]
 	public void LeavingTheGameWithFuelSpentSchedulesTheReminders()
 	{
 		IDataModel model = BootGame();
 		new GameObject("push").AddComponent<LocalPushNotifications>();
 		Race(model);
-		Assert.True(model.FuelCan.Fuel < model.FuelCan.Tankage);
-		Assert.True(model.FuelCan.RespawnAll > TimeSpan.Zero);
+		long respawn = (long)model.FuelCan.RespawnAll.TotalSeconds;
+		Assert.True(respawn > 0);
 
 		EngineHost.SendPause(true);
-		EngineHost.SendFocus(false);
-		EngineHost.SendFocus(true);
+		Assert.Equal(2, ELANManager.pending.Count);
+		Assert.InRange(ELANManager.pending[0], respawn - 1, respawn);
+		Assert.Equal(259200L, ELANManager.pending[1]);
 		EngineHost.SendPause(false);
-		LocalPushNotifications.ResetNotifications();
+		Assert.Empty(ELANManager.pending);
 	}
 
 	// Job 25: the results screen after a race shows its points, pays points / 10 cash on top of the
