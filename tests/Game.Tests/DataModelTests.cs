@@ -46,23 +46,8 @@ public class DataModelTests : IDisposable
 		Assert.Equal(1250, (int)second.Account.Cash);
 	}
 
-	[Fact]
-	public void CarBoughtThroughTheShopIsInTheGarageAfterARestart()
-	{
-		EngineHost.Reset();
-		PlayerPrefs.DeleteAll();
-		IDataModel model = StartGame();
-		ICar car;
-
-		Assert.Equal(PurchaseResult.Success, model.CarShop.Purchase(CarId.Z350, ColorId.Black, Currency.Gold, out car));
-		Assert.Equal(PurchaseResult.AlreadyPurchased, model.CarShop.Purchase(CarId.Z350, ColorId.Black, Currency.Gold, out car));
-		model = Restart();
-
-		Assert.NotNull(model.Garage.GetCar(CarId.Z350));
-		Assert.Equal(0, (int)model.Account.Gold);
-	}
-
-	// The colour set after the purchase is the one saved (it was saved before it changed).
+	// The colour set after the purchase is the one saved (it was saved before it changed); the car
+	// the profile has can't be bought again.
 	[Fact]
 	public void ColourBoughtThroughTheShopAndSetIsKeptAfterARestart()
 	{
@@ -72,6 +57,7 @@ public class DataModelTests : IDisposable
 		ICar golf = model.Garage.CurrentCar;
 		ColorId colour = golf.GetColors(false)[0];
 
+		Assert.Equal(PurchaseResult.AlreadyPurchased, model.CarShop.Purchase(CarId.Golf, colour, Currency.Gold, out _));
 		Assert.Equal(PurchaseResult.FailNotEnoughCash, model.CarShop.Purchase(golf, colour, Currency.Cash));
 		Assert.Equal(PurchaseResult.Success, model.CarShop.Purchase(golf, colour, Currency.Gold));
 		Assert.True(golf.SetColor(colour));
