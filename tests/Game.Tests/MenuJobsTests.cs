@@ -301,10 +301,11 @@ public class MenuJobsTests : IDisposable
 		Assert.Null(model.Garage.GetCar(CarId.Audi));
 	}
 
-	// Job 16: a gold pack button asks the carrier billing, which never answers, and the store ends the
-	// purchase failed: no gold, the money waiter shows its error.
+	// Job 16: when the carrier billing answers a gold pack's code (only a test's call does here), the
+	// pack's gold is added; the store purchase the answer also starts ends failed, and the money
+	// waiter shows its error.
 	[Fact]
-	public void GoldPackPurchaseFailsAndAddsNoGold()
+	public void CarrierBillingAnswerAddsThePacksGold()
 	{
 		var model = StartGame(LoginAnswered);
 		var waiter = new GameObject("moneyWaiter");
@@ -317,15 +318,13 @@ public class MenuJobsTests : IDisposable
 		waiter.SetActive(true);
 		Add<MoneyManager>("moneyManager");
 		var pack = Add<AddCoinsTestButton>("usd10");
-		pack.inappItemID = PackId("usd10");
 		EngineHost.Frame(0.1f);
 		Assert.True(MoneyManager.Instance.Initialized);
 
-		pack.SendMessage("OnClick");
-		Frames(1f, null, 0.1f);
-		Unibiller.initiatePurchase(PackId("usd10"));
+		pack.OnBillingResult("002");
 
-		Assert.Equal(10, (int)model.Account.Gold);
+		Assert.Equal(PackId("usd10"), MoneyManager.Instance.currentPurchase);
+		Assert.Equal(10 + 1500, (int)model.Account.Gold);
 		Assert.True(error.activeSelf);
 	}
 

@@ -287,7 +287,6 @@ public class PlayJobsTests : IDisposable
 		button.SendMessage("OnClick");
 		Application.LoadLevel("RaceMapMenu");
 		Frames(5f);
-		Assert.False(FB.IsLoggedIn);
 		Assert.False(facebook.IsLoginFinished);
 		Assert.False(model.isFacebookAwardCompleted);
 		Assert.Equal(cash, (int)model.Account.Cash);

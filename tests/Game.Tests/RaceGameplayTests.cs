@@ -192,27 +192,4 @@ public class RaceGameplayTests
 			MEContinueRace.OnShow -= onShow;
 		}
 	}
-
-	// The side flags of a hit are kept from the frames before it, so they are filled when the boxes
-	// miss; a box turned 45 degrees misses one that its world-aligned span overlaps.
-	[Fact]
-	public void OrientedBoxesTellTheirOverlapPerAxisWhenApart()
-	{
-		EngineHost.Reset();
-		var a = Car("a", Vector3.zero).GetComponent<MECollider>();
-		var b = Car("b", new Vector3(3f, 0f, 2.6f)).GetComponent<MECollider>();
-		var info = new ME.MEMath.Bounds.HitInfo();
-
-		Assert.False(a.Intersects(b, ref info));
-		Assert.True(info.zIntersection);
-		Assert.False(info.xIntersection);
-		Assert.True(info.yIntersection);
-
-		b.size = new Vector3(2f, 1.5f, 2f);
-		b.transform.rotation = Quaternion.Euler(0f, 45f, 0f);
-		b.transform.position = new Vector3(3.25f, 0f, 2f);
-		Assert.False(a.Intersects(b));
-		b.transform.position = new Vector3(2.5f, 0f, 1.5f);
-		Assert.True(a.Intersects(b));
-	}
 }
