@@ -54,7 +54,7 @@ public class MEContinueRace : MonoBehaviourExt {
 
     private void OnContinueFree(GameObject go) {
         MEStatistic.Game.ContinueFree(CarController.times);
-        ((DataModel.Implementation.RaceContinuation)CarController.continuation).ContinueFree();
+        CarController.continuation.ContinueFree();
         this.Close(this.onContinue);
     }
 

@@ -10,5 +10,10 @@ namespace DataModel
         Price ContinuationPrice { get; }
 
         PurchaseResult PurchaseContinuation(Currency currency);
+
+        /// <summary>
+        /// A free continue (a bonus life, the tutorial): the race goes on as after a paid one.
+        /// </summary>
+        void ContinueFree();
     }
 }

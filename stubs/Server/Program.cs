@@ -130,9 +130,10 @@ static class Server
 			return new List<JsonObject> { new JsonObject { ["result"] = "FLAGLB", ["data"] = data } };
 		case "getFriendScores":
 			// The friends' board is the week's: their best scores of this week, and its end.
+			long week = WeekEnd();
 			HashSet<string> friends = new HashSet<string>((query["friends"] as JsonArray ?? new JsonArray()).Select(f => f.ToString())) { Text(query, "fb") };
-			JsonArray flb = Board(Number(query, "mapId"), Text(query, "fb"), (int)Number(query, "count"), out place, s => Text(s, "fb") != string.Empty && friends.Contains(Text(s, "fb")) && Number(s, "endingTime") == WeekEnd(), "fb");
-			return new List<JsonObject> { new JsonObject { ["result"] = "FLAGFLB", ["resultData"] = flb, ["lb2"] = new JsonArray(), ["bots"] = new JsonArray(), ["endingTime"] = WeekEnd() } };
+			JsonArray flb = Board(Number(query, "mapId"), Text(query, "fb"), (int)Number(query, "count"), out place, s => Text(s, "fb") != string.Empty && friends.Contains(Text(s, "fb")) && Number(s, "endingTime") == week, "fb");
+			return new List<JsonObject> { new JsonObject { ["result"] = "FLAGFLB", ["resultData"] = flb, ["lb2"] = new JsonArray(), ["bots"] = new JsonArray(), ["endingTime"] = week } };
 		default:
 			return new List<JsonObject> { new JsonObject { ["result"] = "ERROR", ["data"] = query.DeepClone() } };
 		}
@@ -185,7 +186,7 @@ static class Server
 			user["name"] = Text(entry, "name");
 		}
 		JsonArray scores = store["scores"].AsArray();
-		JsonNode old = scores.FirstOrDefault(s => Text(s, "uid") == uid && Number(s, "mapId") == Number(entry, "mapId") && Number(s, "endingTime") == WeekEnd());
+		JsonNode old = scores.FirstOrDefault(s => Text(s, "uid") == uid && Number(s, "mapId") == Number(entry, "mapId") && Number(s, "endingTime") == Number(entry, "endingTime"));
 		if (old == null || Number(old, "points") < Number(entry, "points"))
 		{
 			scores.Remove(old);

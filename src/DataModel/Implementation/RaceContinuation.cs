@@ -39,10 +39,7 @@ namespace DataModel.Implementation
             return result;
         }
 
-        /// <summary>
-        /// A free continue (a bonus life, the tutorial): the race goes on as after a paid one.
-        /// </summary>
-        internal void ContinueFree()
+        public void ContinueFree()
         {
             _race.Continue();
         }
