@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using DataModel;
 using UnityEngine;
@@ -36,6 +37,13 @@ static class Game
 		EngineHost.ReloadPrefs();
 		ServerActions.ServerActions.dataAvailableReset();
 		return StartGame(until);
+	}
+
+	// The owner's login is answered (by the server stand-in, or failed without one).
+	public static bool LoginAnswered()
+	{
+		return ServerActions.ServerActions.isOnline() || (bool)typeof(DataOwnerSample)
+			.GetField("notLoggedIn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(DataOwnerSample.Instance);
 	}
 
 	// Runs frames for seconds of game time, fewer if until holds before.

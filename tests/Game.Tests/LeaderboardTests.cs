@@ -67,8 +67,7 @@ public class LeaderboardTests : IDisposable
 		PlayerPrefs.DeleteAll();
 		TestSetup.NewDevice();
 		// The login is answered (or fails) before the board is asked.
-		StartGame(() => ServerActions.ServerActions.isOnline() || (bool)typeof(DataOwnerSample)
-			.GetField("notLoggedIn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(DataOwnerSample.Instance));
+		StartGame(LoginAnswered);
 		// The leaderboard address points at a port nothing listens on.
 		var listener = new TcpListener(IPAddress.Loopback, 0);
 		listener.Start();
@@ -128,7 +127,7 @@ public class LeaderboardTests : IDisposable
 		StartRaceTrackOnClick.raceToStartMapId = MapId.Map1;
 		// A read of the board asks for it; the request is sent as a logged-in player's would be.
 		model.RaceManager.StandartRaceLeaderBoard.PrizeFund(MapId.Map1);
-		((QueryStack)typeof(ServerActions.ServerActions).GetField("queryStack", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))
+		((QueryStack)TestSetup.queryStack.GetValue(null))
 			.SendRequest(Config.CmdCreatorJson.GetFriendsScores(30, "me", new[] { "friend1", "friend2" }, MapId.Map1, 0, 0), Config.lbUrl, -1);
 		var boards = (Dictionary<MapId, WeeklyLeaderBoard>)model.RaceManager.StandartRaceLeaderBoard.GetType()
 			.GetField("_boards", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(model.RaceManager.StandartRaceLeaderBoard);

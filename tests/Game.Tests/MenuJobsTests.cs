@@ -32,14 +32,6 @@ public class MenuJobsTests : IDisposable
 		Environment.SetEnvironmentVariable("UNITY_DEVICE_ID", null);
 	}
 
-	// Each start waits until the owner's login is answered (by the server stand-in, or failed
-	// without one).
-	static bool LoginAnswered()
-	{
-		return ServerActions.ServerActions.isOnline() || (bool)typeof(DataOwnerSample)
-			.GetField("notLoggedIn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(DataOwnerSample.Instance);
-	}
-
 	// A reply line of the game server, handed to ServerActions as the query stack does.
 	static void ServerReply(string line)
 	{

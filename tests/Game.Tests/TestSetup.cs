@@ -51,8 +51,11 @@ static class TestSetup
 		return device;
 	}
 
+	// ServerActions' transport, as the game's requests go out through it.
+	internal static readonly FieldInfo queryStack = typeof(ServerActions.ServerActions).GetField("queryStack", BindingFlags.NonPublic | BindingFlags.Static);
+
 	public static void DropQueuedRequests()
 	{
-		typeof(ServerActions.ServerActions).GetField("queryStack", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		queryStack.SetValue(null, null);
 	}
 }
