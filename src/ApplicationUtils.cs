@@ -58,14 +58,14 @@ public static class ApplicationUtils
     }
 
     /// <summary>
-    /// When the component is present, the whole GameObject is destroyed, not just the component.
+    /// When the component is present, only that component is destroyed, not the GameObject.
     /// </summary>
     public static void RemoveComponent<T>( this GameObject go) where T : Component 
     {
         var comp = go.GetComponent<T>();
         if (comp != null) 
         {
-            NGUITools.Destroy(go);
+            NGUITools.Destroy(comp);
         }
     }
 
