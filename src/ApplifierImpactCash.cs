@@ -64,6 +64,9 @@ public class ApplifierImpactCash : MonoBehaviour
 	private void OnDisable()
 	{
 		VungleAndroidManager.onVungleAdEndEvent -= onVungleAdEndEvent;
+		sponsorPayPlugin.OnBrandEngageRequestResponseReceived -= OnSPBrandEngageResponseReceived;
+		sponsorPayPlugin.OnBrandEngageRequestErrorReceived -= OnSPBrandEngageErrorReceived;
+		sponsorPayPlugin.OnBrandEngageResultReceived -= OnMBEResultReceived;
 	}
 
 	public void OnMBEResultReceived(string message)
