@@ -52,6 +52,8 @@ public class BaseMaterialManager : MonoBehaviour
 
     protected DataModel.DataSpace.VinylId currentVinyl;
 
+    private int vinylRequest;
+
     public float timeToTween = 1;
 
     [HideInInspector]
@@ -132,6 +134,7 @@ public class BaseMaterialManager : MonoBehaviour
     public void PlaceVinyl(DataModel.DataSpace.VinylId vinylId)
     {
         var vinyl = vinylId.ToString().ToLower();
+        var request = ++vinylRequest;
 
         if (vinylId == DataModel.DataSpace.VinylId.None)
         {
@@ -143,7 +146,7 @@ public class BaseMaterialManager : MonoBehaviour
         }
 
         var vinylResource = new AssetInfo(CarClientOptions.GetVinilResourcePath(vinylId), vinyl, 1);
-        vinylResource.DownloadCallback += AssetInfoOnDownloadCallback;
+        vinylResource.DownloadCallback += obj => { if (request == vinylRequest) AssetInfoOnDownloadCallback(obj); };
         AssetBundleManager.Instance.AddToDownload(vinylResource);
     }
 
