@@ -179,9 +179,9 @@ public class CarGridManager : MonoBehaviour
 
 		grid.UpdateGrid();
 
-		// This assumes at least one listed car is in the garage; otherwise carToSelect is null
-		// here.
-		dragPanel.ScrollTo(carToSelect.transform, false);
+		// When no listed car is in the garage, carToSelect is null here and no scroll happens.
+		if (carToSelect != null)
+			dragPanel.ScrollTo(carToSelect.transform, false);
 
 		bool canSelectCurrentCar = true;
 		if(CarLoader.instance.TypeOfRoom == CarLoader.ShowroomType.SHOWROOM)
