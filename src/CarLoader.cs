@@ -93,7 +93,8 @@ public class CarLoader : MonoBehaviour
 			// angle is absolute. For example, angle 90 means the base rotation plus 90 degrees.
 			podiumCircle.rotation = circleInitRotation;
 			podiumCircle.Rotate(0, angle, 0);
-			hologramm.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, hologramAlpha));
+			if (hologramm != null)
+				hologramm.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, hologramAlpha));
 		}
 	}
 
@@ -193,7 +194,8 @@ public class CarLoader : MonoBehaviour
 
 	void waitAndLoad()
 	{
-		hologramm.mainTexture = current.GetComponent<CarProperties>().carShopLogo;
+		if (hologramm != null)
+			hologramm.mainTexture = current.GetComponent<CarProperties>().carShopLogo;
         // Rises 8 units from the current position. This returns the podium to its start only if
         // the sink finished at exactly minus 8.
         HOTween.To(podiumCircle, circleTime,
