@@ -27,10 +27,13 @@ public class ColorGridManager : MonoBehaviour
 
 	private bool inited = false;
 
+	ICar subscribedCar;
+
 	void OnEnable()
 	{
-		// This subscribes to the current car's own change event, taken at the moment of enabling.
-		DataOwnerSample.DataModel.Garage.CurrentCar.CarChangedEvent += OnCarChanged;
+		// This subscribes to the current car's own change event; OnCarChanged moves it to a new current car.
+		subscribedCar = DataOwnerSample.DataModel.Garage.CurrentCar;
+		subscribedCar.CarChangedEvent += OnCarChanged;
 		DataOwnerSample.DataModel.Garage.CurrentCarChangedEvent += OnCarChanged;
 		Init();
     }
@@ -42,7 +45,8 @@ public class ColorGridManager : MonoBehaviour
 		if (DataOwnerSample.Instance == null || DataOwnerSample.DataModel == null || DataOwnerSample.DataModel.Garage == null)
             return;
 
-		DataOwnerSample.DataModel.Garage.CurrentCar.CarChangedEvent -= OnCarChanged;
+		if (subscribedCar != null) subscribedCar.CarChangedEvent -= OnCarChanged;
+		subscribedCar = null;
 		DataOwnerSample.DataModel.Garage.CurrentCarChangedEvent -= OnCarChanged;
     }
 
@@ -135,6 +139,14 @@ public class ColorGridManager : MonoBehaviour
 
 	public void OnCarChanged(ICar car)
 	{
+		ICar current = DataOwnerSample.DataModel.Garage.CurrentCar;
+		if (subscribedCar != null && current != subscribedCar)
+		{
+			subscribedCar.CarChangedEvent -= OnCarChanged;
+			subscribedCar = current;
+			subscribedCar.CarChangedEvent += OnCarChanged;
+		}
+
 		if (CarLoader.instance.TypeOfRoom != CarLoader.ShowroomType.GARAGE)
 			return;
 
