@@ -91,7 +91,7 @@ public class CopAI : MonoBehaviourExt
 		}
 
 		var distance = playerCarManager.transform.position.x - transform.position.x;
-		hasApproached = !hasApproached && Mathf.Abs(distance) > firstApproachDistance;
+		hasApproached = hasApproached || Mathf.Abs(distance) <= firstApproachDistance;
 		var scaledSpeed = relativeSpeed;
 		if (!hasApproached) scaledSpeed *= firstApproachSpeedScale;
 		// Moves along forward, so a negative speed drives the cop backwards.
