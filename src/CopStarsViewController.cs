@@ -55,6 +55,7 @@ public class CopStarsViewController : MonoBehaviour
 
     private void OnDisable()
     {
+        if (race == null) return;
         race.PursuitLevelChangedEvent -= UpdateSwitchers;
         race.PursuitPointsChangedEvent -= UpdateSwitchersSlider;
     }
