@@ -51,6 +51,7 @@ public class CurrentCarDataModelObserver : MonoBehaviour
 
     private void OnCurrentCarChanged(DataModel.DataSpace.CarId id)
     {
+		if (currentSelectedCar) return;
 		locale.key = id.ToString();
 
 		updateTierClassLabel (id);
