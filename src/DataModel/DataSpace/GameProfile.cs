@@ -52,9 +52,8 @@ namespace DataModel.DataSpace
 			GameDatas gameDatas;
 
 			// Data from ServerActions takes precedence over the reader. The reader's GameDatas is
-			// consumed only when that data is absent or fails to load. When server data loads, the
-			// reader's GameDatas bytes are not read, so GameSettings.Load starts at the reader's
-			// current position.
+			// used only when that data is absent or fails to load. The reader's GameDatas bytes are
+			// always read, so GameSettings.Load starts after them.
 			if (ServerActions.ServerActions.dataAvailable())
 			{
 				var data = ServerActions.ServerActions.LoadData();
@@ -64,8 +63,9 @@ namespace DataModel.DataSpace
 				writer.Close();
 				mmStream.Close();
 				Debug.Log("IsLoaded: " + (gameDatas == null));
+				var readerDatas = DataModel.DataSpace.GameDatas.Load(reader);
 				if (gameDatas == null)
-					gameDatas = DataModel.DataSpace.GameDatas.Load(reader);
+					gameDatas = readerDatas;
 			}
 			else
 			{
