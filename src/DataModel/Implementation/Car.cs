@@ -207,6 +207,7 @@ namespace DataModel.Implementation
 
             if (success)
             {
+                _specification.NeonId = neonId;
                 RaiseCarChengedEvent();
                 RefreshNeonsInfo();
             }
