@@ -37,9 +37,17 @@ namespace DataModel.Validations
             writer.Write(DateTime.Ticks);
         }
 
+        private StandartRaceFinishResult(BinaryReader reader)
+        {
+            MapId = (MapId)reader.ReadByte();
+            CarId = (CarId)reader.ReadByte();
+            RaceResult = RaceResult.Load(reader);
+            DateTime = new DateTime(reader.ReadInt64());
+        }
+
         public static StandartRaceFinishResult Load(BinaryReader reader)
         {
-            return new StandartRaceFinishResult((MapId)reader.ReadByte(), (CarId)reader.ReadByte(), RaceResult.Load(reader), new DateTime(reader.ReadInt64()));
+            return new StandartRaceFinishResult(reader);
         }
     }
 }
