@@ -392,7 +392,7 @@ public class DataOwnerSample : MonoBehaviour {
 
 	public void CheckForUpdatePopup()
 	{
-		if (_instance.updateNeeded)
+		if (_instance.updateNeeded && !_instance.updNeededShowed)
 		{
 			if(!this.enabled) return;
 
