@@ -19,7 +19,7 @@ public class FBUserView : MonoBehaviour
 
     public void Initialize(FBUser user)
     {
-        Unsubscribe(user);
+        Unsubscribe(this.user);
         this.user = user;
 
         // With no user, the default name and texture are shown and nothing is subscribed.
