@@ -45,12 +45,12 @@ public class FBUtil : ScriptableObject
 
 	/// <summary>
 	/// Expects a top-level object with a "data" array. A response that doesn't decode to an object
-	/// makes the indexer throw.
+	/// gives null.
 	/// </summary>
 	public static ArrayList DeserializeJSONToList(string response)
 	{
 		var dict = DeserializeJSONToDictionary(response);
-		return dict["data"] as ArrayList;
+		return dict != null ? dict["data"] as ArrayList : null;
 	}
 	
 	public static void GetMe(Facebook.FacebookDelegate callback)
@@ -247,7 +247,7 @@ public class FBUtil : ScriptableObject
 		string text = result.Text;
 		var users = DeserializeJSONToList(text);
 		friendsList = new List<string>();
-		foreach (Hashtable user in users)
+		foreach (Hashtable user in users ?? new ArrayList())
 		{
 			var f = new FBUser(user);
 			AddUser(f);
