@@ -118,7 +118,7 @@ public class FacebookController : MonoBehaviour
 		// A login requested before init finished is replayed with its photo flag.
 		if (forceLoginCalled)
 		{
-			ForceLogin(lastPermissionsWithPhotos, null);
+			ForceLogin(lastPermissionsWithPhotos, onLogon);
 		}
 		else
 		{
