@@ -109,7 +109,7 @@ public class GlobalTopController : MonoBehaviour
 
 	private void OnFacebookUpdate()
 	{
-		this.OnLoadedFriends(null);
+		this.LoadFriends();
 	}
 
 	private void OnLoadedFriends(LeaderBoard leaderboard)
