@@ -21,12 +21,13 @@ public class GlobalTopSetup : MonoBehaviour
 
 	private void SetCountry(string country)
 	{
-		// A null code hides the label; it is not shown again by a later non-null code.
+		// A null code hides the label; a later non-null code shows it again.
 		if (country == null)
 		{
 			this.countryLabel.gameObject.SetActive(false);
 			return;
 		}
+		this.countryLabel.gameObject.SetActive(true);
 		this.countryLabel.text = string.Format("{0} ({1})", Localization.Localize("globalCountry"), country);
 	}
 
