@@ -155,7 +155,7 @@ public class Grid : WUISize
 		if (animate)
 		{
 			// Added to the hidden list straight away so relayouts skip it while it shrinks.
-			hided.Add(element);
+			if (!hided.Contains(element)) hided.Add(element);
 			gridTweenerComponent.removeTweens(element);
 
 			gridTweenerComponent.addTweenScale ( element, gridTweenerSpeed, Vector3.zero ).onComplete ( item => {
@@ -207,6 +207,7 @@ public class Grid : WUISize
 		}
 		else
 		{
+			element.localScale = Vector3.zero;
 			if(callback != null)
 			{
 				callback();
@@ -348,6 +349,8 @@ public class Grid : WUISize
 			Vector3 currentRotation = backFill.transform.localEulerAngles;
 			float currentFill = backFill.fillAmount;
 
+			if (animate)
+			{
 			gridTweenerComponent.removeTweens ( backFill );
 			gridTweenerComponent.addTween<UISprite>(backFill, gridTweenerSpeed, 0, 1f).onUpdate ( (fill, value) => {
 				backFill.alpha = (float)value;
@@ -355,6 +358,14 @@ public class Grid : WUISize
 				backFill.transform.localEulerAngles = Vector3.Lerp ( currentRotation, needFillRotation, (float)value);
 				backFill.fillAmount = Mathf.Lerp ( currentFill, needFill, (float)value);
 			}).tag ( backFill );
+			}
+			else
+			{
+				backFill.alpha = 1f;
+				backFill.transform.localScale = needFillScale;
+				backFill.transform.localEulerAngles = needFillRotation;
+				backFill.fillAmount = needFill;
+			}
 		}
 
 		// The size uses the whole row and column count, so a half-filled last row still takes a
@@ -531,7 +542,7 @@ public class Grid : WUISize
             case Pivot.Left:
 			{
 				adjustX = 0;
-				adjustY = maxY * cellHeight * -0.5f;
+				adjustY = maxY * cellHeight * 0.5f - cellHeight;
 				// A negative Y multiplier makes rows grow downward from the anchor.
 				mulY = -1;
 
@@ -543,7 +554,7 @@ public class Grid : WUISize
             case Pivot.Right:
 			{
 				adjustX =  -maxX * cellWidth;
-				adjustY = maxY * cellHeight * -0.5f;
+				adjustY = maxY * cellHeight * 0.5f - cellHeight;
 				mulY = -1;
 				
 				
