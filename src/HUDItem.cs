@@ -23,6 +23,7 @@ public class HUDItem : MonoBehaviourExt {
 
 	public void SetPosition( Vector3 position ){
 
+		realPosition = position;
 		transform.localPosition = position;
 	}
 
