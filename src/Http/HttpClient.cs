@@ -86,14 +86,15 @@ namespace Http
         }
 
         /// <summary>
-        /// Only marks the client Disconnecting. A pending connect retry sees this in TryConnect and
-        /// finishes the move to Disconnected.
+        /// A Connected client moves straight to Disconnected. Otherwise it only marks the client
+        /// Disconnecting. A pending connect retry sees this in TryConnect and finishes the move to
+        /// Disconnected.
         /// </summary>
         public void Close()
         {
             if (Status == ClientStatus.Disconnected || Status == ClientStatus.Disconnecting)
                 return;
-            Status = ClientStatus.Disconnecting;
+            Status = Status == ClientStatus.Connected ? ClientStatus.Disconnected : ClientStatus.Disconnecting;
         }
 
         public void RefreshStandartRaceTop(Callback<TopResult[]> callback)
@@ -460,7 +461,7 @@ namespace Http
                     {
                         _sessionId = br.ReadInt64();
                     }
-                    Status = ClientStatus.Connected;
+                    Status = Status == ClientStatus.Disconnecting ? ClientStatus.Disconnected : ClientStatus.Connected;
                     return;
                 }
             }
