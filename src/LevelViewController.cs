@@ -62,7 +62,8 @@ public class LevelViewController : MonoBehaviour
     {
 		// Initialize already calls UpdateView, so the view is drawn twice on Start.
 		Initialize();
-        UpdateView();
+        if (DataOwnerSample.DataModel != null)
+            UpdateView();
     }
 
     private void OnLocalize(Localization loc)
