@@ -75,10 +75,12 @@ public class MEBumpTutorial : MonoBehaviour
 		spawnedCar = SpawnCar( true );
 
 		// Drives the steer value back and forth between 0.5 and 0.4, nudging the player left.
+		var tweenActive = true;
 		var tween = TweenerGlobal.instance.addTween( this, 0.5f, 0, -0.1f ).reflect();
 
 		tween.onUpdate((self, value) => {
-			SliderCentric.steerValue = value + 0.5f;
+			if (tweenActive)
+				SliderCentric.steerValue = value + 0.5f;
 		});
 		
 		
@@ -91,6 +93,8 @@ public class MEBumpTutorial : MonoBehaviour
 
 		while (SliderCentric.steerValue - 0.5f > -0.1f)
 			yield return null;
+
+		tweenActive = false;
 
 		METutorialHelper.HideLabel();
 
