@@ -59,7 +59,7 @@ public class MEDragMainScreen : TBDrag {
 	}
 	
 	void Update() {
-		if (alpha != null) {
+		{
 			Transform t = (target) ? target : transform;
 			
 			float value = 1;
@@ -68,7 +68,8 @@ public class MEDragMainScreen : TBDrag {
 			// 0 at minPosition, 1 at maxPosition; for example half the distance left gives 0.5.
 			value = 1 - dist / _maxDistance;
 			// Fades from opaque at the start to invisible by the halfway point.
-			alpha.alpha = (value > 0.5f) ? 0 : 1 - value * 2; 
+			if (alpha != null)
+				alpha.alpha = (value > 0.5f) ? 0 : 1 - value * 2; 
 			
 			lastValue = value;
 		}
