@@ -23,6 +23,7 @@ public class MEExperienceUIEffect : MonoBehaviourExt {
 	public void OnEnable() {
 		// Subscribes only if a race is already running when enabled; a race started later is not
 		// picked up until the next enable.
+		if (DataOwnerSample.DataModel == null) return;
 		if (DataOwnerSample.DataModel.RaceManager == null) return;
 		if (DataOwnerSample.DataModel.RaceManager.CurrentRace == null) return;
 		DataOwnerSample.DataModel.RaceManager.CurrentRace.RatingPointsChangedEvent += OnPointsChange;
