@@ -32,6 +32,7 @@ public class MEMissionsUIList : MonoBehaviourExt {
             // connector upward.
             if (i > 0 && (i % maxPerLine) == 0) {
                 secondLine = !secondLine;
+                offsetPosIndex = -offsetPosIndex;
                 type = secondLine ? MEMissionUIItem.ConnectionType.ToTopRight : MEMissionUIItem.ConnectionType.ToTopLeft;
                 offsetYIndex++;
             } else {
