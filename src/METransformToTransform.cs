@@ -37,7 +37,7 @@ public class METransformToTransform : MonoBehaviourExt {
 
         yield return new WaitForSeconds(this.delay);
 
-        if (this.sourceTransform) {
+        if (this.sourceTransform && this.sourceCamera) {
 
             var instance = (UIAlpha)Instantiate(this.sourceTransform);
 
