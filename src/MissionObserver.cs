@@ -104,6 +104,7 @@ public class MissionObserver : MonoBehaviour
             case PurchaseResult.FailNotEnoughFuel:
                 // The refuel window opens only if one has been assigned.
                 if (refillWindow != null) refillWindow.ShowWindow();
+                ResumePlay();
                 yield return null;
                 yield break;
             case PurchaseResult.Success:
@@ -112,12 +113,22 @@ public class MissionObserver : MonoBehaviour
                 yield return StartCoroutine(StartRace(0.7f));
                 break;
             default:
+                ResumePlay();
                 yield return null;
                 break;
         }
 
     }
     #endregion
+
+    private static void ResumePlay()
+    {
+        if (PlayerCarManager.GetInstance() != null)
+        {
+            PlayerCarManager.GetInstance().gameIsPaused = false;
+        }
+        CarController.collisionDetection = true;
+    }
 
     private IEnumerator StartRace(float time)
     {
