@@ -39,8 +39,9 @@ public class NoOffRoadCollider : MonoBehaviour
                 {
                     return;
                 }
-                // After a first entry, every step outside the zone sets wheel damage on again, not
-                // only the step of leaving.
+                // After an entry, only the step of leaving sets wheel damage on again; later steps
+                // outside the zone do nothing.
+                wasFired = false;
                 OnEndOffRoad();
             }
         }
