@@ -35,6 +35,10 @@ public class NotLoginedHider : MonoBehaviour
         }
         else
         {
+            if (loginedIn != null)
+                loginedIn.SetActive(false);
+            if (notLogined != null)
+                notLogined.SetActive(true);
             wasNotLoggined = true;
         }
     }
