@@ -419,7 +419,7 @@ public class PlayerCarManager : MonoBehaviourExt
 
 		turbo = true;
 
-		commonStateFsm.SendEvent("NitroOn");
+		CommonStateFsm.SendEvent("NitroOn");
 		
 		if (motionBlur != null)
 		{
@@ -472,7 +472,7 @@ public class PlayerCarManager : MonoBehaviourExt
 		
 		turbo = false;
 
-		commonStateFsm.SendEvent("NitroOff");
+		CommonStateFsm.SendEvent("NitroOff");
 		if (tweenValues)
 		{
 			SetupTweeners(2.5f, LBTrafficGenerator.Instance.playerCarSpeedOffset, 0f, 1.5f, cameraTransform.position, cameraInitPosition);
