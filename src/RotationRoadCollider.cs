@@ -13,6 +13,7 @@ public class RotationRoadCollider : MonoBehaviour
     public ME.Tweener tweener;
     public float time = 1;
     private Vector3 initPosition;
+    private bool initPositionCaptured = false;
 
     /// <summary>
     /// Set on first contact so the tile rotates only once per enable.
@@ -23,6 +24,7 @@ public class RotationRoadCollider : MonoBehaviour
     {
         // Position is captured once in Start; OnEnable restores it on every reuse.
         initPosition = roadTile.position;
+        initPositionCaptured = true;
     }
     
     /// <summary>
@@ -32,7 +34,10 @@ public class RotationRoadCollider : MonoBehaviour
     {
         fired = false;
         roadTile.rotation = Quaternion.identity;
-        roadTile.position = initPosition;
+        if (initPositionCaptured)
+        {
+            roadTile.position = initPosition;
+        }
         if (carCollider == null)
         {
             carCollider = PlayerCarManager.GetInstance().GetCollider();
