@@ -282,7 +282,7 @@ public class Trampline : MonoBehaviourExt
         // position
         endFired = true;
         var extentsZ = carCollider.GetBounds().extents.z;
-        var angle = extentsZ * Mathf.Sin(endRot.eulerAngles.x);
+        var angle = extentsZ * Mathf.Sin(endRot.eulerAngles.x * Mathf.Deg2Rad);
         var endPos = firedPosition - Vector3.up * angle;
 		
 		tweener.addTween(car.transform, duration * weightK, startRot, endRot).ease(Ease.InOutSine).tag(this);
