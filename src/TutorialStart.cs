@@ -516,7 +516,8 @@ public class TutorialStart : MonoBehaviour {
 			public System.Action onTap;
 			
 			public void Init() {
-				// Subscribed once per Init, so calling Init again adds another handler.
+				// Removed before subscribing, so calling Init again keeps a single handler.
+				tap.OnTap -= OnTap;
 				tap.OnTap += OnTap;
 			}
 			
@@ -703,7 +704,7 @@ public class TutorialStart : MonoBehaviour {
 	}
 	
 	public void RegisterCheckpoint() {
-		// Re-runs linker Init, which also adds another popup tap handler.
+		// Re-runs linker Init; the popup keeps a single tap handler.
 		linker.Init();
 	}
 
