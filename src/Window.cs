@@ -72,7 +72,7 @@ public class Window : MonoBehaviourExt
 			{
 				var index = 0;
 				// Available modules are compacted to the front of the array and replaced by what
-				// Windows.InitModule returns; unavailable entries left after them are not cleared.
+				// Windows.InitModule returns; the array is then cut to the available entries.
 				foreach (var module in this.windowModules)
 				{
 					if (module.module.IsAvailable(fromObject) == true)
@@ -80,6 +80,7 @@ public class Window : MonoBehaviourExt
 						this.windowModules[index++].module = Windows.InitModule(window, module.module, module.depth);
 					}
 				}
+				System.Array.Resize(ref this.windowModules, index);
 			}
 		}
 
