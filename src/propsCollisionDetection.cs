@@ -74,11 +74,11 @@ public class propsCollisionDetection : MonoBehaviour
 			if (!hasCollided)
 			{
 				hasCollided = true;
-			}
 			
-			// lastHitInfo is only updated while not touching, so it holds the approach side from
-			// the frame before contact.
-			BoundEnter(lastHitInfo.zIntersection, nextHitInfo.collisionPoint);
+				// lastHitInfo is only updated while not touching, so it holds the approach side from
+				// the frame before contact.
+				BoundEnter(lastHitInfo.zIntersection, nextHitInfo.collisionPoint);
+			}
 		}
 		else
 		{
@@ -94,6 +94,8 @@ public class propsCollisionDetection : MonoBehaviour
 			lastHitInfo = nextHitInfo;
 		}
 		
+		if (LBTrafficGenerator.Instance == null)
+			return;
 		LBBotBehaviour actualBot = LBTrafficGenerator.Instance.botInScene;
 		if (actualBot == null)
 			return;
@@ -123,8 +125,9 @@ public class propsCollisionDetection : MonoBehaviour
 			if (pDestroyer != null)
 				pDestroyer.OnHit();
 				
-			// hitImpulse is used without a null check here, unlike in BoundEnter.
-			hitImpulse.Hit(carCollider.gameObject);
+			// hitImpulse is checked for null here, as in BoundEnter.
+			if (hitImpulse != null)
+				hitImpulse.Hit(actualBot.meCollider.gameObject);
 		}
 	}
 	
