@@ -36,6 +36,9 @@ public class shaker: MonoBehaviourExt
 
     private bool cinematicPlaying;
 
+    private Coroutine shakeRoutine;
+    private float strengthBeforeShake;
+
     /// <summary>
     /// The static wrappers rely on Awake having set instance in play mode.
     /// </summary>
@@ -102,9 +105,15 @@ public class shaker: MonoBehaviourExt
     void Shake_INTERNAL()
     {
         float oldStrength = strength;
+        if (shakeRoutine != null)
+        {
+            StopCoroutine(shakeRoutine);
+            oldStrength = strengthBeforeShake;
+        }
+        strengthBeforeShake = oldStrength;
         strength = 3f;
 
-        StartCoroutine(StopShake(oldStrength));
+        shakeRoutine = StartCoroutine(StopShake(oldStrength));
     }
 
     System.Collections.IEnumerator StopShake(float oldStrength)
@@ -112,6 +121,7 @@ public class shaker: MonoBehaviourExt
         yield return new WaitForSeconds(0.5f);
 
         strength = oldStrength;
+        shakeRoutine = null;
     }
 
     void Update()

@@ -78,6 +78,8 @@ namespace UnityEngine
 			return Coroutines.Start(this, routine);
 		}
 
+		public void StopCoroutine(Coroutine routine) { Coroutines.End(routine); }
+
 		public void StopAllCoroutines() { Coroutines.Stop(this); }
 
 		public void Invoke(string methodName, float time) { Invokes.Add(this, methodName, time); }

@@ -167,7 +167,7 @@ namespace UnityEngine
 			}
 		}
 
-		static void End(Coroutine c)
+		internal static void End(Coroutine c)
 		{
 			c.m_done = true;
 			s_running.Remove(c);
