@@ -21,8 +21,11 @@ public class WheelGridManager : MonoBehaviour
 
     bool inited;
 
+    ICar subscribedCar;
+
     void OnEnable () {
-        DataOwnerSample.DataModel.Garage.CurrentCar.CarChangedEvent += OnCarChanged;
+        subscribedCar = DataOwnerSample.DataModel.Garage.CurrentCar;
+        subscribedCar.CarChangedEvent += OnCarChanged;
         DataOwnerSample.DataModel.Garage.CurrentCarChangedEvent += OnCarChanged;
         Init();
 	}
@@ -32,7 +35,8 @@ public class WheelGridManager : MonoBehaviour
         // During shutdown the data model may already be gone, so unsubscribing is skipped.
         if (DataOwnerSample.Instance == null || DataOwnerSample.DataModel == null || DataOwnerSample.DataModel.Garage == null) return;
 
-        DataOwnerSample.DataModel.Garage.CurrentCar.CarChangedEvent -= OnCarChanged;
+        if (subscribedCar != null) subscribedCar.CarChangedEvent -= OnCarChanged;
+        subscribedCar = null;
         DataOwnerSample.DataModel.Garage.CurrentCarChangedEvent -= OnCarChanged;
     }
 
@@ -128,6 +132,14 @@ public class WheelGridManager : MonoBehaviour
 
     public void OnCarChanged(ICar car)
     {
+        ICar current = DataOwnerSample.DataModel.Garage.CurrentCar;
+        if (subscribedCar != null && current != subscribedCar)
+        {
+            subscribedCar.CarChangedEvent -= OnCarChanged;
+            subscribedCar = current;
+            subscribedCar.CarChangedEvent += OnCarChanged;
+        }
+
         if (CarLoader.instance.TypeOfRoom != CarLoader.ShowroomType.GARAGE) return;
         // Forces a full rebuild on the next Init so purchase and price state match the new car.
         inited = false;
