@@ -133,10 +133,11 @@ public class MenuJobsTests : IDisposable
 	}
 
 	// Job 6: a newer version in Versions.json asks for the update; a critical one cannot be cancelled.
+	// Coming back to the game does not show it again, so one tap opens the link once.
 	[Fact]
 	public void NewerServerVersionShowsTheUpdatePopup()
 	{
-		StartGame(LoginAnswered);
+		StartGame(LoginAnswered).isTutorialCompleted = true;
 		var owner = DataOwnerSample.Instance;
 		owner.popupNeedUpdate = Popup("needUpdate");
 
@@ -148,6 +149,12 @@ public class MenuJobsTests : IDisposable
 		Assert.False(owner.popupNeedUpdate.cancelContainer.activeSelf);
 		owner.popupNeedUpdate.ok.SendMessage("OnClick");
 		Assert.Contains("http://127.0.0.1/update", EngineHost.OpenedUrls);
+
+		owner.OnApplicationFocus(false);
+		owner.OnApplicationFocus(true);
+		EngineHost.OpenedUrls.Clear();
+		owner.popupNeedUpdate.ok.SendMessage("OnClick");
+		Assert.Single(EngineHost.OpenedUrls);
 	}
 
 	// Job 8: in the garage, a tapped owned car turns onto the podium and its install button makes it
