@@ -108,7 +108,7 @@ public class LeaderboardTests : IDisposable
 		Assert.StartsWith("mailto:", EngineHost.OpenedUrls.Last());
 	}
 
-	// Job 29: the weekly board. The Facebook stand-in logs nobody in, so the test plays the host's
+	// The weekly board. The Facebook stand-in logs nobody in, so the test plays the host's
 	// part: friends' games log in with their Facebook ids and post scores, and the player's request
 	// goes out as RefreshStandartRaceTop sends it once logged in (key -1, the map to start). The
 	// friends' scores of the week on that map and the week's end reach the model's weekly board.

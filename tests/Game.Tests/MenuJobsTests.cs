@@ -62,7 +62,7 @@ public class MenuJobsTests : IDisposable
 		return window;
 	}
 
-	// Job 4: a profile written by a version before 1.6 (no "NewVersion1.6" flag) is reset once on its
+	// A profile written by a version before 1.6 (no "NewVersion1.6" flag) is reset once on its
 	// next start: the tutorial again and (level - 1) * 10 gold.
 	[Fact]
 	public void LegacyProfileIsMigratedOnceOnItsNextStart()
@@ -83,7 +83,7 @@ public class MenuJobsTests : IDisposable
 		Assert.Equal(40, (int)model.Account.Gold);
 	}
 
-	// Job 5: awards the server sends are granted and shown one at a time; an owned car shows nothing.
+	// Awards the server sends are granted and shown one at a time; an owned car shows nothing.
 	[Fact]
 	public void ServerAwardsAreGrantedAndShownOneAtATime()
 	{
@@ -132,7 +132,7 @@ public class MenuJobsTests : IDisposable
 			.Invoke(null, new object[] { json });
 	}
 
-	// Job 6: a newer version in Versions.json asks for the update; a critical one cannot be cancelled.
+	// A newer version in Versions.json asks for the update; a critical one cannot be cancelled.
 	// Coming back to the game does not show it again, so one tap opens the link once.
 	[Fact]
 	public void NewerServerVersionShowsTheUpdatePopup()
@@ -157,7 +157,7 @@ public class MenuJobsTests : IDisposable
 		Assert.Single(EngineHost.OpenedUrls);
 	}
 
-	// Job 8: in the garage, a tapped owned car turns onto the podium and its install button makes it
+	// In the garage, a tapped owned car turns onto the podium and its install button makes it
 	// the current car, kept in the save.
 	[Fact]
 	public void GarageInstallMakesTheTappedCarCurrent()
@@ -181,7 +181,7 @@ public class MenuJobsTests : IDisposable
 		Assert.Equal(CarId.Z350, Restart(LoginAnswered).Garage.CurrentCar.CarId);
 	}
 
-	// Job 9: a car above the player's level is unlocked for (needLevel - level) * 100 gold; short of
+	// A car above the player's level is unlocked for (needLevel - level) * 100 gold; short of
 	// gold the carrier billing is asked, which never answers here: nothing is granted.
 	[Fact]
 	public void LevelLockedCarIsUnlockedForGoldOnlyWhenPaid()
@@ -220,7 +220,7 @@ public class MenuJobsTests : IDisposable
 		return sale;
 	}
 
-	// Job 10: once per server date, a car of the player's level that he cannot pay for is offered
+	// Once per server date, a car of the player's level that he cannot pay for is offered
 	// at half its cash price, and bought in white; offline no sale shows.
 	[Fact]
 	public void DailyCarSaleSellsAtHalfPriceOncePerServerDate()
@@ -249,7 +249,7 @@ public class MenuJobsTests : IDisposable
 		Assert.Equal(CarId.None, MECarSale.TryToShowSale());
 	}
 
-	// Job 15: a car short of cash is paid with 1 gold per 1000 cash missing; short of that gold the
+	// A car short of cash is paid with 1 gold per 1000 cash missing; short of that gold the
 	// carrier billing is asked, which never answers: nothing is granted.
 	[Fact]
 	public void CashShortfallIsCoveredWithGold()
@@ -280,7 +280,7 @@ public class MenuJobsTests : IDisposable
 		Assert.Null(model.Garage.GetCar(CarId.Audi));
 	}
 
-	// Job 16: when the carrier billing answers a gold pack's code (only a test's call does here), the
+	// When the carrier billing answers a gold pack's code (only a test's call does here), the
 	// pack's gold is added; the store purchase the answer also starts ends failed, and the money
 	// waiter shows its error.
 	[Fact]
@@ -321,7 +321,7 @@ public class MenuJobsTests : IDisposable
 		return bonus;
 	}
 
-	// Job 18: after the tutorial, the first start of a server date offers the day's bonus once; the
+	// After the tutorial, the first start of a server date offers the day's bonus once; the
 	// streak moves on when the server says the player came yesterday.
 	[Fact]
 	public void DailyBonusIsPaidOncePerServerDate()
@@ -350,7 +350,7 @@ public class MenuJobsTests : IDisposable
 		Assert.Equal(110, (int)model.Account.Gold);
 	}
 
-	// Job 19: a skill is upgraded for its cost in skill points; without the points nothing changes.
+	// A skill is upgraded for its cost in skill points; without the points nothing changes.
 	[Fact]
 	public void SkillUpgradeSpendsSkillPoints()
 	{
@@ -390,7 +390,7 @@ public class MenuJobsTests : IDisposable
 		Assert.Equal(1.1f, MESkills.GetValue(MESkillsInfo.SkillId.Bump), 3);
 	}
 
-	// Job 20: experience enough for the next level gives the level, 10 skill points, 10 gold and a
+	// Experience enough for the next level gives the level, 10 skill points, 10 gold and a
 	// full tank.
 	[Fact]
 	public void LevelUpGivesSkillPointsGoldAndAFullTank()

@@ -74,7 +74,7 @@ public class PlayJobsTests : IDisposable
 		return result;
 	}
 
-	// Job 1: the intro plays its clips one after another and loads the start screen; a timed
+	// The intro plays its clips one after another and loads the start screen; a timed
 	// loader goes to the Loading scene, whose LoaderVFX loads the menu, fades out and goes away.
 	[Fact]
 	public void IntroAndLoaderTakeTheGameFromBootToTheMenu()
@@ -128,7 +128,7 @@ public class PlayJobsTests : IDisposable
 		Assert.Equal(1f, loader.fillProgress.fillAmount, 3);
 	}
 
-	// Job 14: leaving the game with fuel spent schedules the "fuel restored" reminder for when the
+	// Leaving the game with fuel spent schedules the "fuel restored" reminder for when the
 	// can is full again and the "come back" one in 3 days; coming back cancels them.
 	[Fact]
 	public void LeavingTheGameWithFuelSpentSchedulesTheReminders()
@@ -147,7 +147,7 @@ public class PlayJobsTests : IDisposable
 		Assert.Empty(ELANManager.pending);
 	}
 
-	// Job 25: the results screen after a race shows its points, pays points / 10 cash on top of the
+	// The results screen after a race shows its points, pays points / 10 cash on top of the
 	// race's own cash and adds the race into the map's saved totals, once however often it is
 	// shown; the map screen's view shows the totals and pays nothing; a map with no race saved
 	// hides that view.
@@ -218,7 +218,7 @@ public class PlayJobsTests : IDisposable
 		return new MELeaderInfo.Bot("bot", points, 0, CarId.Golf, ColorId.Black, VinylId.None);
 	}
 
-	// Job 28: a free ride score above the league's best bot raises the map's league, pays its
+	// A free ride score above the league's best bot raises the map's league, pays its
 	// prize and clears the score for the next league.
 	[Fact]
 	public void BeatingTheBestBotRaisesTheLeagueOnceAndPaysItsPrize()
@@ -257,7 +257,7 @@ public class PlayJobsTests : IDisposable
 		Assert.Equal(cash + 900, (int)model.Account.Cash);
 	}
 
-	// Job 29: the weekly tournament listens to the week boards from the first scene load; a week
+	// The weekly tournament listens to the week boards from the first scene load; a week
 	// ends only on a friends' board, which needs a Facebook login, so no prize is ever queued.
 	[Fact]
 	public void WithoutAFacebookLoginNoWeekEndsAndNoPrizeIsQueued()
@@ -273,7 +273,7 @@ public class PlayJobsTests : IDisposable
 		Assert.Empty(WeekTournament.prizes);
 	}
 
-	// Job 31: the login button and the map menu's start of Facebook never log anyone in (the
+	// The login button and the map menu's start of Facebook never log anyone in (the
 	// connectivity probe fails here), so the first-login award of 5000 cash is never paid.
 	[Fact]
 	public void FacebookLoginLogsNobodyInAndPaysNoAward()
@@ -292,7 +292,7 @@ public class PlayJobsTests : IDisposable
 		Assert.Equal(cash, (int)model.Account.Cash);
 	}
 
-	// Job 32: on a new server day the share button offers its gold, but sharing needs a Facebook
+	// On a new server day the share button offers its gold, but sharing needs a Facebook
 	// login, which never comes: no gold and no share date kept.
 	[Fact]
 	public void ShareOffersItsGoldButWithoutALoginPaysNothing()
@@ -322,7 +322,7 @@ public class PlayJobsTests : IDisposable
 		}
 	}
 
-	// Job 33: no network ever has a video: the fuel and double-cash video buttons hide, their taps
+	// No network ever has a video: the fuel and double-cash video buttons hide, their taps
 	// show nothing and neither fuel nor cash is given.
 	[Fact]
 	public void VideoButtonsHideAndNeverReward()
@@ -345,7 +345,7 @@ public class PlayJobsTests : IDisposable
 		Assert.Equal(cash, (int)model.Account.Cash);
 	}
 
-	// Job 35: on the start screen the more-games file is fetched only from its host, which cannot be
+	// On the start screen the more-games file is fetched only from its host, which cannot be
 	// reached: nothing is kept, and the more-games window shows its "no games" label.
 	[Fact]
 	public void MoreGamesWithoutNetworkShowsNoGames()
@@ -381,7 +381,7 @@ public class PlayJobsTests : IDisposable
 		Assert.False(File.Exists(file));
 	}
 
-	// Job 36: the news kept from the last News.json are read at start and the news panel builds one
+	// The news kept from the last News.json are read at start and the news panel builds one
 	// row each, in order, the one with a link showing its button.
 	[Fact]
 	public void CachedNewsAreShownInTheNewsPanel()
@@ -423,7 +423,7 @@ public class PlayJobsTests : IDisposable
 		Assert.StartsWith("{\"android\"", MENews.LoadFromCache());
 	}
 
-	// Job 38: the support button opens a mail to the developers with the device id and version.
+	// The support button opens a mail to the developers with the device id and version.
 	[Fact]
 	public void SupportMailOpensAMailtoWithTheDeviceId()
 	{
@@ -437,7 +437,7 @@ public class PlayJobsTests : IDisposable
 		Assert.DoesNotContain("+", url);
 	}
 
-	// Job 39: music and effects switched off in the options stay off at the next start, and the
+	// Music and effects switched off in the options stay off at the next start, and the
 	// chosen control type is kept and shown again.
 	[Fact]
 	public void OptionsAreKeptForTheNextStart()
@@ -485,7 +485,7 @@ public class PlayJobsTests : IDisposable
 		return switcher;
 	}
 
-	// Job 41: in the map menu the back key closes the top window and shows the one below, then
+	// In the map menu the back key closes the top window and shows the one below, then
 	// opens the quit popup, whose button quits; in the garage it does nothing; on the finish
 	// screen it goes back to the menu.
 	[Fact]
@@ -530,7 +530,7 @@ public class PlayJobsTests : IDisposable
 		Assert.Equal("RaceMapMenu", Application.loadedLevelName);
 	}
 
-	// Job 23: in a race the back key presses the pause button: the pause menu stops time and the
+	// In a race the back key presses the pause button: the pause menu stops time and the
 	// race; continue counts 3-2-1 in real time with time still stopped, then the race goes on;
 	// abort from the pause menu stops the race and loads the menu through the Loading scene.
 	[Fact]
