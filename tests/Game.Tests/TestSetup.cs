@@ -23,17 +23,27 @@ static class TestSetup
 	{
 		string folder = Path.Combine(Path.GetTempPath(), "game-tests", Environment.ProcessId.ToString());
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
-		var free = new TcpListener(IPAddress.Loopback, 0);
-		free.Start();
-		string port = ((IPEndPoint)free.LocalEndpoint).Port.ToString();
-		free.Stop();
 		ServerFiles = Path.Combine(folder, "server", "files");
 		MethodInfo main = Assembly.Load("Server").GetType("Server").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
-		new Thread(() => main.Invoke(null, new object[] { new[] { port, Path.Combine(folder, "server") } })) { IsBackground = true }.Start();
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port + "/");
-		for (bool up = false; !up; Thread.Sleep(50))
+		// The free port may be taken before the server binds it: the server then stops and another
+		// port is tried.
+		for (bool up = false; !up; )
 		{
-			try { new TcpClient("127.0.0.1", int.Parse(port)).Dispose(); up = true; } catch (SocketException) { }
+			var free = new TcpListener(IPAddress.Loopback, 0);
+			free.Start();
+			string port = ((IPEndPoint)free.LocalEndpoint).Port.ToString();
+			free.Stop();
+			bool stopped = false;
+			new Thread(() =>
+			{
+				try { main.Invoke(null, new object[] { new[] { port, Path.Combine(folder, "server") } }); }
+				catch (TargetInvocationException e) { Console.Error.WriteLine(e.InnerException); stopped = true; }
+			}) { IsBackground = true }.Start();
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port + "/");
+			while (!up && !stopped)
+			{
+				try { new TcpClient("127.0.0.1", int.Parse(port)).Dispose(); up = true; } catch (SocketException) { Thread.Sleep(50); }
+			}
 		}
 	}
 
