@@ -70,7 +70,8 @@ public class propsCollisionDetection : MonoBehaviour
 				if (onCollisionWithCar != null)
 					onCollisionWithCar(this);
 			}
-			// hasCollided makes BoundExit fire only on the frame contact ends.
+			// hasCollided makes BoundEnter fire on the first frame of contact and BoundExit on the
+			// frame it ends.
 			if (!hasCollided)
 			{
 				hasCollided = true;
