@@ -135,12 +135,8 @@ public class MissionObserver : MonoBehaviour
         Time.timeScale = 1f;
         yield return new WaitForSeconds(time);
 
-        if (PlayerCarManager.GetInstance() != null)
-        {
-            PlayerCarManager.GetInstance().gameIsPaused = false;
-        }
         // Play resumes and collisions come back before the Loading scene is loaded.
-        CarController.collisionDetection = true;
+        ResumePlay();
         LoaderVFX.delay = 2.5f;
         LoaderVFX.SceneToLoad = StartRaceTrackOnClick.raceToStartSceneName;
         Application.LoadLevel("Loading");
