@@ -75,12 +75,10 @@ public class MEBumpTutorial : MonoBehaviour
 		spawnedCar = SpawnCar( true );
 
 		// Drives the steer value back and forth between 0.5 and 0.4, nudging the player left.
-		var tweenActive = true;
-		var tween = TweenerGlobal.instance.addTween( this, 0.5f, 0, -0.1f ).reflect();
+		var tween = TweenerGlobal.instance.addTween( this, 0.5f, 0, -0.1f ).reflect().tag(this);
 
 		tween.onUpdate((self, value) => {
-			if (tweenActive)
-				SliderCentric.steerValue = value + 0.5f;
+			SliderCentric.steerValue = value + 0.5f;
 		});
 		
 		
@@ -94,7 +92,7 @@ public class MEBumpTutorial : MonoBehaviour
 		while (SliderCentric.steerValue - 0.5f > -0.1f)
 			yield return null;
 
-		tweenActive = false;
+		TweenerGlobal.instance.removeTweens(this);
 
 		METutorialHelper.HideLabel();
 
