@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using ThreadingMain;
@@ -1081,11 +1082,43 @@ namespace ServerActions
 			{
 				MemoryStream memoryStream = new MemoryStream(array);
 				BinaryFormatter binaryFormatter = new BinaryFormatter();
+				binaryFormatter.Binder = new SaveDataBinder();
 				obj = binaryFormatter.Deserialize(memoryStream);
 				memoryStream.Close();
 			}
 			DataSerialize.corrector = 0f;
 			return obj;
+		}
+
+		/// <summary>
+		/// The data that Deserialize reads from the server is made of the game's own classes,
+		/// primitives and strings, and arrays and lists of them; a stream that names any other type
+		/// is refused before that type is made.
+		/// </summary>
+		private sealed class SaveDataBinder : SerializationBinder
+		{
+			public override Type BindToType(string assemblyName, string typeName)
+			{
+				Type type = Type.GetType(typeName + ", " + assemblyName);
+				if (type == null || !IsSaveDataType(type))
+				{
+					throw new SerializationException("Type not allowed in saved data: " + typeName);
+				}
+				return type;
+			}
+
+			private static bool IsSaveDataType(Type type)
+			{
+				if (type.IsArray)
+				{
+					return IsSaveDataType(type.GetElementType());
+				}
+				if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+				{
+					return IsSaveDataType(type.GetGenericArguments()[0]);
+				}
+				return type.Assembly == typeof(SaveDatas).Assembly || type.IsPrimitive || type == typeof(string);
+			}
 		}
 
 		public static void AddSerializationTask<T>(T data, ValidationCategory vc, GenericTask.AdditionalKey ak = GenericTask.AdditionalKey.Default, bool forced = false) where T : ServerInit.IBaseInit
