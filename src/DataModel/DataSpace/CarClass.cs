@@ -108,7 +108,7 @@ namespace DataModel.DataSpace
         /// Нитро/бонус безобразия
         /// </summary>
         [XmlAttribute("nitro")]
-        [DataIndex(16)]
+        [DataIndex(17)]
         public float Nitro;
 
         /// <summary>
