@@ -65,18 +65,19 @@ public static class DataSerialize
 		}
 
 		// A list falls through both operation branches because its type is neither int nor float,
-		// and each element is corrected with the element type of tp.
+		// and each element is corrected with the element type of tp (an array's or a List<T>'s).
 		if(value is IList)
 		{
-			List<object> result = new List<object>();
+			IList result = value is Array ? (IList)((Array)value).Clone() : (IList)Activator.CreateInstance(value.GetType(), value);
+			Type itemType = tp.IsArray ? tp.GetElementType() : (tp.IsGenericType ? tp.GetGenericArguments()[0] : null);
 
-			foreach(object item in (value as IList))
+			for(int i = 0; i < result.Count; i++)
 			{
-				result.Add(CorrectIt(item, tp.GetElementType(), ts));
+				result[i] = CorrectIt(result[i], itemType, ts);
 			}
 
-			// A new List<object> is returned whatever list type came in, and a null element type
-			// leaves the elements unchanged.
+			// The copy keeps the list type that came in, so it can be set on the member; a null
+			// element type leaves the elements unchanged.
 			return result;
 		}
 
