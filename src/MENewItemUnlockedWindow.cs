@@ -205,6 +205,8 @@ public class MENewItemUnlockedWindow : MonoBehaviourExt
 		if (!(instance == null))
 		{
 			MENewItemUnlockedWindow.CaptionInfo captionInfo = new MENewItemUnlockedWindow.CaptionInfo();
+			captionInfo.caption = string.Format(Localization.Localize("LevelResetCaption"), oldLevel);
+			captionInfo.text = string.Format(Localization.Localize("LevelResetText"), oldLevel, awardGold);
 			captionInfo.icon = "gg_money_gold_big";
 			captionInfo.closeTimed = false;
 			instance.ShowItem(captionInfo);
@@ -424,11 +426,10 @@ public class MENewItemUnlockedWindow : MonoBehaviourExt
 			MENewItemUnlockedWindow.CaptionInfo captionInfo = currentInfo;
 			FBUtil.Share(captionInfo.shareCaption, captionInfo.shareText, captionInfo.shareLink, captionInfo.sharePictureLink, delegate(FBResult result)
 			{
-				// Gold is added whenever the share callback fires. The window closes only when the
-				// result carries no error.
-				DataOwnerSample.DataModel.Account.AddGold(1);
+				// Gold is added and the window closes only when the result carries no error.
 				if (string.IsNullOrEmpty(result.Error))
 				{
+					DataOwnerSample.DataModel.Account.AddGold(1);
 					Close();
 				}
 			}, captionInfo.shareEvent);
