@@ -1233,15 +1233,16 @@ namespace ServerActions
 						{
 							Debug.LogError("QueryData.GetDataToSend: query length > max length");
 						}
-						list2.Add(jSON);
-						list3.Clear();
+						else
+						{
+							list2.Add(jSON);
+							list3.Clear();
+							jSON = new JSON();
+						}
 					}
-					else
-					{
-						num++;
-                        list3.Add(jSON2);
-					    jSON[Config.Parameters.data] = list3.ToArray();
-					}
+					num++;
+                    list3.Add(jSON2);
+				    jSON[Config.Parameters.data] = list3.ToArray();
 				}
 				if (list3.Count > 0)
 				{
