@@ -171,8 +171,11 @@ public class Windows : MonoBehaviourExt {
         var window = obj as Window;
         if (window != null) {
 
-            // Gives back the depth step taken for this window in OnWindowCreate.
-            instance.currentDepth -= instance.depthStep;
+            // Gives back the depth step taken for this window in OnWindowCreate (none for a
+            // window with static depth).
+            if (window.settings.depthIsStatic == false) {
+                instance.currentDepth -= instance.depthStep;
+            }
             window.OnDestroyEvent -= OnWindowDestroy;
             
             if (window.settings.registerCameraEvents == true) {

@@ -107,6 +107,7 @@ public class WindowsTests
 		MakeWindows();
 		var box = ShowMessageBox();
 		var prompt = MakeWindowPrefab(Windows.Type.Quit, false);
+		prompt.settings.depthIsStatic = true;
 		AddButton(prompt, EventHandlerType.PromptYes);
 		AddButton(prompt, EventHandlerType.PromptNo);
 		string answer = null;
@@ -120,6 +121,10 @@ public class WindowsTests
 		Assert.False(window);
 		Assert.True(box.uiCamera.enabled);
 		Assert.Same(box, Windows.GetLastWindow());
+		// The prompt kept its prefab's camera depth and gave back no step: the next window opens above.
+		var next = ShowMessageBox();
+		Assert.True(next.camera.depth > box.camera.depth);
+		next.Hide();
 		box.Hide();
 		Frames(6);
 	}
