@@ -172,6 +172,8 @@ public class SmoothFollow : MonoBehaviour {
 
             MERegisterEventUI.UpdateTime(MEMapInfo.Mission.Complexity.Task.Id.PointsRailSide, bumpFloatTime);
 
+            CarController.isRailSliding = true;
+
             missionValueTime += deltaTime;
             if (missionValueTime >= 1)
             {
