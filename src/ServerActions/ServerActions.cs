@@ -400,6 +400,7 @@ namespace ServerActions
 								facebookId = user.ID,
 								facebookName = user.Name
 							});
+							list.Add(id);
 						}
 					}
 				}
@@ -426,6 +427,7 @@ namespace ServerActions
 						{
 							list7.Add(new MELeaderInfo
 							{
+								facebookId = user2.ID,
 								facebookName = user2.Name
 							});
 						}
