@@ -1243,8 +1243,8 @@ namespace ServerActions
 						}
 					}
 					num++;
-                    list3.Add(jSON2);
-				    jSON[Config.Parameters.data] = list3.ToArray();
+					list3.Add(jSON2);
+					jSON[Config.Parameters.data] = list3.ToArray();
 				}
 				if (list3.Count > 0)
 				{
